@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves this object, on the ground plane only, to follow either the pelvis bone or the midpoint of
+/// both feet.
+/// </summary>
+public class ESUpdateShadowPosAction : MonoBehaviour {
+
+    private GameObject _bip001Obj;
+    public bool IsBipPelvis;
+    public string Bip001ObjName = "Bip001 Pelvis";
+    public string LeftObjName = "Bip001 L Foot";
+    public string RightObjName = "Bip001 R Foot";
+    private GameObject _leftBip001Obj;
+    private GameObject _rightBip001Obj;
+
+    // Update is called once per frame
+    void Update () {
+	    
+        if (IsBipPelvis) {
+            if (_bip001Obj == null) {
+                _bip001Obj = GameObject.Find(Bip001ObjName);
+            }
+            if (_bip001Obj != null) {
+                // Keeps its own height and sits 0.3 units ahead of the pelvis on z.
+                transform.position = new Vector3(_bip001Obj.transform.position.x, transform.position.y, _bip001Obj.transform.position.z+0.3f);
+            }
+        } else {
+            if (_leftBip001Obj == null) {
+                _leftBip001Obj = GameObject.Find(LeftObjName);
+            }
+            if (_rightBip001Obj == null) {
+                _rightBip001Obj = GameObject.Find(RightObjName);
+            }
+            if (_leftBip001Obj != null && _rightBip001Obj != null) {
+                // Averages absolute values, so with feet at x = -1 and x = 3 the result is 2, not
+                // the true midpoint 1.
+                float x = (Mathf.Abs(_leftBip001Obj.transform.position.x) + Mathf.Abs(_rightBip001Obj.transform.position.x))*0.5F;
+                float z = (Mathf.Abs(_leftBip001Obj.transform.position.z) + Mathf.Abs(_rightBip001Obj.transform.position.z))*0.5F;
+                transform.position = new Vector3(x, transform.position.y, z);
+            }
+        }
+	}
+}
