@@ -644,7 +644,7 @@ public class AvatarMenuController : MonoBehaviour
                 // アイテムのパーツを調整する
                 for (int j = 0; j < menuData.items[i].parts.Length; j++)
                 {
-                    for (int k = 0; k < avatarDataSets.sets[setsIndex].items[i].parts[j].values.Length; k++)
+                    for (int k = 0; k < avatarDataSets.sets[setsIndex].items[i].parts[j].values.Length && k < menuData.items[i].parts[j].sliders.Length; k++)
                     {
                         float value = avatarDataSets.sets[setsIndex].items[i].parts[j].values[k];
                         // Unlike RefreshMenu, zero values are applied too, to reset poses left

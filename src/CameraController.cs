@@ -292,8 +292,8 @@ public class CameraController : MonoBehaviour
         // The torch stands in for a flash: it is lit and given WaitForFlashOnTime seconds to
         // brighten the scene before the screen is read.
         NatCam.Camera.TorchMode = Switch.On;
-        // No end-of-frame wait precedes ReadPixels here, unlike TakePhotoCor.
         yield return new WaitForSeconds(WaitForFlashOnTime);
+        yield return new WaitForEndOfFrame();
         try
         {
             Texture2D screenshot =  new Texture2D(Screen.width,Screen.height,TextureFormat.RGB24,false);

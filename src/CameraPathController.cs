@@ -79,7 +79,7 @@ public class CameraPathController : MonoBehaviour
 			// camera exactly on it.
 			camera.transform.position = new Vector3(originPosition.x + distanceMax.x * slider, originPosition.y + distanceMax.y * slider, originPosition.z + distanceMax.z * slider);
 			camera.transform.eulerAngles = originRotation;
-			camera.transform.Rotate(cameraTracks[targetMax].rotation * slider);
+			camera.transform.Rotate(rotationMax * slider);
 		}
 		else {
 			if (slider <= -1f) {
@@ -89,7 +89,7 @@ public class CameraPathController : MonoBehaviour
 			// offset, so -1 reaches that track.
 			camera.transform.position = new Vector3(originPosition.x - distanceMin.x * slider, originPosition.y - distanceMin.y * slider, originPosition.z - distanceMin.z * slider);
 			camera.transform.eulerAngles = originRotation;
-			camera.transform.Rotate(-cameraTracks[targetMin].rotation * slider);
+			camera.transform.Rotate(-rotationMin * slider);
 		}
 	}
 

@@ -102,7 +102,7 @@ public class ESSettingInfoAction : MonoBehaviour {
         DllImportHelper.GetSettingInfoStatus("0", effectSwitch);
         // Convert.ToInt32 throws on text that is not a whole number, so the switch values must
         // stay numeric strings.
-        SetDataStatisticsHelper.GetInStance().SetESDataStatisticsData(10, 0, 0, System.Convert.ToInt32(effectSwitch), string.Empty, " settinginfo_effect", string.Empty, string.Empty);
+        SetDataStatisticsHelper.GetInStance().SetESDataStatisticsData(10, 0, 0, System.Convert.ToInt32(effectSwitch), string.Empty, "settinginfo_effect", string.Empty, string.Empty);
 
     }
 

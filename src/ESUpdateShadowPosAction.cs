@@ -33,10 +33,8 @@ public class ESUpdateShadowPosAction : MonoBehaviour {
                 _rightBip001Obj = GameObject.Find(RightObjName);
             }
             if (_leftBip001Obj != null && _rightBip001Obj != null) {
-                // Averages absolute values, so with feet at x = -1 and x = 3 the result is 2, not
-                // the true midpoint 1.
-                float x = (Mathf.Abs(_leftBip001Obj.transform.position.x) + Mathf.Abs(_rightBip001Obj.transform.position.x))*0.5F;
-                float z = (Mathf.Abs(_leftBip001Obj.transform.position.z) + Mathf.Abs(_rightBip001Obj.transform.position.z))*0.5F;
+                float x = (_leftBip001Obj.transform.position.x + _rightBip001Obj.transform.position.x)*0.5F;
+                float z = (_leftBip001Obj.transform.position.z + _rightBip001Obj.transform.position.z)*0.5F;
                 transform.position = new Vector3(x, transform.position.y, z);
             }
         }

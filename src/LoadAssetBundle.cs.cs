@@ -364,7 +364,7 @@ public class LoadAssetBundle : MonoBehaviour
 
 			for (int i = 0; i < objSet.Length; i++) {
 				// Keys are the asset indexes as strings, "0", "1" and so on.
-				UtilHelper.DicAssetBundleSet.Add (i.ToString(),objSet[i]);
+				UtilHelper.DicAssetBundleSet[i.ToString()] = objSet[i];
 			}
 			//加载当前物体
 			UnityEngine.Object curObj = Instantiate(obj);

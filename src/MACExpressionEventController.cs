@@ -139,12 +139,12 @@ public class MACExpressionEventController : MonoBehaviour
     #endregion
     #region Set EventHandle
     /// <summary>
-    /// Only Start and Close actions are forwarded; any other action is ignored. Every handler below
+    /// Only Open and Close actions are forwarded; any other action is ignored. Every handler below
     /// follows the same rule.
     /// </summary>
     private void OnSneerAndOpenMouthEvent(object sender, TriggerDoubleEventArgs e)
     {
-        if(e.Action == TriggerActions.Start)
+        if(e.Action == TriggerActions.Open)
         {
             OnSneerAndOpenMouthStartStatusedEvent();
         }
@@ -155,7 +155,7 @@ public class MACExpressionEventController : MonoBehaviour
     }
     private void OnSneerAndMouthDimpleEvent(object sender, TriggerThreeEventArgs e)
     {
-        if(e.Action == TriggerActions.Start)
+        if(e.Action == TriggerActions.Open)
         {
             OnSneerAndMouthDimpleStartStatusedEvent();
         }
@@ -166,7 +166,7 @@ public class MACExpressionEventController : MonoBehaviour
     }
     private void OnLipsPuckerAllEvent(object sender, TriggerDoubleEventArgs e)
     {
-        if(e.Action == TriggerActions.Start)
+        if(e.Action == TriggerActions.Open)
         {
             OnLipsPuckerStartStatusedEvent();
         }
@@ -179,7 +179,7 @@ public class MACExpressionEventController : MonoBehaviour
     }
     private void OnSneerEvent(object sender, TriggerEventArgs e)
     {
-        if(e.Action == TriggerActions.Start)
+        if(e.Action == TriggerActions.Open)
         {
             OnSneerStartStatusedEvent();
         }
@@ -192,7 +192,7 @@ public class MACExpressionEventController : MonoBehaviour
     }
     private void OnBrowsEvent(object sender, TriggerDoubleEventArgs e)
     {
-        if(e.Action == TriggerActions.Start)
+        if(e.Action == TriggerActions.Open)
         {
             OnBrowsStartStatusedEvent();
         }
@@ -205,7 +205,7 @@ public class MACExpressionEventController : MonoBehaviour
     }
     private void OnMouthDimpleEvent(object sender, TriggerDoubleEventArgs e)
     {
-        if (e.Action == TriggerActions.Start)
+        if (e.Action == TriggerActions.Open)
         {
             OnMouthDimpleStartStatusedEvent();
         }
@@ -218,7 +218,7 @@ public class MACExpressionEventController : MonoBehaviour
     }
     private void OnFaceDownEvent(object sender, TriggerEventArgs e)
     {
-        if (e.Action == TriggerActions.Start)
+        if (e.Action == TriggerActions.Open)
         {
             OnFaceDownStartedEvent();
         }
@@ -229,7 +229,7 @@ public class MACExpressionEventController : MonoBehaviour
     }
     private void OnMouthEvent(object sender, TriggerEventArgs e)
     {
-        if (e.Action == TriggerActions.Start)
+        if (e.Action == TriggerActions.Open)
         {
             OnOpenMouthStartedEvent();
         }
@@ -240,7 +240,7 @@ public class MACExpressionEventController : MonoBehaviour
     }
     private void OnBrowsUpAndOpenMouthEvent(object sender, TriggerThreeEventArgs e)
     {
-        if (e.Action == TriggerActions.Start)
+        if (e.Action == TriggerActions.Open)
         {
             OnBrowsUpAndOpenMouthStartedEvent();
         }

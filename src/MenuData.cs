@@ -34,7 +34,7 @@ public class MenuData
                 int colorfrom = items[i].items[j].colorfrom;
                 if (colorfrom < 0 || colorfrom >= items[i].colors.Length)
                 {
-                    items[i].items[j].colorfrom = 0;
+                    items[i].items[j].colorfrom = colorfrom = 0;
                 }
                 int colorlength = items[i].items[j].colorlength;
                 // Checked against the already clamped colorfrom, so with 5 colors, from 3 and

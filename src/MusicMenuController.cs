@@ -470,7 +470,6 @@ public class MusicMenuController : MonoBehaviour
     public void SetButton(bool show)
     {
         settingMenu.SetActive(show);
-        settingMenu.SetActive(!show);
     }
 
     public void InstButton(bool inst)

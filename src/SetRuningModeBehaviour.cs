@@ -13,6 +13,7 @@ public class SetRuningModeBehaviour : MonoBehaviour {
     void DelaySet()
     {
         FaceunityWorker.fu_SetRuningMode(1);
+        UtilHelper.IsCanFUSetRuningModeFlag = true;
 
     }
     private void OnDisable()

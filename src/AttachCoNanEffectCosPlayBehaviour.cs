@@ -1,0 +1,29 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Each time the cosplay object is enabled: after DelayTime raises OnDelayDisableed, then disables
+/// the object.
+/// </summary>
+public class AttachCoNanEffectCosPlayBehaviour : MonoBehaviour
+{
+    public float DelayTime = 3f;
+
+    public event EventHandler OnDelayDisableed;
+
+    private void OnEnable()
+    {
+        StartCoroutine(DelayDisableCor());
+    }
+
+    IEnumerator DelayDisableCor()
+    {
+        yield return new WaitForSeconds(DelayTime);
+        if (OnDelayDisableed != null)
+        {
+            OnDelayDisableed(gameObject, EventArgs.Empty);
+        }
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,5 @@
+public enum DayOfNight
+{
+    Day,
+    Night
+}

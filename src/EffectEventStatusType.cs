@@ -1,0 +1,5 @@
+public enum EffectEventStatusType
+{
+    Start,
+    End
+}

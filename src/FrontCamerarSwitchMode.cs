@@ -1,0 +1,6 @@
+public enum FrontCamerarSwitchMode
+{
+    Avatar,
+    Mask,
+    CosPlay
+}

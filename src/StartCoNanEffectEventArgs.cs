@@ -1,0 +1,9 @@
+public class StartCoNanEffectEventArgs
+{
+    public EffectEventStatusType Arg;
+
+    public StartCoNanEffectEventArgs(EffectEventStatusType arg)
+    {
+        Arg = arg;
+    }
+}

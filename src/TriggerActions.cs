@@ -1,0 +1,5 @@
+public enum TriggerActions
+{
+    Open,
+    Close
+}

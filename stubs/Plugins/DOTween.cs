@@ -1,0 +1,122 @@
+// Stand-in for DOTween: tweens run on a hidden runner object that advances them in its Update.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+	public delegate void TweenCallback();
+
+	public enum Ease { Unset, OutQuad }
+
+	public abstract class Tween
+	{
+		public TweenCallback onComplete;
+		internal UnityEngine.Object target;
+		internal float duration, elapsed;
+		internal bool unscaled;
+		internal string ease = "easeOutQuad";
+		internal Func<Action<float>> start;
+		Action<float> apply;
+
+		// Advances one frame; true when the tween is over (finished or its target destroyed).
+		internal bool Step()
+		{
+			if (target == null)
+				return true;
+			if (apply == null)
+				apply = start();
+			elapsed += unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
+			float t = duration > 0f ? Math.Min(elapsed / duration, 1f) : 1f;
+			apply(Easing.Ease(ease, t));
+			if (t < 1f)
+				return false;
+			if (onComplete != null)
+				onComplete();
+			return true;
+		}
+	}
+
+	public class Tweener : Tween
+	{
+		internal Tweener(UnityEngine.Object target, float duration, Func<Action<float>> start)
+		{
+			this.target = target;
+			this.duration = duration;
+			this.start = start;
+			DOTweenRunner.Add(this);
+		}
+	}
+
+	class DOTweenRunner : MonoBehaviour
+	{
+		static DOTweenRunner runner;
+		readonly List<Tween> tweens = new List<Tween>();
+
+		internal static void Add(Tween tween)
+		{
+			if (runner == null)
+			{
+				GameObject go = new GameObject("[DOTween]");
+				DontDestroyOnLoad(go);
+				runner = go.AddComponent<DOTweenRunner>();
+			}
+			runner.tweens.Add(tween);
+		}
+
+		void Update()
+		{
+			foreach (Tween tween in tweens.ToArray())
+				if (tween.Step())
+					tweens.Remove(tween);
+		}
+	}
+
+	public static class DOTweenExtensions
+	{
+		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
+		{
+			return new Tweener(target, duration, () =>
+			{
+				Vector3 from = target.position;
+				return e => target.position = from + (endValue - from) * e;
+			});
+		}
+
+		public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
+		{
+			return new Tweener(target, duration, () =>
+			{
+				Vector3 from = target.localScale;
+				return e => target.localScale = from + (endValue - from) * e;
+			});
+		}
+
+		public static Tweener DOFade(this Material target, float endValue, float duration)
+		{
+			return new Tweener(target, duration, () =>
+			{
+				Color color = target.color;
+				float from = color.a;
+				return e =>
+				{
+					color.a = from + (endValue - from) * e;
+					target.color = color;
+				};
+			});
+		}
+
+		public static T SetEase<T>(this T tween, Ease ease) where T : Tween
+		{
+			tween.ease = "ease" + (ease == Ease.Unset ? Ease.OutQuad : ease);
+			return tween;
+		}
+
+		// true: the tween runs on unscaled time, so a zero timeScale does not stop it.
+		public static T SetUpdate<T>(this T tween, bool isIndependentUpdate) where T : Tween
+		{
+			tween.unscaled = isIndependentUpdate;
+			return tween;
+		}
+	}
+}

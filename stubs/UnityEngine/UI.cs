@@ -1,0 +1,122 @@
+// Stand-in for the Unity engine: uGUI components (values and events kept, nothing is drawn), UnityEvent, EventSystem.
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	[RequireComponent(typeof(RectTransform))]
+	public abstract class Graphic : UIBehaviour
+	{
+		public Color color { get; set; } = Color.white;
+		public Material material { get; } = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" };
+		public RectTransform rectTransform { get { return transform as RectTransform; } }
+	}
+
+	public abstract class MaskableGraphic : Graphic { }
+
+	public class Image : MaskableGraphic
+	{
+		public Sprite sprite { get; set; }
+	}
+
+	public class Text : MaskableGraphic
+	{
+		string content = "";
+
+		public string text { get { return content; } set { content = value ?? ""; } }
+		public int fontSize { get; set; } = 14;
+		public float preferredWidth { get { return content.Length * fontSize * 0.5f; } }
+	}
+
+	public class Selectable : UIBehaviour
+	{
+		public bool interactable { get; set; } = true;
+	}
+
+	public class Toggle : Selectable
+	{
+		bool on;
+
+		public UnityEvent<bool> onValueChanged { get; } = new UnityEvent<bool>();
+
+		public bool isOn
+		{
+			get { return on; }
+			set
+			{
+				if (on != value)
+				{
+					on = value;
+					onValueChanged.Invoke(value);
+				}
+			}
+		}
+	}
+
+	public class Slider : Selectable
+	{
+		float current, min, max = 1f;
+
+		public UnityEvent<float> onValueChanged { get; } = new UnityEvent<float>();
+		public float minValue { get { return min; } set { min = value; this.value = current; } }
+		public float maxValue { get { return max; } set { max = value; this.value = current; } }
+
+		public float value
+		{
+			get { return current; }
+			set
+			{
+				float clamped = Mathf.Clamp(value, min, max);
+				if (current != clamped)
+				{
+					current = clamped;
+					onValueChanged.Invoke(clamped);
+				}
+			}
+		}
+	}
+
+	public class CanvasScaler : UIBehaviour
+	{
+		public float matchWidthOrHeight { get; set; }
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	public class UIBehaviour : MonoBehaviour { }
+
+	public class EventSystem : UIBehaviour
+	{
+		public static EventSystem current { get; } = new EventSystem();
+
+		public bool IsPointerOverGameObject(int pointerId)
+		{
+			return EngineHost.PointerOverUI;
+		}
+	}
+}
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	[System.Serializable]
+	public class UnityEvent<T0>
+	{
+		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
+		public void RemoveAllListeners() { calls.Clear(); }
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> call in calls.ToArray())
+			{
+				call(arg0);
+			}
+		}
+	}
+}

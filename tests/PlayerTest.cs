@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts examples/Player's scenes (Boot, then Main) in a fresh world and drives them with the
+// Player's own commands; Output holds what the Player prints (Debug and android: lines).
+public abstract class PlayerTest : IDisposable
+{
+	protected readonly StringWriter Output = new StringWriter();
+	protected readonly string Persistent = Directory.CreateTempSubdirectory("playertest").FullName;
+	readonly TextWriter console = Console.Out;
+
+	protected PlayerTest()
+	{
+		Console.SetOut(Output);
+		Scenes.Setup(Persistent);
+		Scenes.Start();
+		Run("wait 1");
+	}
+
+	protected void Run(params string[] lines)
+	{
+		foreach (string line in lines)
+		{
+			Scenes.Command(line);
+		}
+	}
+
+	protected T Find<T>(string name) where T : Component
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		Directory.Delete(Persistent, true);
+	}
+}
