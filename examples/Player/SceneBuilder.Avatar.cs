@@ -47,8 +47,8 @@ public static partial class Scenes
 	{
 		ESSetBGPictureAction bg = Add<ESSetBGPictureAction>("BGPicture");
 		bg.BMGRender = Part<MeshRenderer>("Quad", bg.transform, Mat("bg", "Unlit/Texture"));
-		bg.transform.position = new Vector3(0, 1, 3);
-		Add<CameraPathController>("CameraPath").cameraTracks = new[] { Track("hair", 0.45f, 2f, 5), Track("face", 0.35f, 2.2f, 0), Track("upper", 0.2f, 1.5f, 0), Track("body", 0f, 0.8f, 0), Track("full", -0.1f, -0.8f, 0, true), Track("dance", 0f, 0.2f, 5, true) };
+		bg.transform.position = new Vector3(0, 0, 6);
+		Add<CameraPathController>("CameraPath").cameraTracks = new[] { Track("hair", 0.45f, 2f, 5), Track("full", -0.1f, -0.8f, 0, true), Track("upper", 0.2f, 1.5f, 0), Track("body", 0f, 0.8f, 0), Track("face", 0.35f, 2.2f, 0), Track("dance", 0f, 0.2f, 5, true) };
 		BuildMusic();
 		AvatarMenuController female = Model("Avatar", "AvatarMenu", "AvatarData.txt", bg);
 		AvatarMenuController male = Model("AvatarMale", "AvatarMaleMenu", "AvatarDataMale.txt", bg);
@@ -62,7 +62,6 @@ public static partial class Scenes
 	{
 		GameObject root = Obj(name, null, typeof(AvatarMaker), typeof(AnimationController), typeof(GetMutilPeopleFaceIdBehaviour), typeof(SwitchController));
 		root.transform.position = new Vector3(0, -1.3f, 3);
-		root.transform.rotation = Quaternion.Euler(0, 180, 0);
 		AvatarMaker maker = root.GetComponent<AvatarMaker>();
 		maker.animationController = root.GetComponent<AnimationController>();
 		maker.animationController.randomAnimes = new List<AnimationClip> { Clip("wave", 1.5f) };
@@ -89,7 +88,7 @@ public static partial class Scenes
 		clothes.gameObject.AddComponent<Animator>().runtimeAnimatorController = avatarAnimator;
 		Part<SkinnedMeshRenderer>("Clothes", clothes, Mat("clothes", Toon));
 		maker.equips = new[] { face.gameObject, hair.gameObject, headwear.gameObject, clothes.gameObject, body.gameObject };
-		AvatarMenuController c = UI<AvatarMenuController>(menuName, root.transform, 0, 0, 1080, 1920);
+		AvatarMenuController c = UI<AvatarMenuController>(menuName, root.transform);
 		maker.avatarMenuController = c;
 		Transform t = c.transform;
 		c.savePath = save;
@@ -101,15 +100,15 @@ public static partial class Scenes
 		c.menu = UI("Menu", t, -460, 0, 160, 1200);
 		c.parent1 = UI("List1", c.menu.transform, 0, 600, 160, 0).transform;
 		c.showButton = UI("ShowButton", t, -600, 0, 120, 120);
-		c.clearButton = UI<Toggle>("ClearButton", t, 460, 860, 100, 100);
-		c.cancelButton = UI<Toggle>("CancelButton", t, 460, 740, 100, 100);
-		c.randomButton = UI<Toggle>("RandomButton", t, 460, 620, 100, 100);
+		c.clearButton = UI<Toggle>("ClearButton", t);
+		c.cancelButton = UI<Toggle>("CancelButton", t);
+		c.randomButton = UI<Toggle>("RandomButton", t);
 		c.menu2 = Hide(UI("Menu2", t, -280, 0, 200, 1200));
 		c.parent2 = UI("List2", UI("Scroll2", c.menu2.transform, 0, -100, 200, 1000).transform, 0, 0, 200, 0).transform;
 		c.firstLine = Hide(UI("FirstLine", c.menu2.transform, 0, 500, 200, 100));
 		c.adjustBoard = Hide(UI("AdjustBoard", t, 340, -560, 400, 700));
-		c.adjustButton = UI<Toggle>("AdjustTab", c.adjustBoard.transform, -100, 320, 200, 60);
-		c.colorButton = UI<Toggle>("ColorTab", c.adjustBoard.transform, 100, 320, 200, 60);
+		c.adjustButton = UI<Toggle>("AdjustTab", c.adjustBoard.transform);
+		c.colorButton = UI<Toggle>("ColorTab", c.adjustBoard.transform);
 		c.adjustMenu = UI("AdjustMenu", c.adjustBoard.transform);
 		c.colorMenu = Hide(UI("ColorMenu", c.adjustBoard.transform));
 		c.partMenu = UI("PartMenu", c.adjustMenu.transform);
@@ -120,25 +119,22 @@ public static partial class Scenes
 		Transform s = c.sliderMenu.transform, k = c.colorMenu.transform;
 		c.sliderButtonToggle = new Toggle[3];
 		c.sliderButton = new GameObject[5];
-		c.slider = new Slider[3];
+		c.slider = new[] { UI<Slider>("Slider0", s), UI<Slider>("Slider1", s), UI<Slider>("Slider2", k) };
 		c.updownButton = new Toggle[6];
 		c.sliderWord = new Image[5];
 		for (int i = 0; i < 6; i++)
 		{
+			c.updownButton[i] = UI<Toggle>("UpDown" + i, i < 4 ? s : k);
 			if (i < 3)
 			{
 				c.sliderButtonToggle[i] = UI<Toggle>("Area" + i, s);
-				c.sliderButton[i] = UI("On", c.sliderButtonToggle[i].transform);
-				c.slider[i] = UI<Slider>("Slider" + i, i < 2 ? s : k);
 			}
-			c.updownButton[i] = UI<Toggle>((i % 2 == 0 ? "Down" : "Up") + i, i < 4 ? s : k);
 			if (i < 5)
 			{
 				c.sliderWord[i] = UI<Image>("Word" + i, i < 4 ? s : k);
+				c.sliderButton[i] = UI("On" + i, i < 3 ? c.sliderButtonToggle[i].transform : k);
 			}
 		}
-		c.sliderButton[3] = UI("AlphaOn", k);
-		c.sliderButton[4] = UI("ValueOn", k);
 		c.slider[0].onValueChanged.AddListener(v => c.Sliding(0));
 		c.slider[1].onValueChanged.AddListener(v => c.Sliding(1));
 		c.slider[2].onValueChanged.AddListener(v => c.SlidingColor());
@@ -160,17 +156,17 @@ public static partial class Scenes
 		MusicMenuController m = Add<MusicMenuController>("MusicMenu");
 		Transform t = m.transform;
 		m.musicItem = musicRow;
-		m.musicUI = UI("MusicUI", t, 0, -800, 1080, 200);
+		m.musicUI = UI("MusicUI", t);
 		m.title = UI<Text>("Title", m.musicUI.transform);
 		m.originButton = UI("OriginButton", m.musicUI.transform);
 		m.instButton = Hide(UI("InstButton", m.musicUI.transform));
-		m.musicMenu = UI("MusicList", t, 0, 0, 800, 1000);
+		m.musicMenu = UI("MusicList", t);
 		m.parent = UI("Songs", m.musicMenu.transform, 0, 500, 800, 0).transform;
 		m.chooseItem = UI("Chosen", m.parent).transform;
 		UI<Text>("Text", m.chooseItem);
 		m.decideItem = UI("Decided", m.parent).transform;
 		UI<Text>("Text", m.decideItem);
-		m.settingMenu = UI("Settings", t, 0, 800, 1080, 200);
+		m.settingMenu = UI("Settings", t);
 		m.vloumeSlider = UI<Slider>("Volume", m.settingMenu.transform);
 		m.vloumeSlider.value = 1;
 		m.vloumeSlider.onValueChanged.AddListener(v => m.SlidingVolume());

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using NatCamU.Examples;
 using UnityEngine;
 using UnityEngine.UI;
@@ -66,12 +65,12 @@ public static partial class Scenes
 	// J27: the avatar's shadow (Resources/Prefab/model_shadow_01), on once the setting is "1".
 	static void BuildShadow()
 	{
-		Add<ESSetShadowObjAction>("AvatarShadow").ParentObj = GameObject.Find("Avatar");
+		Add<ESSetShadowObjAction>("AvatarShadow").ParentObj = pending.Find(g => g.name == "Avatar");
 	}
 
 	static void RegisterShadowPrefab()
 	{
-		GameObject shadow = EngineHost.CreatePrefab("Prefab/model_shadow_01");
+		GameObject shadow = EngineHost.CreatePrefab("model_shadow_01");
 		shadow.AddComponent<MeshRenderer>();
 		shadow.AddComponent<ESUpdateShadowPosAction>();
 	}

@@ -13,7 +13,7 @@ public static partial class Scenes
 		ESFitUGUIScreenAction fit = canvas.GetComponent<ESFitUGUIScreenAction>();
 		fit.MatchWidthOrHeight = 1f;
 		fit.RectTran = menu.GetComponent<RectTransform>();
-		ESSetFitIPadUIAction pad = Add<ESSetFitIPadUIAction>("BGImage", canvas);
+		ESSetFitIPadUIAction pad = Add<ESSetFitIPadUIAction>("FitBGImage", canvas);
 		pad.gameObject.AddComponent<Image>();
 		pad.BMGImageUI = pad.GetComponent<RectTransform>();
 		Obj("PerformanceReport", canvas, typeof(Text), typeof(PerformanceReport)).GetComponent<PerformanceReport>().path = "PerformanceReport";

@@ -48,7 +48,6 @@ public static partial class Scenes
 		BuildFace();
 		BuildUI();
 		BuildSmall();
-		Activate();
 		BuildAvatarAndMusic();
 		BuildShadow();
 		Activate();
@@ -99,10 +98,26 @@ public static partial class Scenes
 	public static bool Command(string line)
 	{
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length > 0 && w[0] == "quit")
+		{
+			return false;
+		}
+		try
+		{
+			Apply(w, line.Trim());
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e.InnerException ?? e);
+		}
+		EngineHost.Frame();
+		return true;
+	}
+
+	static void Apply(string[] w, string line)
+	{
 		switch (w.Length > 0 ? w[0] : "")
 		{
-			case "quit":
-				return false;
 			case "":
 				break;
 			case "face":
@@ -138,18 +153,16 @@ public static partial class Scenes
 				EngineHost.SetGyro(new Quaternion(q[0], q[1], q[2], q[3]));
 				break;
 			case "click":
-				EngineHost.Click(line.Trim().Substring(5).Trim());
+				EngineHost.Click(line.Substring(5).Trim());
 				break;
 			case "wait":
 				EngineHost.Wait(Floats(w[1])[0]);
 				break;
 			default:
-				string[] m = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+				string[] m = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 				Send(m[0], m.Length > 1 ? m[1] : "", m.Length > 2 ? m[2] : null);
 				break;
 		}
-		EngineHost.Frame();
-		return true;
 	}
 
 	static float[] Floats(string s)
@@ -168,31 +181,24 @@ public static partial class Scenes
 			return;
 		}
 		int n = arg == null ? 0 : 1;
-		try
+		foreach (Component c in go.GetComponents<Component>())
 		{
-			foreach (Component c in go.GetComponents<Component>())
+			foreach (MethodInfo mi in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			{
-				foreach (MethodInfo mi in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				ParameterInfo[] ps = mi.GetParameters();
+				if (mi.Name == method && ps.Length >= n && ps.Skip(n).All(p => p.IsOptional))
 				{
-					ParameterInfo[] ps = mi.GetParameters();
-					if (mi.Name == method && ps.Length >= n && ps.Skip(n).All(p => p.IsOptional))
-					{
-						mi.Invoke(c, ps.Select((p, i) => i < n ? Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture) : p.DefaultValue).ToArray());
-						return;
-					}
-				}
-				PropertyInfo pi = c.GetType().GetProperty(method);
-				if (n == 1 && pi != null && pi.CanWrite)
-				{
-					pi.SetValue(c, Convert.ChangeType(arg, pi.PropertyType, CultureInfo.InvariantCulture));
+					mi.Invoke(c, ps.Select((p, i) => i < n ? Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture) : p.DefaultValue).ToArray());
 					return;
 				}
 			}
-			Debug.LogError("no method " + method + " on " + name);
+			PropertyInfo pi = c.GetType().GetProperty(method);
+			if (n == 1 && pi != null && pi.CanWrite)
+			{
+				pi.SetValue(c, Convert.ChangeType(arg, pi.PropertyType, CultureInfo.InvariantCulture));
+				return;
+			}
 		}
-		catch (Exception e)
-		{
-			Debug.LogError((e.InnerException ?? e).ToString());
-		}
+		Debug.LogError("no method " + method + " on " + name);
 	}
 }

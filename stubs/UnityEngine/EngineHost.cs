@@ -96,6 +96,7 @@ namespace UnityEngine
 			nextScene = null;
 			Time.Reset();
 			Input.Reset();
+			AudioListener.Reset();
 			PlayerPrefs.prefs = null;
 			FrameTime = 1f / 30f;
 			PersistentDataPath = StreamingAssetsPath = null;
@@ -248,9 +249,9 @@ namespace UnityEngine
 				o.name = original.name + "(Clone)";
 				return o;
 			}
-			var map = new Dictionary<Object, Object>();
+			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = CopyTree(src, map);
-			foreach (KeyValuePair<Object, Object> p in map)
+			foreach (KeyValuePair<object, object> p in map.ToArray())
 				if (p.Key is Component c && !(c is Transform))
 					for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
 						foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
@@ -274,10 +275,10 @@ namespace UnityEngine
 			}
 			if (copy.Live)
 				ActiveChanged(copy, false);
-			return map[original];
+			return (Object)map[original];
 		}
 
-		static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
+		static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
 		{
 			GameObject g = new GameObject(src.name);
 			g.isAsset = true;
@@ -301,10 +302,10 @@ namespace UnityEngine
 			return g;
 		}
 
-		static object CopyValue(object v, Dictionary<Object, Object> map)
+		static object CopyValue(object v, Dictionary<object, object> map)
 		{
-			if (v is Object o)
-				return map.GetValueOrDefault(o, o);
+			if (v is Object || v != null && map.ContainsKey(v))
+				return map.GetValueOrDefault(v, v);
 			if (v is Array a && a.Rank == 1)
 			{
 				a = (Array)a.Clone();
@@ -322,7 +323,7 @@ namespace UnityEngine
 			}
 			if (v is null || !Serial.IsSerial(type) || type.IsValueType)
 				return v;
-			object copy = Serial.New(type);
+			object copy = map[v] = Serial.New(type);
 			for (Type t = type; t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 					if (!f.IsDefined(typeof(NonSerializedAttribute)))

@@ -123,9 +123,8 @@ namespace UnityEngine
 		public T GetComponentInParent<T>()
 		{
 			for (Transform t = transform; t != null; t = t.parent)
-				foreach (T c in t.gameObject.Comps<T>(false))
-					if (t.gameObject.activeInHierarchy)
-						return c;
+				if (t.gameObject.activeInHierarchy && t.gameObject.Comps<T>(false).Any())
+					return t.gameObject.GetComponent<T>();
 			return default;
 		}
 
