@@ -3,8 +3,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Each time the cosplay object is enabled: after DelayTime raises OnDelayDisableed, then disables
-/// the object.
+/// Each time the cosplay object is enabled: after DelayTime raises OnDelayDisableed. The object stays
+/// on, so entering the cosplay mode again runs it again.
 /// </summary>
 public class AttachCoNanEffectCosPlayBehaviour : MonoBehaviour
 {
@@ -24,6 +24,5 @@ public class AttachCoNanEffectCosPlayBehaviour : MonoBehaviour
         {
             OnDelayDisableed(gameObject, EventArgs.Empty);
         }
-        gameObject.SetActive(false);
     }
 }

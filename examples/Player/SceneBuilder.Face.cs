@@ -38,7 +38,7 @@ public static partial class Scenes
 		GameObject head = Obj("Head" + id, avatar);
 		SetBlendShapeWeightFilterBehaviour face = Obj("Face" + id, head, typeof(SkinnedMeshRenderer), typeof(SetBlendShapeWeightFilterBehaviour)).GetComponent<SetBlendShapeWeightFilterBehaviour>();
 		face.GetComponent<SkinnedMeshRenderer>().sharedMesh = FaceMesh();
-		face.FilterBlendShapeWeightSet.AddRange(new[] { 0, 1 });
+		face.FilterBlendShapeWeightSet.AddRange(new[] { 0, 1, 20 });
 		Obj("EyeL" + id, head, typeof(MeshRenderer), typeof(SetEyesController)).transform.localPosition = new Vector3(-0.3f, 0.2f, 0);
 		Obj("EyeR" + id, head, typeof(MeshRenderer), typeof(SetEyesController)).transform.localPosition = new Vector3(0.3f, 0.2f, 0);
 		Obj("PupilMesh" + id, Obj("Pupil" + id, head, typeof(PupilController)), typeof(MeshRenderer));

@@ -44,6 +44,8 @@ public static partial class Scenes
 		GetCurrentTimeBehaviour time = Add<GetCurrentTimeBehaviour>("DayNight");
 		time.ObjSet.Add(Obj("Day", time.gameObject));
 		time.ObjSet.Add(Obj("Night", time.gameObject));
+		// Night shows until the clock says day: the behaviour only signals a change from its initial (night) status.
+		time.ObjSet[0].SetActive(false);
 		GameObject debug = Obj("LoadTexturesAssetbundle", null, typeof(SkinnedMeshRenderer), typeof(Animation), typeof(LoadTexturesAssetbundle));
 		debug.GetComponent<SkinnedMeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
 		LoadTexturesAssetbundle load = debug.GetComponent<LoadTexturesAssetbundle>();

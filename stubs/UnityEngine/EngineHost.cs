@@ -27,6 +27,7 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static readonly List<string> clicks = new List<string>();
 		static bool inFrame;
+		internal static bool Drawing;
 		static string nextScene;
 
 		public static void Frame()
@@ -55,8 +56,10 @@ namespace UnityEngine
 				if (c.Running)
 					c.EngineFrame();
 			Phase("LateUpdate");
+			Drawing = true;
 			RenderStep?.Invoke();
 			Resume(true);
+			Drawing = false;
 			Phase("OnGUI");
 			while (Pending.Count > 0)
 			{

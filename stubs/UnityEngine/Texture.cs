@@ -64,6 +64,11 @@ namespace UnityEngine
 
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
+			if (!EngineHost.Drawing)
+			{
+				Debug.LogError("ReadPixels was called to read pixels from system frame buffer, while not inside drawing frame.");
+				return;
+			}
 			pixels = pixels ?? new byte[width * height * 4];
 			for (int y = Math.Max(destY, 0); y < Math.Min(destY + (int)source.height, height); y++)
 			{

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: WWW downloads (file:// URLs and plain paths read the file, http(s) through HttpClient; done at once).
+// Stand-in for the Unity engine: WWW downloads (file:// URLs and plain paths read the file, http(s) through HttpClient; done the next frame).
 using System;
 using System.IO;
 using System.Net.Http;
@@ -10,6 +10,7 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient();
 		readonly string url;
+		readonly int frame = Time.frameCount;
 		AssetBundle bundle;
 
 		public WWW(string url)
@@ -31,8 +32,8 @@ namespace UnityEngine
 			return new WWW(url);
 		}
 
-		public override bool keepWaiting { get { return false; } }
-		public bool isDone { get { return true; } }
+		public override bool keepWaiting { get { return !isDone; } }
+		public bool isDone { get { return Time.frameCount != frame; } }
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; }
 		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
