@@ -12,6 +12,7 @@ public class FPSBehaviour : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        _lastInterval = Time.realtimeSinceStartup;
     }
 
     // Update is called once per frame
@@ -29,7 +30,7 @@ public class FPSBehaviour : MonoBehaviour
             _lastInterval = Time.realtimeSinceStartup;
         }
 
-        if (_fps < LimitPFS)
+        if (_frames == 0 && _fps < LimitPFS)
         {
             _isCheck = true;
         }

@@ -88,7 +88,7 @@ public class SetBlendShapeWeightFilterBehaviour : MonoBehaviour {
             {
                 for (int i = 0; i < blendShapeCount; i++)
                 {
-                    if (IsCanSetBlendShapeWeight(i))
+                    if (IsCanSetBlendShapeWeight(mirrorBlendShape[i]))
                     {
 
                         float expressData = _expressionData.m_data[i];

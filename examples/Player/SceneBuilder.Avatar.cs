@@ -48,6 +48,7 @@ public static partial class Scenes
 		ESSetBGPictureAction bg = Add<ESSetBGPictureAction>("BGPicture");
 		bg.BMGRender = Part<MeshRenderer>("Quad", bg.transform, Mat("bg", "Unlit/Texture"));
 		bg.transform.position = new Vector3(0, 0, 6);
+		pending.Find(g => g.name == "FaceUnityCamera").transform.eulerAngles = new Vector3(8, 0, 0);
 		Add<CameraPathController>("CameraPath").cameraTracks = new[] { Track("hair", 0.45f, 2f, 5), Track("full", -0.1f, -0.8f, 0, true), Track("upper", 0.2f, 1.5f, 0), Track("body", 0f, 0.8f, 0), Track("face", 0.35f, 2.2f, 0), Track("dance", 0f, 0.2f, 5, true) };
 		BuildMusic();
 		AvatarMenuController female = Model("Avatar", "AvatarMenu", "AvatarData.txt", bg);

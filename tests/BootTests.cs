@@ -1,0 +1,57 @@
+using UnityEngine;
+using Xunit;
+
+public class BootTests : PlayerTest
+{
+	// A fresh start of the Player's scenes (statics the scenes set are cleared by the caller first).
+	void Restart(bool authorized = true)
+	{
+		Scenes.Setup(Persistent);
+		EngineHost.CameraAuthorized = authorized;
+		Scenes.Start();
+		Run("wait 1");
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void J1_Boot_LoadsMainOnlyWithCameraPermission(bool authorized)
+	{
+		Restart(authorized);
+		Assert.Equal(authorized, GameObject.Find("CameraController") != null);
+		Assert.Equal(!authorized, GameObject.Find("LoadScene") != null);
+	}
+
+	[Fact]
+	public void J2_ResourcePaths_LocalDefaultsThenNativeServerPath()
+	{
+		ESSetResourcePathBehaviour.CommonResPath = ESSetResourcePathBehaviour.CommonResUIPath = "";
+		Restart();
+		string local = "file://" + Application.streamingAssetsPath;
+		Run("ESSetResourcePath SetCommonPathByNative /sdcard/res/");
+		Assert.Equal(local + "/Android/", ESSetResourcePathBehaviour.CommonResPath);
+		Assert.Equal(local + "/ExpressShow/", ESSetResourcePathBehaviour.CommonResUIPath);
+		Find<ESSetResourcePathBehaviour>("ESSetResourcePath").IsUpdateLoadServer = true;
+		Run("ESSetResourcePath SetCommonPathByNative /sdcard/res/");
+		Assert.Equal("/sdcard/res/model/", ESSetResourcePathBehaviour.CommonResPath);
+		Assert.Equal("/sdcard/res/ui/", ESSetResourcePathBehaviour.CommonResUIPath);
+	}
+
+	[Fact]
+	public void J3_PauseAndResume_FromNative()
+	{
+		UtilHelper.IsCanFUSetRuningModeFlag = false;
+		Restart();
+		Run("Pause PauseUnity", "face 1");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(AudioListener.pause);
+		Assert.Equal(0, FaceunityWorker.fu_IsTracking());
+		Assert.Contains("send(asr.stop", Output.ToString());
+		int starts = Output.ToString().Split("send(asr.start").Length;
+		Run("Pause StartUnity", "face 1");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(AudioListener.pause);
+		Assert.Equal(1, FaceunityWorker.fu_IsTracking());
+		Assert.Equal(starts + 1, Output.ToString().Split("send(asr.start").Length);
+	}
+}

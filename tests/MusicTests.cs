@@ -1,0 +1,107 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class MusicTests : PlayerTest
+{
+	MusicController Music
+	{
+		get { return Find<MusicController>("Music"); }
+	}
+
+	MusicMenuController Menu
+	{
+		get { return Find<MusicMenuController>("MusicMenu"); }
+	}
+
+	string Lyrics()
+	{
+		return string.Join("|", Music.lyricTrans.Select(t => t.GetComponent<Text>().text.Trim()));
+	}
+
+	int StatusCalls()
+	{
+		return Output.ToString().Split("GetLoadingInitStatus()").Length - 1;
+	}
+
+	// The app started again with this MusicData.txt saved.
+	void Restart(string musicData)
+	{
+		File.WriteAllText(Path.Combine(Persistent, "MusicData.txt"), musicData);
+		Scenes.Setup(Persistent);
+		Scenes.Start();
+		Run("wait 1");
+	}
+
+	[Fact]
+	public void J13_MenuStartBuildsSongRowsAndRestoresSavedSong()
+	{
+		MenuItem3Event[] rows = Menu.parent.GetComponentsInChildren<MenuItem3Event>();
+		Assert.Equal(new[] { "Morning 00:01", "Starlight 00:01" }, rows.Select(r => r.text.text + " " + r.time.text));
+		Assert.Equal("", Menu.title.text);
+		Restart("{\"index\":[0],\"lastmusic\":[1,-1,-1,-1,-1],\"music\":1}");
+		Assert.Equal("Starlight", Menu.title.text);
+		Assert.Equal("Starlight", Menu.chooseItem.GetComponentInChildren<Text>().text);
+		Assert.Same(Menu.parent.GetComponentsInChildren<MenuItem3Event>()[1].transform, Menu.chooseItem.parent);
+		Assert.Equal("song_b", Music.audioSource.clip.name);
+		Assert.False(Music.audioSource.isPlaying);
+		Assert.Equal("oh|oh oh|", Lyrics());
+		Assert.Equal(1, Find<CameraPathController>("CameraPath").current);
+	}
+
+	[Fact]
+	public void J14_PickAndDecideSongLoadsPlaysWithLyricsAndDanceThenSaves()
+	{
+		AnimationController dancer = Find<AnimationController>("Avatar");
+		Run("MusicMenu MusicItem4Event 0", "wait 0.4");
+		Assert.True(Music.audioSource.isPlaying);
+		Assert.Equal("song_a", Music.audioSource.clip.name);
+		Assert.Equal("song_a_inst", Music.musics["Morning(inst)"].audioclip.name);
+		Assert.Equal("la la la|la|", Lyrics());
+		Assert.Equal(4f, Music.dances["Morning"].length);
+		Assert.Same(Music.dances["Morning"], dancer.overrideController["dance"]);
+		Assert.True(dancer.animators[0].GetCurrentAnimatorStateInfo(0).IsName("dance"));
+		Assert.Equal(5, Find<CameraPathController>("CameraPath").current);
+		Run("MusicMenu MusicItem4Event 0", "wait 0.1");
+		Assert.Equal("la la|la la la|la", Lyrics());
+		Run("MusicMenu DecideMusic");
+		Assert.Equal("Morning", Menu.title.text);
+		Assert.False(Music.audioSource.isPlaying);
+		Assert.False(Menu.musicMenu.activeSelf);
+		Assert.Equal("{\"index\":[0],\"lastmusic\":[0,-1,-1,-1,-1],\"music\":0}", File.ReadAllText(Path.Combine(Persistent, "MusicData.txt")));
+		Assert.Contains("SetESDataStatisticsData(11, 0, 0, 1, , Morning_divaprojectdecide, , )", Output.ToString());
+	}
+
+	[Fact]
+	public void J15_PlaybackControlsInstrumentalVolumeMenusAndRecording()
+	{
+		Run("MusicMenu MusicItem4Event 0", "wait 0.1", "MusicMenu DecideMusic", "MusicMenu PlayMusic", "wait 0.3", "MusicMenu InstButton true");
+		Assert.Equal("song_a_inst", Music.audioSource.clip.name);
+		Assert.True(Music.audioSource.isPlaying);
+		Assert.InRange(Music.audioSource.time, 0.3f, 0.4f);
+		Assert.True(Menu.instButton.activeSelf && !Menu.originButton.activeSelf);
+		Run("MusicMenu StopMusic", "wait 0.2");
+		Assert.False(Music.audioSource.isPlaying);
+		Assert.InRange(Music.audioSource.time, 0.3f, 0.4f);
+		Run("Volume value 0.5");
+		Assert.Equal(0.5f, Music.audioSource.volume);
+		Run("MusicMenu MuteButton true");
+		Assert.Equal(0f, Music.audioSource.volume);
+		Assert.True(Menu.muteImage.activeSelf && !Menu.soundImage.activeSelf);
+		Run("MusicMenu MuteButton false");
+		Assert.Equal(0.5f, Music.audioSource.volume);
+		Run("MusicMenu ChooseButton");
+		Assert.True(Menu.musicMenu.activeSelf && !Menu.settingMenu.activeSelf);
+		Run("MusicMenu SetButton true");
+		Assert.True(Menu.settingMenu.activeSelf);
+		Run("MusicMenu ShowMusicMenu false", "MusicMenu RecordEvent true", "wait 0.1");
+		Assert.EndsWith("/ExpressShow/Music/song_a_inst.wav", Find<CameraController>("CameraController").musicPath);
+		Assert.True(Music.audioSource.isPlaying && Music.board.gameObject.activeSelf);
+		Assert.False(Menu.musicUI.activeSelf || Menu.settingMenu.activeSelf);
+		Run("MusicMenu RecordEvent false");
+		Assert.False(Music.audioSource.isPlaying || Music.board.gameObject.activeSelf);
+		Assert.True(Menu.musicUI.activeSelf && Menu.settingMenu.activeSelf);
+	}
+}
