@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NatCamU.Core;
 using UnityEngine;
 using Xunit;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -103,5 +104,39 @@ public class MusicTests : PlayerTest
 		Run("MusicMenu RecordEvent false");
 		Assert.False(Music.audioSource.isPlaying || Music.board.gameObject.activeSelf);
 		Assert.True(Menu.musicUI.activeSelf && Menu.settingMenu.activeSelf);
+	}
+
+	[Fact]
+	public void J16_ModelSelectAndDivaModeSwitchModelsAndReportLoadingStatus()
+	{
+		List<ESModelType> loaded = new List<ESModelType>();
+		Find<SelectESModelTypeBehaviour>("SelectModel").LoadingRoleStatusEvent += (s, e) => loaded.Add(e.Arg0);
+		CameraPathController path = Find<CameraPathController>("CameraPath");
+		Assert.Equal(0, StatusCalls());
+		Run("wait 1.5", "Avatar Switch 1");
+		Assert.Equal(1, StatusCalls());
+		Assert.True(Find<AvatarMenuController>("AvatarMenu").adjustBoard.activeSelf);
+		Run("SelectModel SelectModelAction 1", "wait 2");
+		Assert.Null(GameObject.Find("Avatar"));
+		AvatarMenuController male = Find<AvatarMenuController>("AvatarMaleMenu");
+		Assert.True(male.menu.activeSelf);
+		Assert.Equal(new[] { ESModelType.Male }, loaded);
+		Assert.Equal(3, StatusCalls());
+		Run("SelectModel SelectModelByDivaAction 1", "wait 1.5");
+		Assert.False(male.gameObject.activeSelf);
+		Assert.True(Menu.musicMenu.activeSelf);
+		Assert.Equal(5, path.current);
+		Assert.Equal(4, StatusCalls());
+		Run("MusicMenu MusicItem4Event 1", "wait 0.5");
+		Assert.True(Music.audioSource.isPlaying);
+		Assert.True(Find<AnimationController>("AvatarMale").animators[0].GetCurrentAnimatorStateInfo(0).IsName("dance"));
+		Run("SelectModel ExitModelByDivaAction 0");
+		Assert.False(Music.audioSource.isPlaying);
+		Assert.Equal(-1, path.current);
+		Run("SelectModel SelectModelAction 0", "wait 2");
+		Assert.Null(GameObject.Find("AvatarMale"));
+		AvatarMenuController female = Find<AvatarMenuController>("AvatarMenu");
+		Assert.True(female.menu.activeSelf && !female.adjustBoard.activeSelf);
+		Assert.Equal(5, StatusCalls());
 	}
 }
