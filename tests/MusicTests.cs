@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -138,5 +139,99 @@ public class MusicTests : PlayerTest
 		AvatarMenuController female = Find<AvatarMenuController>("AvatarMenu");
 		Assert.True(female.menu.activeSelf && !female.adjustBoard.activeSelf);
 		Assert.Equal(5, StatusCalls());
+	}
+
+	[Theory]
+	[InlineData("[ti:Song]\n[ar:Me]\n[00:01.50]a\n[01:05:50]b\n", "Song", "Me", "1.5 a|65.5 b")]
+	[InlineData("intro\n[00:02.00][00:03.00]c\n[00:04]d", "", "", "2 |3 c|4 d")]
+	[InlineData("[title:T][artist:A]", "T", "A", "0 |0 ")]
+	[InlineData(null, "", "", "0 |0 ")]
+	public void LrcTagsGiveTitleArtistAndTimedLinesPaddedToTwo(string lrc, string title, string artist, string lines)
+	{
+		MusicController.Music music = new MusicController.Music(null, lrc);
+		Assert.Equal(title + "/" + artist, music.title + "/" + music.artist);
+		Assert.Equal(lines, string.Join("|", music.lyrics.Select(l => l.time.ToString(CultureInfo.InvariantCulture) + " " + l.word.Trim())));
+	}
+
+	[Theory]
+	[InlineData(0.5f, 0)]
+	[InlineData(2f, 0)]
+	[InlineData(2.01f, 1)]
+	[InlineData(9f, 2)]
+	public void CurrentLyricIsTheLastStartedBeforeTheTime(float time, int index)
+	{
+		Assert.Equal(index, new MusicController.Music(null, "[00:01]a[00:02]b[00:03]c").GetCurrentLyric(time));
+	}
+
+	// Slots top to bottom: the line sung now, then the next two; blanks fill in after the last line, and a jump
+	// (InstButton keeps the time over a restart) catches up.
+	[Theory]
+	[InlineData(0.7f, false, "la||")]
+	[InlineData(0.6f, true, "la||")]
+	public void LyricsScrollWithAudioTime(float time, bool inst, string lines)
+	{
+		Run("MusicMenu MusicItem4Event 0", "wait " + time.ToString(CultureInfo.InvariantCulture));
+		if (inst)
+		{
+			Run("MusicMenu InstButton true", "wait 0.1");
+		}
+		Assert.Equal(lines, Lyrics());
+	}
+
+	[Fact]
+	public void LyricWiderThanBoardSlidesLeftOverItsInterval()
+	{
+		Run("MusicMenu MusicItem4Event 0", "wait 0.1");
+		Music.musics["Long"] = new MusicController.Music(Music.audioSource.clip, "[00:00.00]" + new string('x', 150) + "[00:00.60]b");
+		Run("Music stanbyMusic Long", "MusicMenu PlayMusic");
+		RectTransform top = Music.lyricTrans[0];
+		float overflow = (top.sizeDelta.x - Music.board.sizeDelta.x) / 2f;
+		Assert.True(overflow > 0f);
+		Assert.InRange(top.anchoredPosition.x, overflow * 0.8f, overflow);
+		Run("wait 0.3");
+		Assert.InRange(top.anchoredPosition.x, -overflow * 0.3f, -overflow * 0.05f);
+	}
+
+	[Fact]
+	public void LoadingStatusGoesToNativeOnlyForAModelWhoseLoadingEventCame()
+	{
+		SelectESModelTypeBehaviour select = new GameObject("Select2").AddComponent<SelectESModelTypeBehaviour>();
+		select.ModelObjSet = new List<GameObject> { new GameObject("F"), new GameObject("M") };
+		Run("wait 2");
+		int before = StatusCalls();
+		select.SelectModelAction(1);
+		Run("wait 2");
+		Assert.Equal(before, StatusCalls());
+		select.AddLoadingRoleStatusEventListener(ESModelType.Male);
+		Run("wait 1.4");
+		Assert.Equal(before, StatusCalls());
+		Run("wait 0.2");
+		Assert.Equal(before + 1, StatusCalls());
+		select.SelectModelAction(1);
+		Run("wait 2");
+		Assert.Equal(before + 2, StatusCalls());
+		select.SelectModelAction(0);
+		Run("wait 2");
+		Assert.Equal(before + 2, StatusCalls());
+	}
+
+	[Theory]
+	[InlineData("{\"index\":[0],\"lastmusic\":[1,-1,-1],\"music\":1}", true)]
+	[InlineData("{\"index\":[],\"lastmusic\":[1,-1,-1,-1,-1],\"music\":1}", true)]
+	[InlineData("not json", false)]
+	public void MusicDataOfOtherSizesOrBadFallsBackToDefaults(string saved, bool rewritten)
+	{
+		Restart(saved);
+		Assert.Equal("", Menu.title.text);
+		Assert.Equal(rewritten ? "{\"index\":[0],\"lastmusic\":[-1,-1,-1,-1,-1],\"music\":-1}" : saved, File.ReadAllText(Path.Combine(Persistent, "MusicData.txt")));
+	}
+
+	[Fact]
+	public void DecidedSongMovesToFrontOfRecentList()
+	{
+		Run("MusicMenu MusicItem4Event 0", "wait 0.2", "MusicMenu DecideMusic", "MusicMenu MusicItem4Event 1", "wait 0.2", "MusicMenu DecideMusic");
+		Assert.Equal("{\"index\":[0],\"lastmusic\":[1,0,-1,-1,-1],\"music\":1}", File.ReadAllText(Path.Combine(Persistent, "MusicData.txt")));
+		Run("MusicMenu MusicItem4Event 0", "wait 0.2", "MusicMenu DecideMusic");
+		Assert.Equal("{\"index\":[0],\"lastmusic\":[0,1,-1,-1,-1],\"music\":0}", File.ReadAllText(Path.Combine(Persistent, "MusicData.txt")));
 	}
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
 {
 	public static class JsonUtility
 	{
-		static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new Resolver() };
+		static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new Resolver(), ObjectCreationHandling = ObjectCreationHandling.Replace };
 
 		public static string ToJson(object obj) { return obj == null ? "" : JsonConvert.SerializeObject(obj, settings); }
 		public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, settings); }
