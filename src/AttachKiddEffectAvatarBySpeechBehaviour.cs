@@ -60,7 +60,8 @@ public class AttachKiddEffectAvatarBySpeechBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Disabling stops a check in progress, so the next result is checked again.
+    /// Deactivating the object stops a running show's coroutine; clearing the flag lets the next
+    /// result be checked.
     /// </summary>
     private void OnDisable()
     {

@@ -2,21 +2,13 @@ using UnityEngine;
 
 public static class Debuger
 {
-    public static bool EnableLog = true;
-
     public static void Log(object message)
     {
-        if (EnableLog)
-        {
-            Debug.Log(message);
-        }
+        Debug.Log(message);
     }
 
     public static void LogError(object message)
     {
-        if (EnableLog)
-        {
-            Debug.LogError(message);
-        }
+        Debug.LogError(message);
     }
 }

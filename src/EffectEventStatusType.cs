@@ -1,5 +1,3 @@
 public enum EffectEventStatusType
 {
-    Start,
-    End
 }

@@ -3,14 +3,11 @@ using UnityEngine;
 [RequireComponent(typeof(AudioSource))]
 public class PlaySoundBehaviour : MonoBehaviour
 {
-    public AudioSource AudioSource;
+    private AudioSource _audioSource;
 
     void Awake()
     {
-        if (AudioSource == null)
-        {
-            AudioSource = GetComponent<AudioSource>();
-        }
+        _audioSource = GetComponent<AudioSource>();
     }
 
     /// <summary>
@@ -18,14 +15,14 @@ public class PlaySoundBehaviour : MonoBehaviour
     /// </summary>
     public void PlaySong()
     {
-        if (!AudioSource.isPlaying)
+        if (!_audioSource.isPlaying)
         {
-            AudioSource.Play();
+            _audioSource.Play();
         }
     }
 
     public void PauseSong()
     {
-        AudioSource.Pause();
+        _audioSource.Pause();
     }
 }

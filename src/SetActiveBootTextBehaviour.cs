@@ -2,11 +2,11 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows the boot hint text only while no check is busy and nothing is recording.
+/// Shows the boot hint text on this object only while no check is busy and nothing is recording.
 /// </summary>
 public class SetActiveBootTextBehaviour : MonoBehaviour
 {
-    public Text BootText;
+    private Text _bootText;
 
     public bool IsBusyShowTextFlag;
 
@@ -14,14 +14,11 @@ public class SetActiveBootTextBehaviour : MonoBehaviour
 
     void Start()
     {
-        if (BootText == null)
-        {
-            BootText = GetComponent<Text>();
-        }
+        _bootText = GetComponent<Text>();
     }
 
     void Update()
     {
-        BootText.enabled = !IsBusyShowTextFlag && !IsRecording;
+        _bootText.enabled = !IsBusyShowTextFlag && !IsRecording;
     }
 }

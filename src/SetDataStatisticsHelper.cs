@@ -1,6 +1,6 @@
 /// <summary>
-/// Sends statistics records to the native app. One instance serves the current model;
-/// ClearInstances drops it so the next GetInStance starts a fresh one.
+/// Sends statistics records to the native app. ClearInstances drops the shared instance so the
+/// next GetInStance makes a fresh one.
 /// </summary>
 public class SetDataStatisticsHelper
 {

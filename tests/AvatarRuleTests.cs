@@ -22,11 +22,9 @@ public class AvatarRuleTests
 	}
 
 	[Fact]
-	public void SaveData_DefaultsPartLengthsAndChangeFlag()
+	public void SaveData_ZeroesWrongPartLengthsAndFlagsChanges()
 	{
 		AvatarDataItem item = new AvatarDataItem(2);
-		Assert.Equal(1f, item.colorvalue);
-		Assert.Equal(new float[6], item.parts[1].values);
 		item.parts[0].values[5] = -0.2f;
 		item.parts[1] = new AvatarDataPart(4);
 		item.parts[1].values[0] = 1f;

@@ -15,11 +15,6 @@ public class AvatarTests : PlayerTest
 		return JsonUtility.FromJson<AvatarDataSets>(File.ReadAllText(SavePath)).sets[0].items;
 	}
 
-	static void Near(Vector3 expected, Vector3 actual)
-	{
-		Assert.True((expected - actual).magnitude < 0.001f, expected + " != " + actual);
-	}
-
 	static bool State(Animator animator, string name)
 	{
 		return animator.GetCurrentAnimatorStateInfo(0).IsName(name);
@@ -32,9 +27,7 @@ public class AvatarTests : PlayerTest
 		Assert.False(File.Exists(SavePath));
 		// Long hair (its mutex clears the cap), the cap, an out-of-range clothes entry, face parts of a wrong length.
 		File.WriteAllText(SavePath, "{\"sets\":[{\"items\":[{\"index\":2},{\"index\":1},{\"index\":9},{\"parts\":[{},{}]},{},{}]}]}");
-		Scenes.Setup(Persistent);
-		Scenes.Start();
-		Run("wait 1");
+		Restart();
 		Assert.Equal("hair_long(Clone)", Maker.equips[1].name);
 		Assert.False(Maker.equips[2].activeSelf);
 		AvatarDataItem[] saved = Saved();
@@ -147,16 +140,20 @@ public class AvatarTests : PlayerTest
 	}
 
 	[Fact]
-	public void J10_HideMenuThenPinchZoomsToTheFaceTrack()
+	public void J10_HideMenuThenPinchZoomsToTheFaceOrFullTrack()
 	{
-		CameraTrack face = Find<CameraPathController>("CameraPath").cameraTracks[4];
+		CameraTrack[] tracks = Find<CameraPathController>("CameraPath").cameraTracks;
 		Transform menu = Menu.menu.transform;
 		float x = menu.position.x;
 		Run("AvatarMenu HideMenu true", "wait 1");
 		Assert.True(menu.position.x < x);
 		Run("touch 100,800 200,800", "touch 0,800 1100,800", "release");
-		Near(face.position, Cam.position);
-		Near(face.rotation, Cam.rotation.eulerAngles);
+		Near(tracks[4].position, Cam.position);
+		Near(tracks[4].rotation, Cam.rotation.eulerAngles);
+		// That short pinch also counted as a tap closing the music menu, whose camera track plays first.
+		Run("wait 1", "touch 0,800 2100,800", "touch 0,800 100,800", "release");
+		Near(tracks[1].position, Cam.position);
+		Near(tracks[1].rotation, Cam.rotation.eulerAngles);
 		Run("AvatarMenu HideMenu false", "wait 2");
 		Assert.Equal(x, menu.position.x, 3);
 		Near(Vector3.zero, Cam.position);
@@ -178,9 +175,7 @@ public class AvatarTests : PlayerTest
 		Run("BGPicture UpdateBMGResourceByResult x", "wait 0.2");
 		Assert.Equal(4, quad.material.mainTexture.width);
 		Assert.Equal(4, custom.UploadImageBMG.sprite.texture.width);
-		Scenes.Setup(Persistent);
-		Scenes.Start();
-		Run("wait 1");
+		Restart();
 		Assert.Equal(4, GameObject.Find("Quad").GetComponent<Renderer>().material.mainTexture.width);
 		custom = Find<CustomizeBG>("CustomBG");
 		Run("AvatarMenu MenuItem1Event 5", "AvatarMenu MenuItem2Event 0");

@@ -18,15 +18,6 @@ public class BehaviourTests : PlayerTest
 		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 	}
 
-	// A fresh world on a device with this screen size.
-	void Device(int width, int height)
-	{
-		Scenes.Setup(Persistent);
-		EngineHost.SetScreen(width, height);
-		Scenes.Start();
-		Run("wait 1");
-	}
-
 	[Fact]
 	public void J33_GyroTurnsViewMonkeyEffectHoldsItUntilCleared()
 	{
@@ -78,10 +69,10 @@ public class BehaviourTests : PlayerTest
 		Assert.InRange((At("Orbit").position - start).magnitude, 0.52f, 0.55f);
 		Assert.InRange(Find<MeshRenderer>("CircuitTextureScroll").material.mainTextureOffset.y, -0.99f, -0.01f);
 		Assert.True(Find<Animator>("MainMenu").GetBool("Open"));
-		Device(1536, 2048);
+		Restart(() => EngineHost.SetScreen(1536, 2048));
 		Assert.Equal("(0.9, 1.0, 1.5)", At("CameraView").localScale.ToString());
 		Assert.Equal("(270.0, 360.0)", Find<RectTransform>("FitBGImage").sizeDelta.ToString());
-		Device(1080, 2400);
+		Restart(() => EngineHost.SetScreen(1080, 2400));
 		Assert.Equal(1f, Find<CanvasScaler>("Canvas").matchWidthOrHeight);
 		Assert.Equal(-20f, At("MainMenu").localPosition.y);
 		Assert.True(At("PreviewWindowView").position.x < 0f);

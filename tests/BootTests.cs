@@ -3,21 +3,12 @@ using Xunit;
 
 public class BootTests : PlayerTest
 {
-	// A fresh start of the Player's scenes (statics the scenes set are cleared by the caller first).
-	void Restart(bool authorized = true)
-	{
-		Scenes.Setup(Persistent);
-		EngineHost.CameraAuthorized = authorized;
-		Scenes.Start();
-		Run("wait 1");
-	}
-
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
 	public void J1_Boot_LoadsMainOnlyWithCameraPermission(bool authorized)
 	{
-		Restart(authorized);
+		Restart(() => EngineHost.CameraAuthorized = authorized);
 		Assert.Equal(authorized, GameObject.Find("CameraController") != null);
 		Assert.Equal(!authorized, GameObject.Find("LoadScene") != null);
 	}
@@ -47,11 +38,11 @@ public class BootTests : PlayerTest
 		Assert.True(AudioListener.pause);
 		Assert.Equal(0, FaceunityWorker.fu_IsTracking());
 		Assert.Contains("send(asr.stop", Output.ToString());
-		int starts = Output.ToString().Split("send(asr.start").Length;
+		int starts = Count("send(asr.start");
 		Run("Pause StartUnity", "face 1");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(AudioListener.pause);
 		Assert.Equal(1, FaceunityWorker.fu_IsTracking());
-		Assert.Equal(starts + 1, Output.ToString().Split("send(asr.start").Length);
+		Assert.Equal(starts + 1, Count("send(asr.start"));
 	}
 }

@@ -7,11 +7,6 @@ using Xunit;
 
 public class CameraTests : PlayerTest
 {
-	int Count(string text)
-	{
-		return Output.ToString().Split(text).Length - 1;
-	}
-
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -157,10 +152,8 @@ public class CameraTests : PlayerTest
 	public void J22_PreviewWindow_ChoiceRestoredAtStart_NoPermissionHint()
 	{
 		Run("PreviewWindowToggle isOn false");
-		Scenes.Setup(Persistent);
-		Scenes.Start();
-		Run("wait 1");
-		Assert.False(GameObject.Find("ESSetPreviewWindow").GetComponent<ESSetPreviewWindowBehaviour>().PreviewWindowObj.activeSelf);
+		Restart();
+		Assert.False(Find<ESSetPreviewWindowBehaviour>("ESSetPreviewWindow").PreviewWindowObj.activeSelf);
 		Assert.Equal(1, Count("SetESDataStatisticsData(9, 0, 0, 0, , previewwindowappstartup, , )"));
 		EngineHost.CameraAuthorized = false;
 		Run("wait 0.1");

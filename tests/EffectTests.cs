@@ -46,9 +46,7 @@ public class EffectTests : PlayerTest
 		Assert.False(Find<Bloom>("CameraController").enabled);
 		File.WriteAllText(file, saved);
 		Output.GetStringBuilder().Clear();
-		Scenes.Setup(Persistent);
-		Scenes.Start();
-		Run("wait 1");
+		Restart();
 		Assert.Equal(applied, Output.ToString().Contains("GetSettingInfoStatus(2, 5)"));
 		Assert.Equal(applied, Shadow() != null);
 		Assert.Equal(applied, Find<CameraController>("CameraController").IsChangePitch);

@@ -9,11 +9,6 @@ public class FaceTests : PlayerTest
 		return GameObject.Find("FaceAvatars").transform.Find("FaceAvatar" + id);
 	}
 
-	static void Near(Vector3 expected, Vector3 actual)
-	{
-		Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
-	}
-
 	static void Near(Quaternion expected, Quaternion actual)
 	{
 		Assert.True(Mathf.Abs(expected.x * actual.x + expected.y * actual.y + expected.z * actual.z + expected.w * actual.w) > 0.9999f, expected + " != " + actual);

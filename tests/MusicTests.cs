@@ -23,18 +23,21 @@ public class MusicTests : PlayerTest
 		return string.Join("|", Music.lyricTrans.Select(t => t.GetComponent<Text>().text.Trim()));
 	}
 
+	string DataFile
+	{
+		get { return Path.Combine(Persistent, "MusicData.txt"); }
+	}
+
 	int StatusCalls()
 	{
-		return Output.ToString().Split("GetLoadingInitStatus()").Length - 1;
+		return Count("GetLoadingInitStatus()");
 	}
 
 	// The app started again with this MusicData.txt saved.
 	void Restart(string musicData)
 	{
-		File.WriteAllText(Path.Combine(Persistent, "MusicData.txt"), musicData);
-		Scenes.Setup(Persistent);
-		Scenes.Start();
-		Run("wait 1");
+		File.WriteAllText(DataFile, musicData);
+		Restart();
 	}
 
 	[Fact]
@@ -72,7 +75,7 @@ public class MusicTests : PlayerTest
 		Assert.Equal("Morning", Menu.title.text);
 		Assert.False(Music.audioSource.isPlaying);
 		Assert.False(Menu.musicMenu.activeSelf);
-		Assert.Equal("{\"index\":[0],\"lastmusic\":[0,-1,-1,-1,-1],\"music\":0}", File.ReadAllText(Path.Combine(Persistent, "MusicData.txt")));
+		Assert.Equal("{\"index\":[0],\"lastmusic\":[0,-1,-1,-1,-1],\"music\":0}", File.ReadAllText(DataFile));
 		Assert.Contains("SetESDataStatisticsData(11, 0, 0, 1, , Morning_divaprojectdecide, , )", Output.ToString());
 	}
 
@@ -223,15 +226,15 @@ public class MusicTests : PlayerTest
 	{
 		Restart(saved);
 		Assert.Equal("", Menu.title.text);
-		Assert.Equal(rewritten ? "{\"index\":[0],\"lastmusic\":[-1,-1,-1,-1,-1],\"music\":-1}" : saved, File.ReadAllText(Path.Combine(Persistent, "MusicData.txt")));
+		Assert.Equal(rewritten ? "{\"index\":[0],\"lastmusic\":[-1,-1,-1,-1,-1],\"music\":-1}" : saved, File.ReadAllText(DataFile));
 	}
 
 	[Fact]
 	public void DecidedSongMovesToFrontOfRecentList()
 	{
 		Run("MusicMenu MusicItem4Event 0", "wait 0.2", "MusicMenu DecideMusic", "MusicMenu MusicItem4Event 1", "wait 0.2", "MusicMenu DecideMusic");
-		Assert.Equal("{\"index\":[0],\"lastmusic\":[1,0,-1,-1,-1],\"music\":1}", File.ReadAllText(Path.Combine(Persistent, "MusicData.txt")));
+		Assert.Equal("{\"index\":[0],\"lastmusic\":[1,0,-1,-1,-1],\"music\":1}", File.ReadAllText(DataFile));
 		Run("MusicMenu MusicItem4Event 0", "wait 0.2", "MusicMenu DecideMusic");
-		Assert.Equal("{\"index\":[0],\"lastmusic\":[0,1,-1,-1,-1],\"music\":0}", File.ReadAllText(Path.Combine(Persistent, "MusicData.txt")));
+		Assert.Equal("{\"index\":[0],\"lastmusic\":[0,1,-1,-1,-1],\"music\":0}", File.ReadAllText(DataFile));
 	}
 }

@@ -16,7 +16,14 @@ public abstract class PlayerTest : IDisposable
 	protected PlayerTest()
 	{
 		Console.SetOut(Output);
+		Restart();
+	}
+
+	// Starts the app (again) on the same persistent folder; before sets host state on the fresh world first.
+	protected void Restart(Action before = null)
+	{
 		Scenes.Setup(Persistent);
+		before?.Invoke();
 		Scenes.Start();
 		Run("wait 1");
 	}
@@ -32,6 +39,16 @@ public abstract class PlayerTest : IDisposable
 	protected T Find<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	protected int Count(string text)
+	{
+		return Output.ToString().Split(text).Length - 1;
+	}
+
+	protected static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
 	}
 
 	public void Dispose()

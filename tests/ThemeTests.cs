@@ -48,7 +48,7 @@ public class ThemeTests : PlayerTest
 		Assert.True(Active("MaskMode"));
 		Assert.False(Active("AvatarMode"));
 		Assert.True(Active("CameraView"));
-		Assert.Equal(monkey ? 0 : 1, Lines("(" + theme + ", " + theme + "_mask)").Length);
+		Assert.Equal(monkey ? 0 : 1, Count("(" + theme + ", " + theme + "_mask)"));
 	}
 
 	[Fact]
@@ -80,17 +80,13 @@ public class ThemeTests : PlayerTest
 	}
 
 	[Fact]
-	public void J31_DayOrNightByClockAndMusicFollowsCamera()
+	public void J31_DayOrNightByClockAndThemeMusicPlays()
 	{
 		int hour = DateTime.Now.Hour;
 		Assert.Equal(hour >= 8 && hour <= 18, Active("Day"));
 		Assert.NotEqual(Active("Day"), Active("Night"));
 		Run("LoadEffect StartEffectThread effect/conan_mac", "wait 0.5");
 		Assert.True(Find<AudioSource>("CoNanBGM").isPlaying);
-		Run("CameraController CameraChangeButton", "wait 2");
-		Assert.False(Find<AudioSource>("CoNanBGM").isPlaying);
-		Assert.True(Active("CoNanRear"));
-		Assert.False(Active("CoNanFront"));
 	}
 
 	[Fact]

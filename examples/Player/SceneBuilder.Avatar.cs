@@ -71,11 +71,7 @@ public static partial class Scenes
 		Transform head = Skeleton(body, skinMat).Find("Bip001 Head");
 		Transform face = Node("face_default", head, 0, 0.1f, 0);
 		SkinnedMeshRenderer skin = Part<SkinnedMeshRenderer>("Head", face, skinMat);
-		skin.sharedMesh = new Mesh();
-		for (int i = 0; i < 46; i++)
-		{
-			skin.sharedMesh.AddBlendShapeFrame("shape" + i, 100f, null, null, null);
-		}
+		skin.sharedMesh = FaceMesh();
 		skin.gameObject.AddComponent<SetBlendShapeWeightFilterBehaviour>();
 		Material eye = Mat("eye", "Standard");
 		Part<MeshRenderer>("pupil_L", Node("eye_L", face, -0.03f, 0.02f, 0.08f), eye).gameObject.AddComponent<PupilController>();

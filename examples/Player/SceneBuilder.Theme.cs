@@ -7,7 +7,6 @@ public static partial class Scenes
 	// J28-J31: the theme effects the effect bundles (StreamingAssets/Android/effect/*) name.
 	static void RegisterThemePrefabs()
 	{
-		RegisterShadowPrefab();
 		GameObject conan = Theme("conan_mac");
 		CoNanStartAnimationBehaviour intro = conan.AddComponent<CoNanStartAnimationBehaviour>();
 		intro.AnimObj = Obj("CoNanIntro", conan, typeof(Animator));
@@ -37,7 +36,6 @@ public static partial class Scenes
 		ktotal.GameObj.Add(Obj("KiddRear", kidd, typeof(MACRearCameraManager)));
 		Obj("KiddAvatar", kfront.ObjSet[0], typeof(KiddEventController), typeof(BundleAvatarRotateByVerticalScreenBehaviour));
 		Obj("KiddMask", kfront.ObjSet[1], typeof(GetMutilPeopleFaceIdBehaviour), typeof(BundleAvatarRotateBehaviour));
-		Obj("KiddCosPlay", kfront.ObjSet[2], typeof(SpriteRenderer));
 		AttachKiddEffectAvatarBySpeechBehaviour speech = Add<AttachKiddEffectAvatarBySpeechBehaviour>("KiddSpeech", kfront.gameObject);
 		foreach (string[] hero in new[] { new[] { "基德", "KiddHero" }, new[] { "柯南", "CoNanHero" } })
 		{
@@ -64,7 +62,6 @@ public static partial class Scenes
 		Modes(mfront, mfront.ObjSet, mfront.TogglesSet);
 		Obj("MonkeyAvatar", mfront.ObjSet[0], typeof(GetMutilPeopleFaceIdBehaviour), typeof(BundleAvatarUpdateScaleBehaviour));
 		Mask("MonkeyMask", mfront.ObjSet[1]);
-		Obj("MonkeyCosPlay", mfront.ObjSet[2], typeof(SpriteRenderer));
 	}
 
 	// An effect's root: MarkBehaviour lets LoadEffectBehaviour clear it when the next effect comes.

@@ -26,6 +26,7 @@ public static partial class Scenes
 		EngineHost.SetScreen(1080, 1920);
 		RegisterAvatarPrefabs();
 		RegisterThemePrefabs();
+		RegisterShadowPrefab();
 		EngineHost.RegisterScene("Boot", BuildBoot);
 		EngineHost.RegisterScene("Main", BuildMain);
 	}

@@ -9,15 +9,24 @@ namespace DG.Tweening
 
 	public enum Ease { Unset, OutQuad }
 
-	public abstract class Tween
+	public class Tweener
 	{
 		public TweenCallback onComplete;
-		internal UnityEngine.Object target;
-		internal float duration, elapsed;
+		readonly UnityEngine.Object target;
+		readonly float duration;
+		readonly Func<Action<float>> start;
+		float elapsed;
 		internal bool unscaled;
 		internal string ease = "easeOutQuad";
-		internal Func<Action<float>> start;
 		Action<float> apply;
+
+		internal Tweener(UnityEngine.Object target, float duration, Func<Action<float>> start)
+		{
+			this.target = target;
+			this.duration = duration;
+			this.start = start;
+			DOTweenRunner.Add(this);
+		}
 
 		// Advances one frame; true when the tween is over (finished or its target destroyed).
 		internal bool Step()
@@ -37,23 +46,12 @@ namespace DG.Tweening
 		}
 	}
 
-	public class Tweener : Tween
-	{
-		internal Tweener(UnityEngine.Object target, float duration, Func<Action<float>> start)
-		{
-			this.target = target;
-			this.duration = duration;
-			this.start = start;
-			DOTweenRunner.Add(this);
-		}
-	}
-
 	class DOTweenRunner : MonoBehaviour
 	{
 		static DOTweenRunner runner;
-		readonly List<Tween> tweens = new List<Tween>();
+		readonly List<Tweener> tweens = new List<Tweener>();
 
-		internal static void Add(Tween tween)
+		internal static void Add(Tweener tween)
 		{
 			if (runner == null)
 			{
@@ -66,7 +64,7 @@ namespace DG.Tweening
 
 		void Update()
 		{
-			foreach (Tween tween in tweens.ToArray())
+			foreach (Tweener tween in tweens.ToArray())
 				if (tween.Step())
 					tweens.Remove(tween);
 		}
@@ -106,14 +104,14 @@ namespace DG.Tweening
 			});
 		}
 
-		public static T SetEase<T>(this T tween, Ease ease) where T : Tween
+		public static Tweener SetEase(this Tweener tween, Ease ease)
 		{
 			tween.ease = "ease" + (ease == Ease.Unset ? Ease.OutQuad : ease);
 			return tween;
 		}
 
 		// true: the tween runs on unscaled time, so a zero timeScale does not stop it.
-		public static T SetUpdate<T>(this T tween, bool isIndependentUpdate) where T : Tween
+		public static Tweener SetUpdate(this Tweener tween, bool isIndependentUpdate)
 		{
 			tween.unscaled = isIndependentUpdate;
 			return tween;

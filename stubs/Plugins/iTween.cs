@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint, easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo, easeInCirc, easeOutCirc, easeInOutCirc, linear }
+	public enum EaseType { easeInOutExpo }
 
 	string kind, ease;
 	Hashtable args;
@@ -78,7 +78,7 @@ public class iTween : MonoBehaviour
 			to = position;
 		}
 		if (args.Contains("speed"))
-			time = (from is float ? Math.Abs((float)to - (float)from) : ((Vector3)to - (Vector3)from).magnitude) / Convert.ToSingle(args["speed"]);
+			time = ((Vector3)to - (Vector3)from).magnitude / Convert.ToSingle(args["speed"]);
 	}
 
 	void Update()
@@ -105,8 +105,6 @@ public class iTween : MonoBehaviour
 
 	static object Lerp(object a, object b, float e)
 	{
-		if (a is float)
-			return (float)a + ((float)b - (float)a) * e;
 		if (a is Color)
 		{
 			Color x = (Color)a, y = (Color)b;
@@ -116,7 +114,7 @@ public class iTween : MonoBehaviour
 	}
 }
 
-// Ease curves by iTween's names (easeIn/easeOut/easeInOut + family, or linear); DOTween maps its eases onto them.
+// Ease curves by iTween's names (easeIn/easeOut/easeInOut + Quad or Expo, or linear); DOTween maps its eases onto them.
 static class Easing
 {
 	internal static float Ease(string name, float t)
@@ -130,15 +128,8 @@ static class Easing
 
 	static float In(string family, float t)
 	{
-		switch (family)
-		{
-			case "Quad": return t * t;
-			case "Cubic": return t * t * t;
-			case "Quart": return t * t * t * t;
-			case "Quint": return t * t * t * t * t;
-			case "Sine": return 1f - MathF.Cos(t * MathF.PI / 2f);
-			case "Expo": return t == 0f ? 0f : MathF.Pow(2f, 10f * (t - 1f));
-			default: return 1f - MathF.Sqrt(1f - t * t);
-		}
+		if (family == "Quad")
+			return t * t;
+		return t == 0f ? 0f : MathF.Pow(2f, 10f * (t - 1f));
 	}
 }

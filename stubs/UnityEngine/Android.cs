@@ -10,14 +10,13 @@ namespace UnityEngine
 	{
 		readonly string owner;
 
-		public AndroidJavaObject(string className, params object[] args)
+		public AndroidJavaObject(string className)
 		{
 			owner = className;
 		}
 
 		internal static T Report<T>(string owner, string member, object[] args, string result)
 		{
-			args = args ?? new object[] { null };
 			Console.WriteLine("android: " + owner + "." + member + "(" + string.Join(", ", Array.ConvertAll(args, Format)) + ")");
 			foreach (object arg in args)
 			{

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
+	public enum AnimatorCullingMode { AlwaysAnimate = 0 }
 
 	public sealed class AnimationClip : Object
 	{
@@ -118,7 +118,7 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
-			return state == null ? new AnimatorStateInfo() : new AnimatorStateInfo { state = state, normalizedTime = time };
+			return new AnimatorStateInfo { state = state, normalizedTime = time };
 		}
 
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)

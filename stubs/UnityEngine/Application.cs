@@ -49,14 +49,12 @@ namespace UnityEngine
 
 	public enum UserAuthorization
 	{
-		WebCam = 1,
-		Microphone = 2
+		WebCam = 1
 	}
 
 	public enum NetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 
@@ -77,7 +75,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message ?? "Null"); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + (message ?? "Null")); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + (message ?? "Null")); }
 
 		public static void LogException(Exception e)

@@ -9,7 +9,7 @@ namespace UnityEngine
 	{
 		static RenderTexture source, destination;
 
-		public static Camera main { get { return Array.Find(FindObjectsOfType<Camera>(), c => c.enabled && c.CompareTag("MainCamera")); } }
+		public static Camera main { get { return Array.Find(FindObjectsOfType<Camera>(), c => c.enabled && c.gameObject.tag == "MainCamera"); } }
 		public float fieldOfView { get; set; } = 60f;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 

@@ -245,13 +245,7 @@ namespace UnityEngine
 
 		internal static Object Clone(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
 		{
-			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-			if (src is null)
-			{
-				Object o = original.Copy();
-				o.name = original.name + "(Clone)";
-				return o;
-			}
+			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = CopyTree(src, map);
 			foreach (KeyValuePair<object, object> p in map.ToArray())

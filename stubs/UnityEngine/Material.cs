@@ -45,10 +45,6 @@ namespace UnityEngine
 	{
 		public static void Blit(Texture source, RenderTexture dest)
 		{
-			if (dest == null)
-			{
-				return;
-			}
 			if (source.pixels == null || (source.width == dest.width && source.height == dest.height))
 			{
 				dest.pixels = (byte[])source.pixels?.Clone();

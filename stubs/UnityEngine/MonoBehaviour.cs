@@ -27,7 +27,6 @@ namespace UnityEngine
 
 		public void StopCoroutine(IEnumerator routine) { EngineHost.StopRoutines(this, c => c.routine == routine); }
 		public void StopCoroutine(string methodName) { EngineHost.StopRoutines(this, c => c.method == methodName); }
-		public void StopCoroutine(Coroutine routine) { EngineHost.StopRoutines(this, c => c == routine); }
 
 		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
 
@@ -44,18 +43,16 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) { EngineHost.Timers.RemoveAll(t => t.owner == this && t.method.Name == methodName); }
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
@@ -66,7 +63,7 @@ namespace UnityEngine
 		internal bool done;
 	}
 
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		public virtual bool isDone { get { return true; } }
 	}

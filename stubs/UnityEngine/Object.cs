@@ -31,18 +31,11 @@ namespace UnityEngine
 
 		public static void DestroyImmediate(Object obj) { EngineHost.Kill(obj); }
 
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject ?? ((Component)target).gameObject;
-			go.persistent = true;
-		}
+		public static void DontDestroyOnLoad(Object target) { ((GameObject)target).persistent = true; }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)EngineHost.Clone(original, null, false, default, default); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)EngineHost.Clone(original, parent, false, default, default); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)EngineHost.Clone(original, null, true, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)EngineHost.Clone(original, parent, true, position, rotation); }
-
-		internal Object Copy() { return (Object)MemberwiseClone(); }
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
@@ -87,8 +80,6 @@ namespace UnityEngine
 			active = value;
 			EngineHost.ActiveChanged(this, was);
 		}
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		internal void Attach(Component c)
 		{
@@ -141,8 +132,6 @@ namespace UnityEngine
 						yield return t;
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool received = false;
@@ -188,14 +177,11 @@ namespace UnityEngine
 		internal virtual bool IsEnabled { get { return true; } }
 		internal bool Running { get { return !destroyed && IsEnabled && go.Live; } }
 
-		public bool CompareTag(string tag) { return go.CompareTag(tag); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
 
 		internal virtual void EngineFrame() { }

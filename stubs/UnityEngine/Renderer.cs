@@ -7,7 +7,7 @@ namespace UnityEngine
 	{
 		Material[] shared = new Material[0];
 
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+		public Bounds bounds { get { return new Bounds { center = transform.position }; } }
 
 		public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = (Material[])value.Clone(); } }
 		public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { shared = new[] { value }; } }

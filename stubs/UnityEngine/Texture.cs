@@ -6,7 +6,7 @@ using StbImageWriteSharp;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+	public enum TextureFormat { RGB24 = 3 }
 	public enum RenderTextureFormat { ARGB32 = 0 }
 
 	public class Texture : Object
@@ -30,13 +30,13 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-
-		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+		public Texture2D(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
 		}
+
+		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
 
 		internal static Texture2D Decode(byte[] data, string name)
 		{
@@ -85,10 +85,10 @@ namespace UnityEngine
 
 		public void Compress(bool highQuality) { }
 
-		public byte[] EncodeToJPG(int quality = 75)
+		public byte[] EncodeToJPG()
 		{
 			MemoryStream stream = new MemoryStream();
-			new ImageWriter().WriteJpg(pixels ?? new byte[width * height * 4], width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream, quality);
+			new ImageWriter().WriteJpg(pixels ?? new byte[width * height * 4], width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream, 75);
 			return stream.ToArray();
 		}
 	}
@@ -101,7 +101,7 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0, RenderTextureFormat format = RenderTextureFormat.ARGB32)
+		public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
 		{
 			return new RenderTexture(width, height, depthBuffer);
 		}
@@ -112,11 +112,10 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect };
+			return new Sprite { texture = texture };
 		}
 	}
 }

@@ -43,13 +43,7 @@ namespace UnityEngine
 			return new Vector3(p.x / localScale.x, p.y / localScale.y, p.z / localScale.z);
 		}
 
-		public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
-		{
-			this.position = position;
-			this.rotation = rotation;
-		}
-
-		public Transform parent { get { return parentT; } set { SetParent(value); } }
+		public Transform parent { get { return parentT; } }
 
 		public void SetParent(Transform parent) { SetParent(parent, true); }
 

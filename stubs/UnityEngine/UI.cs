@@ -13,20 +13,17 @@ namespace UnityEngine.UI
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
 
-	public abstract class MaskableGraphic : Graphic { }
-
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		public Sprite sprite { get; set; }
 	}
 
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		string content = "";
 
 		public string text { get { return content; } set { content = value ?? ""; } }
-		public int fontSize { get; set; } = 14;
-		public float preferredWidth { get { return content.Length * fontSize * 0.5f; } }
+		public float preferredWidth { get { return content.Length * 7f; } }
 	}
 
 	public class Selectable : UIBehaviour
@@ -108,8 +105,6 @@ namespace UnityEngine.Events
 		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 
 		public void Invoke(T0 arg0)
 		{
