@@ -69,6 +69,7 @@ public class BehaviourTests : PlayerTest
 		Assert.InRange((At("Orbit").position - start).magnitude, 0.52f, 0.55f);
 		Assert.InRange(Find<MeshRenderer>("CircuitTextureScroll").material.mainTextureOffset.y, -0.99f, -0.01f);
 		Assert.True(Find<Animator>("MainMenu").GetBool("Open"));
+		Assert.Contains("移动完毕事件\n褪色完毕事件", Output.ToString());
 		Restart(() => EngineHost.SetScreen(1536, 2048));
 		Assert.Equal("(0.9, 1.0, 1.5)", At("CameraView").localScale.ToString());
 		Assert.Equal("(270.0, 360.0)", Find<RectTransform>("FitBGImage").sizeDelta.ToString());
