@@ -56,25 +56,33 @@ public class AvatarRuleTests
 	[Fact]
 	public void OperationCount_ChangeFlagsColourFlagsPercentAndLoads()
 	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		OperationCount count = new OperationCount("AvatarMenu", 3);
-		for (int i = 0; i < 3; i++)
+		try
 		{
-			count.SetItem(i, 4);
+			OperationCount count = new OperationCount("AvatarMenu", 3);
+			for (int i = 0; i < 3; i++)
+			{
+				count.SetItem(i, 4);
+			}
+			Assert.False(count.GetChanges());
+			count.ChangeEvent(1, 3, true);
+			count.ChangeEvent(2, 2, true);
+			Assert.True(count.GetChanges());
+			Assert.False(count.GetColorChange(1));
+			Assert.True(count.GetColorChange(2));
+			Assert.Equal("66.67 %", count.GetChangePercent());
+			count.ClearItemEvent(2);
+			Assert.False(count.GetChange(2));
+			Assert.Equal("33.33 %", count.GetChangePercent());
+			count.RefreshEvent(2);
+			Assert.True(count.IsRefreshing());
+			Assert.Equal(new[] { false, true, false }, new[] { count.LoadEvent(), count.LoadEvent(), count.LoadEvent() });
+			Assert.False(count.IsRefreshing());
 		}
-		Assert.False(count.GetChanges());
-		count.ChangeEvent(1, 3, true);
-		count.ChangeEvent(2, 2, true);
-		Assert.True(count.GetChanges());
-		Assert.False(count.GetColorChange(1));
-		Assert.True(count.GetColorChange(2));
-		Assert.Equal("66.67 %", count.GetChangePercent());
-		count.ClearItemEvent(2);
-		Assert.False(count.GetChange(2));
-		Assert.Equal("33.33 %", count.GetChangePercent());
-		count.RefreshEvent(2);
-		Assert.True(count.IsRefreshing());
-		Assert.Equal(new[] { false, true, false }, new[] { count.LoadEvent(), count.LoadEvent(), count.LoadEvent() });
-		Assert.False(count.IsRefreshing());
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 }

@@ -155,9 +155,11 @@ public class BehaviourTests : PlayerTest
 		new GameObject("Duplicate").AddComponent<BrivenexCoroutine>();
 		Run("wait 0");
 		Assert.Null(GameObject.Find("Duplicate"));
-		CoroutineProvider provider = CoroutineProvider.Instance();
-		Assert.Same(Find<CoroutineProvider>("FilterCoroutine"), provider);
-		Assert.Same(provider, CoroutineProvider.Instance());
-		Assert.True(new IAssetManager().UnloadAsset());
+		routine = Count();
+		CoroutineProvider.Instance().StartCoroutine(routine);
+		Run("wait 0.1");
+		Find<CoroutineProvider>("FilterCoroutine").StopCoroutine(routine);
+		Run("wait 0.1");
+		Assert.Equal(2 * stopped, ticks);
 	}
 }

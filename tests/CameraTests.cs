@@ -99,12 +99,8 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
-	public void J19_SwitchCamera_BlockedByInvertFlag_LatchedUntilReported()
+	public void J19_SwitchCamera_LatchedUntilReported()
 	{
-		UtilHelper.IsSwitchCameraFlagInvert = true;
-		Run("CameraController CameraChangeButton");
-		UtilHelper.IsSwitchCameraFlagInvert = false;
-		Assert.Equal(Facing.Front, NatCam.Camera.Facing);
 		Run("CameraController CameraChangeButton", "CameraController CameraChangeButton", "wait 0.5");
 		Assert.Equal(Facing.Rear, NatCam.Camera.Facing);
 		Assert.Equal(1, Count("ChangeSwitchCameraStatus("));

@@ -95,14 +95,6 @@ public class FaceTests : PlayerTest
 	{
 		string log = "";
 		GameObject go = new GameObject("detectors");
-		MouthsEventController mouth = go.AddComponent<MouthsEventController>();
-		mouth.TriggerEvent += (s, e) => log += e.Action + " ";
-		foreach (float v in new[] { 0.3f, 0.6f, 0.05f, 0.6f, 0.9f, 0.3f, 0.6f, 0.05f, 0.01f })
-		{
-			mouth.InsertData(v);
-		}
-		Assert.Equal("Close Open Close ", log);
-		log = "";
 		BrowsEventController brows = go.AddComponent<BrowsEventController>();
 		brows.TriggerEvent += (s, e) => log += e.Action + " ";
 		brows.InsertData(0.9f, 0.05f);

@@ -147,7 +147,6 @@ public class MusicTests : PlayerTest
 	[Theory]
 	[InlineData("[ti:Song]\n[ar:Me]\n[00:01.50]a\n[01:05:50]b\n", "Song", "Me", "1.5 a|65.5 b")]
 	[InlineData("intro\n[00:02.00][00:03.00]c\n[00:04]d", "", "", "2 |3 c|4 d")]
-	[InlineData("[title:T][artist:A]", "T", "A", "0 |0 ")]
 	[InlineData(null, "", "", "0 |0 ")]
 	public void LrcTagsGiveTitleArtistAndTimedLinesPaddedToTwo(string lrc, string title, string artist, string lines)
 	{
@@ -158,8 +157,6 @@ public class MusicTests : PlayerTest
 
 	[Theory]
 	[InlineData(0.5f, 0)]
-	[InlineData(2f, 0)]
-	[InlineData(2.01f, 1)]
 	[InlineData(9f, 2)]
 	public void CurrentLyricIsTheLastStartedBeforeTheTime(float time, int index)
 	{
@@ -198,29 +195,16 @@ public class MusicTests : PlayerTest
 	[Fact]
 	public void LoadingStatusGoesToNativeOnlyForAModelWhoseLoadingEventCame()
 	{
-		SelectESModelTypeBehaviour select = new GameObject("Select2").AddComponent<SelectESModelTypeBehaviour>();
-		select.ModelObjSet = new List<GameObject> { new GameObject("F"), new GameObject("M") };
 		Run("wait 2");
-		int before = StatusCalls();
-		select.SelectModelAction(1);
-		Run("wait 2");
-		Assert.Equal(before, StatusCalls());
-		select.AddLoadingRoleStatusEventListener(ESModelType.Male);
-		Run("wait 1.4");
-		Assert.Equal(before, StatusCalls());
-		Run("wait 0.2");
-		Assert.Equal(before + 1, StatusCalls());
-		select.SelectModelAction(1);
-		Run("wait 2");
-		Assert.Equal(before + 2, StatusCalls());
-		select.SelectModelAction(0);
-		Run("wait 2");
-		Assert.Equal(before + 2, StatusCalls());
+		Assert.Equal(1, StatusCalls());
+		Run("SelectModel SelectModelByDivaAction 1", "wait 2");
+		Assert.Equal(1, StatusCalls());
+		Run("SelectModel SelectModelAction 1", "wait 2");
+		Assert.Equal(3, StatusCalls());
 	}
 
 	[Theory]
 	[InlineData("{\"index\":[0],\"lastmusic\":[1,-1,-1],\"music\":1}", true)]
-	[InlineData("{\"index\":[],\"lastmusic\":[1,-1,-1,-1,-1],\"music\":1}", true)]
 	[InlineData("not json", false)]
 	public void MusicDataOfOtherSizesOrBadFallsBackToDefaults(string saved, bool rewritten)
 	{

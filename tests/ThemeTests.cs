@@ -82,9 +82,10 @@ public class ThemeTests : PlayerTest
 	[Fact]
 	public void J31_DayOrNightByClockAndThemeMusicPlays()
 	{
-		int hour = DateTime.Now.Hour;
-		Assert.Equal(hour >= 8 && hour <= 18, Active("Day"));
-		Assert.NotEqual(Active("Day"), Active("Night"));
+		Run("DayNight MinValue 0", "DayNight MaxValue 23");
+		Assert.True(Active("Day") && !Active("Night"));
+		Run("DayNight MaxValue -1");
+		Assert.True(Active("Night") && !Active("Day"));
 		Run("LoadEffect StartEffectThread effect/conan_mac", "wait 0.5");
 		Assert.True(Find<AudioSource>("CoNanBGM").isPlaying);
 	}

@@ -172,7 +172,7 @@ public static partial class Scenes
 	}
 
 	// UnitySendMessage or a UI callback: the named method of whichever component has it, else a
-	// settable property (a UI value such as Toggle.isOn).
+	// settable property (a UI value such as Toggle.isOn), else a public field (an inspector value).
 	static void Send(string name, string method, string arg)
 	{
 		GameObject go = GameObject.Find(name);
@@ -197,6 +197,12 @@ public static partial class Scenes
 			if (n == 1 && pi != null && pi.CanWrite)
 			{
 				pi.SetValue(c, Convert.ChangeType(arg, pi.PropertyType, CultureInfo.InvariantCulture));
+				return;
+			}
+			FieldInfo fi = c.GetType().GetField(method);
+			if (n == 1 && fi != null)
+			{
+				fi.SetValue(c, Convert.ChangeType(arg, fi.FieldType, CultureInfo.InvariantCulture));
 				return;
 			}
 		}
