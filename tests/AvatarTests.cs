@@ -192,11 +192,17 @@ public class AvatarTests : PlayerTest
 		Run("Avatar PlayDanceAnimation Morning");
 		Assert.All(anim.animators, a => Assert.True(State(a, "dance")));
 		Assert.Equal("dance_a", anim.animators[0].GetCurrentAnimatorClipInfo(0)[0].clip.name);
-		// The random idle comes 5-10 s after the avatar's start (0.5 s into the constructor's wait).
-		Run("Avatar PlayIdleAnimation", "wait 3");
+		// Song B picked while dancing: its clip goes into dance2 and "change" moves every animator there.
+		Run("MusicMenu MusicItem4Event 1", "wait 0.5");
+		Assert.All(anim.animators, a => Assert.Equal("dance_b", a.GetCurrentAnimatorClipInfo(0)[0].clip.name));
+		// The random idle comes 5-10 s after the avatar's start and goes back to idle when its clip ends.
+		Run("Avatar PlayIdleAnimation");
+		for (int i = 0; i < 90 && !State(anim.animators[0], "random"); i++)
+		{
+			Run("wait 0.1");
+		}
+		Assert.All(anim.animators, a => Assert.Equal("wave", a.GetCurrentAnimatorClipInfo(0)[0].clip.name));
+		Run("wait 1.5");
 		Assert.All(anim.animators, a => Assert.True(State(a, "idle")));
-		Run("wait 6.3");
-		Assert.All(anim.animators, a => Assert.True(State(a, "random")));
-		Assert.Equal("wave", anim.animators[1].GetCurrentAnimatorClipInfo(0)[0].clip.name);
 	}
 }

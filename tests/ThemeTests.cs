@@ -54,20 +54,24 @@ public class ThemeTests : PlayerTest
 	[Fact]
 	public void J30_KiddSpeechShowsHeroMovesCameraHidesButtons()
 	{
-		Run("LoadEffect StartEffectThread effect/kidd_mac", "wait 0.5", "KiddSpeech GetResult 我是怪盗基德", "BuildingText ShowBuildingStr x", "wait 2", "KiddSpeech GetResult 柯南");
+		Run("LoadEffect StartEffectThread effect/kidd_mac", "wait 0.5", "KiddSpeech GetResult 我是怪盗基德", "wait 2", "KiddSpeech GetResult 柯南");
+		Text caption = Find<Text>("BuildingText");
 		Assert.True(Active("KiddHero"));
 		Assert.False(Active("CoNanHero"));
 		Assert.False(Active("KiddButtons"));
 		Assert.Equal("(0.0, 0.0, 3.0)", GameObject.Find("KiddCamera").transform.position.ToString());
 		Assert.Equal("(2.5, 2.5, 2.5)", GameObject.Find("BuildingText").transform.localScale.ToString());
-		Assert.Equal("怪盗基德参上", Find<Text>("BuildingText").text);
+		Assert.Equal("怪盗基德参上", caption.text);
 		Run("wait 3.1");
 		Assert.False(Active("KiddHero"));
 		Assert.True(Active("KiddButtons"));
 		Assert.Equal("(0.0, 0.0, 0.0)", GameObject.Find("KiddCamera").transform.position.ToString());
-		Assert.Equal("(1.9, 1.9, 1.9)", GameObject.Find("BuildingText").transform.localScale.ToString());
+		Assert.Equal("(1.9, 1.9, 1.9)", caption.transform.localScale.ToString());
+		Assert.Equal("", caption.text);
 		Run("KiddSpeech GetResult 柯南");
 		Assert.True(Active("CoNanHero"));
+		Run("wait 5", "KiddSpeech GetResult 基德", "wait 1");
+		Assert.Equal("怪盗基德参上", caption.text);
 	}
 
 	[Fact]

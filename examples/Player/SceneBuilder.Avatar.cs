@@ -17,6 +17,10 @@ public static partial class Scenes
 		{
 			avatarAnimator[state] = Clip(state, 2f);
 		}
+		// The state machine: a new dance goes into the slot not playing and "change" flips to it; a random idle ends in idle.
+		avatarAnimator.AddTransition("dance", "dance2", "change", true);
+		avatarAnimator.AddTransition("dance2", "dance", "change", false);
+		avatarAnimator.AddTransition("random", "idle");
 		item1Row = Row("AvatarMenuItem1", 160, 160);
 		item1Row.AddComponent<Toggle>();
 		MenuItem1Event e1 = item1Row.AddComponent<MenuItem1Event>();

@@ -43,8 +43,12 @@ public static partial class Scenes
 			speech.AvatarObjs.Add(Obj(hero[1], speech.gameObject));
 			speech.AvatarObjs[speech.AvatarObjs.Count - 1].SetActive(false);
 		}
-		KiddShowBuildingStrAnimEvent building = Obj("BuildingText", kfront.gameObject, typeof(Text), typeof(KiddShowBuildingStrAnimEvent)).GetComponent<KiddShowBuildingStrAnimEvent>();
+		// The caption is part of Kidd's show: its animation calls ShowBuildingStr, and it is cleared when the show hides it.
+		KiddShowBuildingStrAnimEvent building = Obj("BuildingText", speech.AvatarObjs[0], typeof(Text), typeof(Animator), typeof(KiddShowBuildingStrAnimEvent)).GetComponent<KiddShowBuildingStrAnimEvent>();
 		building.BuildingText = building.GetComponent<Text>();
+		AnimationClip caption = Clip("BuildingStr", 2f);
+		caption.events = new[] { new AnimationEvent { functionName = "ShowBuildingStr", time = 0.5f } };
+		building.GetComponent<Animator>().runtimeAnimatorController = new AnimatorOverrideController { ["BuildingStr"] = caption };
 		building.AllBuildingStr = "怪盗基德参上";
 		KiddCameraMovingBehaviour move = Obj("KiddCamera", kfront.gameObject, typeof(Camera), typeof(KiddCameraMovingBehaviour)).GetComponent<KiddCameraMovingBehaviour>();
 		move.AttachKiddEffectAvatarBySpeechBehaviour = speech;

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine: animators, clips and legacy Animation. A state is named after its clip slot in the
 // override controller (or its base); a base-less override controller's first slot is the default state; states are entered at once.
+// The controller's transitions (a bool's value, or the end of the state's clip) are taken as frames run; a clip's events go to
+// the animator's object by SendMessage as the state's time passes them; a disabled animator goes back to the default state.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -7,15 +9,32 @@ namespace UnityEngine
 {
 	public enum AnimatorCullingMode { AlwaysAnimate = 0 }
 
+	public sealed class AnimationEvent
+	{
+		public string functionName { get; set; }
+		public float time { get; set; }
+	}
+
 	public sealed class AnimationClip : Object
 	{
 		public float length { get; set; }
+		public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
 	}
 
 	public class RuntimeAnimatorController : Object
 	{
+		readonly List<(string from, string to, string condition, bool value)> transitions = new List<(string, string, string, bool)>();
+
 		internal virtual string DefaultState { get { return null; } }
 		internal virtual AnimationClip Clip(string state) { return null; }
+		internal virtual List<(string from, string to, string condition, bool value)> Transitions { get { return transitions; } }
+
+		// What the editor's state machine declares: from one state to another when the bool condition has the value,
+		// or, with no condition, when the state's clip ends.
+		public void AddTransition(string from, string to, string condition = null, bool value = true)
+		{
+			transitions.Add((from, to, condition, value));
+		}
 	}
 
 	public class AnimatorOverrideController : RuntimeAnimatorController
@@ -31,6 +50,7 @@ namespace UnityEngine
 		}
 
 		internal override string DefaultState { get { return runtimeAnimatorController != null ? runtimeAnimatorController.DefaultState : overrides.Keys.FirstOrDefault(); } }
+		internal override List<(string from, string to, string condition, bool value)> Transitions { get { return runtimeAnimatorController != null ? runtimeAnimatorController.Transitions : base.Transitions; } }
 
 		internal override AnimationClip Clip(string state)
 		{
@@ -136,8 +156,32 @@ namespace UnityEngine
 		{
 			if (state != null)
 			{
+				float from = time * StateLength();
 				time += Time.deltaTime / StateLength();
+				foreach (AnimationEvent e in controller.Clip(state)?.events ?? new AnimationEvent[0])
+				{
+					if (e.time >= from && e.time < time * StateLength())
+					{
+						SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
+					}
+				}
+				foreach (var t in controller.Transitions)
+				{
+					if (t.from == state && (t.condition == null ? time >= 1f : GetBool(t.condition) == t.value))
+					{
+						state = t.to;
+						time = 0f;
+						break;
+					}
+				}
 			}
+		}
+
+		internal override void Disable()
+		{
+			base.Disable();
+			state = controller?.DefaultState;
+			time = 0f;
 		}
 	}
 

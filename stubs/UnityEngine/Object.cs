@@ -200,7 +200,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal void Disable()
+		internal virtual void Disable()
 		{
 			if (!onEnabled)
 				return;
