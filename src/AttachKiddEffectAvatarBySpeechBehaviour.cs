@@ -21,6 +21,7 @@ public class AttachKiddEffectAvatarBySpeechBehaviour : MonoBehaviour
     public event EventHandler OnEndMoveCameraed;
 
     private bool _isChecking;
+    private GameObject _avatar;
 
     public void GetResult(string result)
     {
@@ -41,6 +42,7 @@ public class AttachKiddEffectAvatarBySpeechBehaviour : MonoBehaviour
     IEnumerator ShowAvatarCor(GameObject avatar)
     {
         _isChecking = true;
+        _avatar = avatar;
         RaiseEvent(OnCheckedStarted);
         avatar.SetActive(true);
         RaiseEvent(OnStartMoveCameraed);
@@ -60,11 +62,17 @@ public class AttachKiddEffectAvatarBySpeechBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Deactivating the object stops a running show's coroutine; clearing the flag lets the next
-    /// result be checked.
+    /// Deactivating the object stops a running show's coroutine, so the show is ended here as the
+    /// coroutine would have ended it.
     /// </summary>
     private void OnDisable()
     {
-        _isChecking = false;
+        if (_isChecking)
+        {
+            _avatar.SetActive(false);
+            RaiseEvent(OnEndMoveCameraed);
+            _isChecking = false;
+            RaiseEvent(OnCheckedEnded);
+        }
     }
 }

@@ -963,11 +963,10 @@ public class AvatarMenuController : MonoBehaviour
         {
             operationCount.ColorsEvent(menu1Index, index, menuDataItem1.items[menu2Index].colorfrom, menuDataItem1.name, menuDataItem1.items[menu2Index].name);
             SetChange(menu1Index);
+            SaveData();
         }
 
         colorIndex = index;
-
-        SaveData();
     }
 
     // リセットボタンの動作

@@ -9,6 +9,7 @@ using System.Collections;
 public class ESSetBGPictureAction : MonoBehaviour
 {
     private Texture m_texture;
+    private Texture m_oriTexture;
     public Renderer BMGRender;
     private string _path;
     private Image _uploadImageBMG = null;
@@ -21,6 +22,7 @@ public class ESSetBGPictureAction : MonoBehaviour
     /// </summary>
     private void Awake()
     {
+        m_oriTexture = BMGRender.material.mainTexture;
         if (!PlayerPrefs.HasKey(CustomBMGUIKeyName))
         {
             Debug.Log(CustomBMGUIKeyName + " Key不存在！");
@@ -108,7 +110,7 @@ public class ESSetBGPictureAction : MonoBehaviour
     }
     public void UndoBMGResource()
     {
-
+        BMGRender.material.mainTexture = m_oriTexture;
     }
     /// <summary>
     /// The sprite step casts to Texture2D, so the resource at path must be a 2D texture when a

@@ -42,9 +42,9 @@ public class KiddCameraMovingBehaviour : MonoBehaviour
             //结束
             AttachKiddEffectAvatarBySpeechBehaviour.OnEndMoveCameraed += (s, t) =>
             {
-                // Stops running iTween tweens first, otherwise an unfinished move would keep
+                // Stops this camera's iTween move first, otherwise an unfinished move would keep
                 // pulling the camera away after the reset.
-                iTween.Stop();
+                iTween.Stop(gameObject);
                 Debug.Log("xumolaxia");
                 ReSetPositionAction();
             };

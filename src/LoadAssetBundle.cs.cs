@@ -348,11 +348,11 @@ public class LoadAssetBundle : MonoBehaviour
 
 	private IEnumerator LoadALLGameObject()
 	{
-		// IsloadingRes acts as a gate: false while this runs, true again once the bundle is
+		// IsloadingRes acts as a gate: true while this runs, false again once the bundle is
 		// released.
-		if(IsloadingRes)
+		if(!IsloadingRes)
 		{
-			IsloadingRes = false;
+			IsloadingRes = true;
 			//得到物体名称
 			string objName = System.IO.Path.GetFileNameWithoutExtension(PathURL);  
 			_curWWW = new WWW(PathURL); 
@@ -378,7 +378,7 @@ public class LoadAssetBundle : MonoBehaviour
 			//这里删除原先的滤镜物体
 			OnReClearEffectedEvent ();
 			yield return null;
-			IsloadingRes = true;
+			IsloadingRes = false;
 			//释放AB包的，这个操作不要忘记 
 			_curWWW.assetBundle.Unload(false);
 			_curWWW.Dispose ();

@@ -136,6 +136,7 @@ public class MonkeyFrontCameraManager : MonoBehaviour
 
     private void SetMACClickCount(string filterName, string modeName)
     {
+        DllImportHelper.SetFilterMACButtonClickCountStatus(filterName, modeName);
     }
 
     private void SetDefaultMACClickCount(FrontCamerarSwitchMode frontCameraMode)

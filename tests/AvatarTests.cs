@@ -137,6 +137,9 @@ public class AvatarTests : PlayerTest
 		Assert.Equal(-0.03f, GameObject.Find("eye_L").transform.localPosition.x, 4);
 		Assert.Equal(-0.035f, GameObject.Find("mouth").transform.localPosition.y, 4);
 		Assert.Equal(0.005f, Saved()[3].parts[1].values[0]);
+		// Equipping a coloured entry opens its colour tab, which saves nothing of its own.
+		Run("AvatarMenu MenuItem1Event 0", "AvatarMenu MenuItem2Event 1", "wait 0.5", "AvatarMenu CancelButton", "wait 0.5");
+		Assert.Equal(0, Saved()[0].index);
 	}
 
 	[Fact]
@@ -180,6 +183,7 @@ public class AvatarTests : PlayerTest
 		custom = Find<CustomizeBG>("CustomBG");
 		Run("AvatarMenu MenuItem1Event 5", "AvatarMenu MenuItem2Event 0");
 		Assert.False(custom.menu.activeSelf);
+		Assert.Null(GameObject.Find("Quad").GetComponent<Renderer>().material.mainTexture);
 		Assert.Equal(0, Saved()[5].index);
 	}
 

@@ -84,8 +84,6 @@ public class EffectTests : PlayerTest
 	[Fact]
 	public void J28_LoadEffectObjLoadsBundlesInTurn()
 	{
-		// LoadALLGameObject only runs while IsloadingRes is set, and leaves it set.
-		LoadAssetBundle.GetInStance().IsloadingRes = true;
 		Run("LoadEffect LoadEffectObj " + Effects + "conan_mac", "wait 0.2", "LoadEffect LoadEffectObj " + Effects + "kidd_mac", "wait 0.2");
 		Assert.Contains("FilterEffectLoadingStatus(1, " + Effects + "conan_mac)", Output.ToString());
 		Assert.Contains("FilterEffectLoadingStatus(1, " + Effects + "kidd_mac)", Output.ToString());

@@ -39,7 +39,7 @@ public class ThemeTests : PlayerTest
 	[Theory]
 	[InlineData("kidd_mac")]
 	[InlineData("monkey_mac")]
-	public void J29_KiddReportsModesMonkeyHidesPreviewForAvatar(string theme)
+	public void J29_KiddAndMonkeyReportModesMonkeyHidesPreviewForAvatar(string theme)
 	{
 		Run("LoadEffect StartEffectThread effect/" + theme, "wait 0.5");
 		bool monkey = theme == "monkey_mac";
@@ -48,13 +48,13 @@ public class ThemeTests : PlayerTest
 		Assert.True(Active("MaskMode"));
 		Assert.False(Active("AvatarMode"));
 		Assert.True(Active("CameraView"));
-		Assert.Equal(monkey ? 0 : 1, Count("(" + theme + ", " + theme + "_mask)"));
+		Assert.Equal(1, Count("(" + theme + ", " + theme + "_mask)"));
 	}
 
 	[Fact]
 	public void J30_KiddSpeechShowsHeroMovesCameraHidesButtons()
 	{
-		Run("LoadEffect StartEffectThread effect/kidd_mac", "wait 0.5", "KiddSpeech GetResult 我是怪盗基德", "BuildingText ShowBuildingStr x", "wait 2", "KiddSpeech GetResult 柯南");
+		Run("LoadEffect StartEffectThread effect/kidd_mac", "wait 0.5", "VoiceBehavior GetResult 你好", "KiddSpeech GetResult 我是怪盗基德", "BuildingText ShowBuildingStr x", "wait 2", "KiddSpeech GetResult 柯南");
 		Assert.True(Active("KiddHero"));
 		Assert.False(Active("CoNanHero"));
 		Assert.False(Active("KiddButtons"));
@@ -66,8 +66,14 @@ public class ThemeTests : PlayerTest
 		Assert.True(Active("KiddButtons"));
 		Assert.Equal("(0.0, 0.0, 0.0)", GameObject.Find("KiddCamera").transform.position.ToString());
 		Assert.Equal("(1.9, 1.9, 1.9)", GameObject.Find("BuildingText").transform.localScale.ToString());
-		Run("KiddSpeech GetResult 柯南");
+		Run("KiddSpeech GetResult 柯南", "wait 1");
 		Assert.True(Active("CoNanHero"));
+		// A camera switch during the show ends it; the show's end leaves the subtitle drifting until it expires.
+		Run("SwitchCamera SwitchCameraAction", "wait 0.5", "SwitchCamera SwitchCameraAction", "wait 0.5");
+		Assert.False(Active("CoNanHero"));
+		Assert.Equal("(0.0, 0.0, 0.0)", GameObject.Find("KiddCamera").transform.position.ToString());
+		Run("wait 5.5");
+		Assert.Empty(GameObject.Find("Subtitles").GetComponentsInChildren<Text>());
 	}
 
 	[Fact]

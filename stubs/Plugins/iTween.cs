@@ -28,9 +28,9 @@ public class iTween : MonoBehaviour
 
 	public static void ValueTo(GameObject target, Hashtable args) { Launch(target, args, "value"); }
 
-	public static void Stop()
+	public static void Stop(GameObject target)
 	{
-		foreach (iTween tween in FindObjectsOfType<iTween>())
+		foreach (iTween tween in target.GetComponents<iTween>())
 			End(tween);
 	}
 
