@@ -40,14 +40,14 @@ public class AvatarTests : PlayerTest
 	{
 		Animator body = Find<AnimationController>("Avatar").animators[0];
 		body.SetTrigger("dance");
-		Run("AvatarMenu MenuItem1Event 0", "wait 1.5");
+		Run("tap AvatarMenuItem1 0", "wait 1.5");
 		Assert.True(Menu.menu2.activeSelf);
 		Assert.Equal(3, Menu.parent2.GetComponentsInChildren<MenuItem2Event>().Length);
 		Assert.Equal(3, Menu.parent4.GetComponentsInChildren<MenuItem2Event>().Length);
 		Near(new Vector3(0, 0.45f, 2), Cam.position);
 		Assert.Equal(5f, Cam.eulerAngles.x, 2);
 		Assert.True(State(body, "idle"));
-		Run("AvatarMenu MenuItem1Event 0", "wait 1.5");
+		Run("tap AvatarMenuItem1 0", "wait 1.5");
 		Assert.False(Menu.menu2.activeSelf);
 		Assert.Equal(0, Menu.parent2.GetComponentsInChildren<MenuItem2Event>().Length);
 		Near(Vector3.zero, Cam.position);
@@ -58,15 +58,15 @@ public class AvatarTests : PlayerTest
 	public void J6_EquipEntry_ReplacesSlotRebindsAndClearsMutex()
 	{
 		AnimationController anim = Find<AnimationController>("Avatar");
-		Run("AvatarMenu MenuItem1Event 1", "wait 0.5", "AvatarMenu MenuItem2Event 1", "wait 0.5");
+		Run("tap AvatarMenuItem1 1", "wait 0.5", "tap AvatarMenuItem2 1", "wait 0.5");
 		Assert.Equal("cap(Clone)", Maker.equips[2].name);
-		Run("AvatarMenu MenuItem1Event 0", "wait 0.5", "AvatarMenu MenuItem2Event 2", "wait 0.5");
+		Run("tap AvatarMenuItem1 0", "wait 0.5", "tap AvatarMenuItem2 2", "wait 0.5");
 		GameObject hair = Maker.equips[1];
 		Assert.Equal("hair_long(Clone)", hair.name);
 		Assert.Equal("Bip001 Head", hair.transform.parent.name);
 		Assert.Equal(0.3f, hair.GetComponentInChildren<Renderer>().materials[0].GetFloat("_Value"));
 		Assert.False(Maker.equips[2].activeSelf);
-		Run("AvatarMenu MenuItem1Event 2", "wait 0.5", "AvatarMenu MenuItem2Event 1", "wait 0.5");
+		Run("tap AvatarMenuItem1 2", "wait 0.5", "tap AvatarMenuItem2 1", "wait 0.5");
 		Animator dress = Maker.equips[3].GetComponent<Animator>();
 		Assert.Contains(dress, anim.animators);
 		Assert.Equal(anim.animators[1].GetCurrentAnimatorStateInfo(0).normalizedTime, dress.GetCurrentAnimatorStateInfo(0).normalizedTime, 3);
@@ -77,7 +77,7 @@ public class AvatarTests : PlayerTest
 	[Fact]
 	public void J7_AdjustPart_MovesEyesAndCommitsWhenTouchEnds()
 	{
-		Run("AvatarMenu MenuItem1Event 3", "AvatarMenu MenuItem3Event 0", "touch 500,1500", "AvatarMenu UpDownButton 3", "Slider0 value 0.005", "AvatarMenu ChangeStatusButton 1", "AvatarMenu UpDownButton 1");
+		Run("tap AvatarMenuItem1 3", "tap AvatarMenuPart 0", "touch 500,1500", "AvatarMenu UpDownButton 3", "Slider0 value 0.005", "AvatarMenu ChangeStatusButton 1", "AvatarMenu UpDownButton 1");
 		Transform left = GameObject.Find("eye_L").transform, right = GameObject.Find("eye_R").transform;
 		Near(new Vector3(-0.025f, 0.0204f, 0.08f), left.localPosition);
 		Near(new Vector3(0.025f, 0.0204f, 0.08f), right.localPosition);
@@ -94,13 +94,13 @@ public class AvatarTests : PlayerTest
 	public void J8_Colour_HsvFloatsSliderTextureAndMaterialColour()
 	{
 		Material hair = Maker.equips[1].GetComponentInChildren<Renderer>().materials[0];
-		Run("AvatarMenu MenuItem1Event 0", "AvatarMenu MenuItem4Event 1", "Slider2 value 0.4", "wait 0.1");
+		Run("tap AvatarMenuItem1 0", "tap AvatarMenuColor 1", "Slider2 value 0.4", "wait 0.1");
 		Assert.Equal(new[] { 0.08f, 0.6f, 0.5f, 0.4f }, new[] { hair.GetFloat("_Hue"), hair.GetFloat("_Saturation"), hair.GetFloat("_Value"), hair.GetFloat("_AlphaScale") });
 		Assert.Equal(0.4f, Saved()[0].colorvalue);
-		Run("AvatarMenu MenuItem4Event 2", "wait 0.2");
+		Run("tap AvatarMenuColor 2", "wait 0.2");
 		Assert.Equal("hair_gold", hair.mainTexture.name);
 		Assert.Equal(2, Saved()[0].colorindex);
-		Run("AvatarMenu MenuItem1Event 2", "AvatarMenu MenuItem4Event 1");
+		Run("tap AvatarMenuItem1 2", "tap AvatarMenuColor 1");
 		Assert.Equal(new Color(0.8f, 0.1f, 0.1f), Maker.equips[3].GetComponentInChildren<Renderer>().materials[0].color);
 	}
 
@@ -147,11 +147,11 @@ public class AvatarTests : PlayerTest
 		float x = menu.position.x;
 		Run("AvatarMenu HideMenu true", "wait 1");
 		Assert.True(menu.position.x < x);
-		Run("touch 100,800 200,800", "touch 0,800 1100,800", "release");
+		// Fingers held longer than a tap, so the music menu stays and the zoom holds.
+		Run("touch 100,800 200,800", "wait 0.2", "touch 0,800 1100,800", "release", "wait 1");
 		Near(tracks[4].position, Cam.position);
 		Near(tracks[4].rotation, Cam.rotation.eulerAngles);
-		// That short pinch also counted as a tap closing the music menu, whose camera track plays first.
-		Run("wait 1", "touch 0,800 2100,800", "touch 0,800 100,800", "release");
+		Run("touch 0,800 2100,800", "wait 0.2", "touch 0,800 100,800", "release", "wait 1");
 		Near(tracks[1].position, Cam.position);
 		Near(tracks[1].rotation, Cam.rotation.eulerAngles);
 		Run("AvatarMenu HideMenu false", "wait 2");
@@ -187,7 +187,7 @@ public class AvatarTests : PlayerTest
 	public void J12_Animation_DanceIdleAndRandomIdleInStep()
 	{
 		AnimationController anim = Find<AnimationController>("Avatar");
-		Run("MusicMenu MusicItem4Event 0", "wait 0.5", "Avatar PlayIdleAnimation");
+		Run("tap MusicMenuItem 0", "wait 0.5", "Avatar PlayIdleAnimation");
 		Assert.All(anim.animators, a => Assert.True(State(a, "idle")));
 		Run("Avatar PlayDanceAnimation Morning");
 		Assert.All(anim.animators, a => Assert.True(State(a, "dance")));

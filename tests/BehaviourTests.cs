@@ -46,16 +46,15 @@ public class BehaviourTests : PlayerTest
 	{
 		Transform model = At("TouchModel");
 		TouchControlBehaviour orbit = Find<TouchControlBehaviour>("TouchCamera");
-		EngineHost.SetMouseAxes(1f, 0f);
 		Run("touch 500,800", "touch 600,800");
 		Assert.Equal(310f, model.eulerAngles.y, 2);
 		Assert.Equal(5f, model.position.z, 3);
 		Assert.True(model.position.x > 0f && model.position.y > 0f);
-		Assert.Equal(5f, orbit.XCameraPos, 3);
+		Assert.Equal(50f, orbit.XCameraPos, 3);
 		Run("touch 400,800 600,800", "touch 300,800 700,800");
 		Assert.Equal("(3.0, 3.0, 3.0)", model.localScale.ToString());
 		Assert.Equal(9f, orbit.Distance);
-		Assert.Equal((model.position + Quaternion.Euler(0f, 5f, 0f) * new Vector3(0f, 0f, -9f)).ToString(), orbit.transform.position.ToString());
+		Assert.Equal((model.position + Quaternion.Euler(0f, 50f, 0f) * new Vector3(0f, 0f, -9f)).ToString(), orbit.transform.position.ToString());
 		Run("release", "wait 3");
 		Assert.InRange(model.eulerAngles.y, 0f, 1f);
 	}
@@ -70,10 +69,10 @@ public class BehaviourTests : PlayerTest
 		Assert.InRange(Find<MeshRenderer>("CircuitTextureScroll").material.mainTextureOffset.y, -0.99f, -0.01f);
 		Assert.True(Find<Animator>("MainMenu").GetBool("Open"));
 		Assert.Contains("移动完毕事件\n褪色完毕事件", Output.ToString());
-		Restart(() => EngineHost.SetScreen(1536, 2048));
+		Restart("screen 1536 2048");
 		Assert.Equal("(0.9, 1.0, 1.5)", At("CameraView").localScale.ToString());
 		Assert.Equal("(270.0, 360.0)", Find<RectTransform>("FitBGImage").sizeDelta.ToString());
-		Restart(() => EngineHost.SetScreen(1080, 2400));
+		Restart("screen 1080 2400");
 		Assert.Equal(1f, Find<CanvasScaler>("Canvas").matchWidthOrHeight);
 		Assert.Equal(-20f, At("MainMenu").localPosition.y);
 		Assert.True(At("PreviewWindowView").position.x < 0f);

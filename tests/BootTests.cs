@@ -8,7 +8,7 @@ public class BootTests : PlayerTest
 	[InlineData(false)]
 	public void J1_Boot_LoadsMainOnlyWithCameraPermission(bool authorized)
 	{
-		Restart(() => EngineHost.CameraAuthorized = authorized);
+		Restart("permission " + authorized);
 		Assert.Equal(authorized, GameObject.Find("CameraController") != null);
 		Assert.Equal(!authorized, GameObject.Find("LoadScene") != null);
 	}
@@ -16,16 +16,13 @@ public class BootTests : PlayerTest
 	[Fact]
 	public void J2_ResourcePaths_LocalDefaultsThenNativeServerPath()
 	{
-		ESSetResourcePathBehaviour.CommonResPath = ESSetResourcePathBehaviour.CommonResUIPath = "";
-		Restart();
-		string local = "file://" + Application.streamingAssetsPath;
-		Run("ESSetResourcePath SetCommonPathByNative /sdcard/res/");
-		Assert.Equal(local + "/Android/", ESSetResourcePathBehaviour.CommonResPath);
-		Assert.Equal(local + "/ExpressShow/", ESSetResourcePathBehaviour.CommonResUIPath);
-		Find<ESSetResourcePathBehaviour>("ESSetResourcePath").IsUpdateLoadServer = true;
 		Run("ESSetResourcePath SetCommonPathByNative /sdcard/res/");
 		Assert.Equal("/sdcard/res/model/", ESSetResourcePathBehaviour.CommonResPath);
 		Assert.Equal("/sdcard/res/ui/", ESSetResourcePathBehaviour.CommonResUIPath);
+		Restart();
+		string local = "file://" + Application.streamingAssetsPath;
+		Assert.Equal(local + "/Android/", ESSetResourcePathBehaviour.CommonResPath);
+		Assert.Equal(local + "/ExpressShow/", ESSetResourcePathBehaviour.CommonResUIPath);
 	}
 
 	[Fact]

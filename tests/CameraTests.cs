@@ -155,11 +155,9 @@ public class CameraTests : PlayerTest
 		Restart();
 		Assert.False(Find<ESSetPreviewWindowBehaviour>("ESSetPreviewWindow").PreviewWindowObj.activeSelf);
 		Assert.Equal(1, Count("SetESDataStatisticsData(9, 0, 0, 0, , previewwindowappstartup, , )"));
-		EngineHost.CameraAuthorized = false;
-		Run("wait 0.1");
+		Run("permission false", "wait 0.1");
 		Assert.NotNull(GameObject.Find("NoPermission"));
-		EngineHost.CameraAuthorized = true;
-		Run("wait 0.1");
+		Run("permission true", "wait 0.1");
 		Assert.Null(GameObject.Find("NoPermission"));
 	}
 }

@@ -43,9 +43,7 @@ public class FaceTests : PlayerTest
 		{
 			Run("SwitchCamera SwitchCameraAction");
 		}
-		Run("face 2", "wait 0.2");
-		FaceunityWorker.HostSetRotation(1, Quaternion.Euler(0f, 45f, 0f));
-		Run("wait 0.2");
+		Run("face 2", "wait 0.2", "face 2 1:rotation=0,0.3826834,0,0.9238795", "wait 0.2");
 		Near(Quaternion.Euler(0f, rear ? -45f : 45f, 0f), head.rotation);
 	}
 
@@ -86,8 +84,11 @@ public class FaceTests : PlayerTest
 		KiddEventController kidd = GameObject.Find("KiddAvatar").GetComponent<KiddEventController>();
 		kidd.OnSneerStartStatused += (s, e) => log.Add("kidd sneer");
 		kidd.OnBlinkStartStatused += (s, e) => log.Add("kidd blink");
-		Run("face 1 0=0.9 1=0.9 42=0.9", "wait 0.2");
+		kidd.OnLipsPuckerAndFaceLeftOrRightStartStatused += (s, e) => log.Add("kidd pucker turned");
+		Run("face 1 0=0.9 1=0.9 42=0.9", "wait 0.2", "face 1 38=0.9 39=0.9", "wait 0.2");
 		Assert.Equal(new[] { "kidd sneer", "kidd blink" }, log);
+		Run("face 1 38=0.9 39=0.9 rotation=0,0.38,0,0.92", "wait 1");
+		Assert.Equal("kidd pucker turned", log[2]);
 	}
 
 	[Fact]

@@ -60,7 +60,7 @@ public class MusicTests : PlayerTest
 	public void J14_PickAndDecideSongLoadsPlaysWithLyricsAndDanceThenSaves()
 	{
 		AnimationController dancer = Find<AnimationController>("Avatar");
-		Run("MusicMenu MusicItem4Event 0", "wait 0.4");
+		Run("tap MusicMenuItem 0", "wait 0.4");
 		Assert.True(Music.audioSource.isPlaying);
 		Assert.Equal("song_a", Music.audioSource.clip.name);
 		Assert.Equal("song_a_inst", Music.musics["Morning(inst)"].audioclip.name);
@@ -69,7 +69,7 @@ public class MusicTests : PlayerTest
 		Assert.Same(Music.dances["Morning"], dancer.overrideController["dance"]);
 		Assert.True(dancer.animators[0].GetCurrentAnimatorStateInfo(0).IsName("dance"));
 		Assert.Equal(5, Find<CameraPathController>("CameraPath").current);
-		Run("MusicMenu MusicItem4Event 0", "wait 0.1");
+		Run("tap MusicMenuItem 0", "wait 0.1");
 		Assert.Equal("la la|la la la|la", Lyrics());
 		Run("MusicMenu DecideMusic");
 		Assert.Equal("Morning", Menu.title.text);
@@ -82,7 +82,7 @@ public class MusicTests : PlayerTest
 	[Fact]
 	public void J15_PlaybackControlsInstrumentalVolumeMenusAndRecording()
 	{
-		Run("MusicMenu MusicItem4Event 0", "wait 0.1", "MusicMenu DecideMusic", "MusicMenu PlayMusic", "wait 0.3", "MusicMenu InstButton true");
+		Run("tap MusicMenuItem 0", "wait 0.1", "MusicMenu DecideMusic", "MusicMenu PlayMusic", "wait 0.3", "MusicMenu InstButton true");
 		Assert.Equal("song_a_inst", Music.audioSource.clip.name);
 		Assert.True(Music.audioSource.isPlaying);
 		Assert.InRange(Music.audioSource.time, 0.3f, 0.4f);

@@ -19,12 +19,12 @@ public abstract class PlayerTest : IDisposable
 		Restart();
 	}
 
-	// Starts the app (again) on the same persistent folder; before sets host state on the fresh world first.
-	protected void Restart(Action before = null)
+	// Starts the app (again) on the same persistent folder; first: host commands given before the first wait.
+	protected void Restart(params string[] first)
 	{
 		Scenes.Setup(Persistent);
-		before?.Invoke();
 		Scenes.Start();
+		Run(first);
 		Run("wait 1");
 	}
 

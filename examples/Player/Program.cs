@@ -1,3 +1,4 @@
+// Stands in for the Unity player and the native host: starts the scenes, then reads the host's commands, one a line, and runs frames.
 using System;
 using System.IO;
 

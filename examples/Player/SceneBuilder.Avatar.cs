@@ -1,5 +1,8 @@
+// Stands in for the Unity editor: the avatar editor and music objects of scene "Main" and their prefabs, laid out in code.
 using System.Collections.Generic;
+using UnityEditor.Events;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 // The avatar editor and music mode of "Main" (two models, their menus, the music menu) and the prefabs
@@ -23,9 +26,10 @@ public static partial class Scenes
 		e1.image = UI<Image>("Icon", item1Row.transform, 0, 0, 140, 140);
 		e1.highlight = Hide(UI<Image>("Highlight", item1Row.transform, 0, 0, 160, 160).gameObject);
 		e1.check = UI("New", item1Row.transform, 60, 60, 30, 30);
-		item2Row = Row2("AvatarMenuItem2", 200, 100);
-		partRow = Row2("AvatarMenuPart", 150, 150);
-		colorRow = Row2("AvatarMenuColor", 150, 150);
+		UnityEventTools.AddVoidPersistentListener(item1Row.GetComponent<Toggle>().onValueChanged, e1.AvatarMenuEvent);
+		item2Row = Row2("AvatarMenuItem2", 200, 100, e => e.AvatarMenuEvent);
+		partRow = Row2("AvatarMenuPart", 150, 150, e => e.PartMenuEvent);
+		colorRow = Row2("AvatarMenuColor", 150, 150, e => e.ColorMenuEvent);
 		arrowRow = Row("AvatarMenuArrow", 40, 40);
 		arrowRow.AddComponent<Image>();
 		musicRow = Row("MusicMenuItem", 800, 100);
@@ -33,6 +37,7 @@ public static partial class Scenes
 		e3.image = UI<Image>("Icon", musicRow.transform, -350, 0, 80, 80);
 		e3.text = UI<Text>("Name", musicRow.transform, 0, 0, 500, 80);
 		e3.time = UI<Text>("Time", musicRow.transform, 330, 0, 120, 80);
+		UnityEventTools.AddVoidPersistentListener(musicRow.AddComponent<Button>().onClick, e3.MusicMenuEvent);
 		Part<SkinnedMeshRenderer>("Hair", EngineHost.CreatePrefab("hair_short").transform, Mat("hair", Hsv));
 		Part<SkinnedMeshRenderer>("Hair", EngineHost.CreatePrefab("hair_long").transform, Mat("hair", Hsv));
 		Part<MeshRenderer>("Cap", EngineHost.CreatePrefab("cap").transform, Mat("cap", Toon));
@@ -196,10 +201,12 @@ public static partial class Scenes
 		return row;
 	}
 
-	static GameObject Row2(string name, float w, float h)
+	// A row of the lower menu levels; its button calls the level's handler.
+	static GameObject Row2(string name, float w, float h, System.Func<MenuItem2Event, UnityAction> handler)
 	{
 		GameObject row = Row(name, w, h);
 		MenuItem2Event e = row.AddComponent<MenuItem2Event>();
+		UnityEventTools.AddVoidPersistentListener(row.AddComponent<Button>().onClick, handler(e));
 		e.image = UI<Image>("Icon", row.transform, -w / 4, 0, w / 2, h - 20);
 		e.check = Hide(UI("Check", row.transform, w / 2 - 20, h / 2 - 20, 30, 30));
 		return row;

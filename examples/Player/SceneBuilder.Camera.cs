@@ -1,3 +1,4 @@
+// Stands in for the Unity editor: the system, camera and shadow objects of scene "Main", laid out in code.
 using NatCamU.Examples;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,7 +13,11 @@ public static partial class Scenes
 		Add<SetFullScreen>("SetFullScreen");
 		canvas = Obj("Canvas", null, typeof(CanvasScaler), typeof(ESFitUGUIScreenAction));
 		Obj("Image", Add<UIMain>("UIMain", canvas).gameObject, typeof(Image));
-		Add<ESSetResourcePathBehaviour>("ESSetResourcePath");
+		// As in the scene the native app's SetCommonPathByNative comes to: the server roots, preset to the local data.
+		ESSetResourcePathBehaviour path = Add<ESSetResourcePathBehaviour>("ESSetResourcePath");
+		path.IsUpdateLoadServer = true;
+		path.ServerResModelPath = "file://" + Application.streamingAssetsPath + "/Android/";
+		path.ServerResUIPath = "file://" + Application.streamingAssetsPath + "/ExpressShow/";
 		Obj("FaceunityWorker", null, typeof(FaceunityWorker), typeof(SetMaxFacePeopleCountBehaviour), typeof(SetRuningModeBehaviour)).GetComponent<SetMaxFacePeopleCountBehaviour>().TotalTrackPeople = 2;
 		Add<PauseBehaviour>("Pause");
 		Add<LoadAssetBundle>("LoadAssetBundle");

@@ -1,3 +1,4 @@
+// Stands in for the Unity editor: the face-tracking objects of scene "Main" (the no-face hint, the face avatars), laid out in code.
 using System;
 using UnityEngine;
 using UnityEngine.UI;

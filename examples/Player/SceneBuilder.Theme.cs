@@ -1,3 +1,4 @@
+// Stands in for the Unity editor: the theme effect prefabs the effect bundles name, laid out in code.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,7 +35,8 @@ public static partial class Scenes
 		ktotal.PlaySoundBehaviour_BMG = Music(kidd, "KiddBGM");
 		ktotal.GameObj.Add(kfront.gameObject);
 		ktotal.GameObj.Add(Obj("KiddRear", kidd, typeof(MACRearCameraManager)));
-		Obj("KiddAvatar", kfront.ObjSet[0], typeof(KiddEventController), typeof(BundleAvatarRotateByVerticalScreenBehaviour));
+		// Facing the camera (yaw 180): the pucker-and-turn detector takes 170-185 degrees as a straight face.
+		Obj("KiddAvatar", kfront.ObjSet[0], typeof(KiddEventController), typeof(BundleAvatarRotateByVerticalScreenBehaviour)).transform.localEulerAngles = new Vector3(0f, 180f, 0f);
 		Obj("KiddMask", kfront.ObjSet[1], typeof(GetMutilPeopleFaceIdBehaviour), typeof(BundleAvatarRotateBehaviour));
 		AttachKiddEffectAvatarBySpeechBehaviour speech = Add<AttachKiddEffectAvatarBySpeechBehaviour>("KiddSpeech", kfront.gameObject);
 		foreach (string[] hero in new[] { new[] { "基德", "KiddHero" }, new[] { "柯南", "CoNanHero" } })

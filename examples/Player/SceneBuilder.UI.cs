@@ -1,3 +1,4 @@
+// Stands in for the Unity editor: the UI and small behaviour objects of scene "Main", laid out in code.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,3 +1,4 @@
+// Stands in for the Unity editor and the native host: the scenes and prefabs as laid out in the editor, built in code, and the host's commands.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -6,8 +7,8 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
-// The Unity editor's part: the scenes and prefabs as laid out in the editor, built in code.
 public static partial class Scenes
 {
 	static readonly List<GameObject> pending = new List<GameObject>();
@@ -123,22 +124,24 @@ public static partial class Scenes
 				break;
 			case "face":
 				FaceunityWorker.HostSetFaces(int.Parse(w[1]));
-				foreach (string[] kv in w.Skip(2).Select(s => s.Split('=')))
+				// A key is face 0's, or names its face: 1:rotation=...
+				foreach (string[] kv in w.Skip(2).Select(s => s.Split('=', ':')))
 				{
-					float[] v = Floats(kv[1]);
-					switch (kv[0])
+					int face = kv.Length > 2 ? int.Parse(kv[0]) : 0;
+					float[] v = Floats(kv[kv.Length - 1]);
+					switch (kv[kv.Length - 2])
 					{
 						case "rotation":
-							FaceunityWorker.HostSetRotation(0, new Quaternion(v[0], v[1], v[2], v[3]));
+							FaceunityWorker.HostSetRotation(face, new Quaternion(v[0], v[1], v[2], v[3]));
 							break;
 						case "translation":
-							FaceunityWorker.HostSetTranslation(0, new Vector3(v[0], v[1], v[2]));
+							FaceunityWorker.HostSetTranslation(face, new Vector3(v[0], v[1], v[2]));
 							break;
 						case "pupil":
-							FaceunityWorker.HostSetPupil(0, v[0], v[1]);
+							FaceunityWorker.HostSetPupil(face, v[0], v[1]);
 							break;
 						default:
-							FaceunityWorker.HostSetCoefficient(0, int.Parse(kv[0]), v[0]);
+							FaceunityWorker.HostSetCoefficient(face, int.Parse(kv[kv.Length - 2]), v[0]);
 							break;
 					}
 				}
@@ -152,6 +155,24 @@ public static partial class Scenes
 			case "gyro":
 				float[] q = Floats(string.Join(",", w.Skip(1)));
 				EngineHost.SetGyro(new Quaternion(q[0], q[1], q[2], q[3]));
+				break;
+			case "tap":
+				// The n-th shown row (from 0) of a prefab: its button's click, or its toggle's switch.
+				Selectable row = GameObject.FindObjectsOfType<Selectable>().Where(c => c.name == w[1] + "(Clone)").ElementAt(int.Parse(w[2]));
+				if (row is Button button)
+				{
+					button.onClick.Invoke();
+				}
+				else
+				{
+					((Toggle)row).isOn = !((Toggle)row).isOn;
+				}
+				break;
+			case "permission":
+				EngineHost.CameraAuthorized = bool.Parse(w[1]);
+				break;
+			case "screen":
+				EngineHost.SetScreen(int.Parse(w[1]), int.Parse(w[2]));
 				break;
 			case "click":
 				EngineHost.Click(line.Substring(5).Trim());

@@ -122,7 +122,6 @@ namespace UnityEngine
 		public static void SetScreen(int width, int height) { Screen.SetResolution(width, height, true); }
 		public static void SetTouches(params Vector2[] positions) { Input.held = positions.Length > 0 ? (Vector2[])positions.Clone() : null; }
 		public static void ReleaseTouches() { Input.held = null; }
-		public static void SetMouseAxes(float x, float y) { Input.axes = new Vector2(x, y); }
 		public static void SetGyro(Quaternion attitude) { Input.gyro.attitude = attitude; }
 		public static void Click(string label) { clicks.Add(label); }
 		internal static bool ConsumeClick(string label) { return clicks.Remove(label); }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Input (touches, mouse button 0, mouse axes and gyro as the host sets them).
+// Stand-in for the Unity engine: Input (touches, mouse button 0 and gyro as the host sets them; the mouse axes follow touch 0).
 namespace UnityEngine
 {
 	public enum TouchPhase
@@ -26,7 +26,6 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static Vector2[] held;
-		internal static Vector2 axes;
 		static Vector2[] last;
 		static Touch[] touches = new Touch[0];
 		static bool down, up;
@@ -36,7 +35,8 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-		public static float GetAxis(string axisName) { return axisName == "Mouse X" ? axes.x : axisName == "Mouse Y" ? axes.y : 0f; }
+		// As on a device where touch 0 moves the simulated mouse: its movement in pixels times the axes' default sensitivity 0.1.
+		public static float GetAxis(string axisName) { return touches.Length == 0 ? 0f : axisName == "Mouse X" ? touches[0].deltaPosition.x * 0.1f : axisName == "Mouse Y" ? touches[0].deltaPosition.y * 0.1f : 0f; }
 
 		internal static void Advance()
 		{
@@ -63,7 +63,6 @@ namespace UnityEngine
 			held = last = null;
 			touches = new Touch[0];
 			down = up = false;
-			axes = Vector2.zero;
 			gyro = new Gyroscope();
 		}
 	}

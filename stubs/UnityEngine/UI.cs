@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: uGUI components (values and events kept, nothing is drawn), UnityEvent, EventSystem.
+// Stand-in for the Unity engine: uGUI components (values and events kept, nothing is drawn), UnityEvent and the editor's stored calls, EventSystem.
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -29,6 +29,11 @@ namespace UnityEngine.UI
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable { get; set; } = true;
+	}
+
+	public class Button : Selectable
+	{
+		public UnityEvent onClick { get; } = new UnityEvent();
 	}
 
 	public class Toggle : Selectable
@@ -97,10 +102,35 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.Events
 {
+	public delegate void UnityAction();
+
 	public delegate void UnityAction<T0>(T0 arg0);
 
+	// The calls the editor stores (a target and its method without argument) run before the listeners added
+	// in code; Instantiate remaps a target inside the copied object to its copy, as any stored reference.
 	[System.Serializable]
-	public class UnityEvent<T0>
+	public abstract class UnityEventBase
+	{
+		internal readonly List<Object> targets = new List<Object>();
+		internal readonly List<string> methods = new List<string>();
+
+		protected void InvokeStored()
+		{
+			for (int i = 0; i < targets.Count; i++)
+			{
+				EngineHost.Invoke((Component)targets[i], EngineHost.FindMethod(targets[i].GetType(), methods[i], 0), null);
+			}
+		}
+	}
+
+	[System.Serializable]
+	public class UnityEvent : UnityEventBase
+	{
+		public void Invoke() { InvokeStored(); }
+	}
+
+	[System.Serializable]
+	public class UnityEvent<T0> : UnityEventBase
 	{
 		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 
@@ -108,10 +138,24 @@ namespace UnityEngine.Events
 
 		public void Invoke(T0 arg0)
 		{
+			InvokeStored();
 			foreach (UnityAction<T0> call in calls.ToArray())
 			{
 				call(arg0);
 			}
+		}
+	}
+}
+
+namespace UnityEditor.Events
+{
+	// The editor's inspector wiring of a UI event to a method without argument (a stored call).
+	public static class UnityEventTools
+	{
+		public static void AddVoidPersistentListener(UnityEngine.Events.UnityEventBase unityEvent, UnityEngine.Events.UnityAction call)
+		{
+			unityEvent.targets.Add((UnityEngine.Object)call.Target);
+			unityEvent.methods.Add(call.Method.Name);
 		}
 	}
 }
