@@ -107,7 +107,7 @@ public class AvatarTests : PlayerTest
 	[Fact]
 	public void J9_UndoSampleResetAndRandom()
 	{
-		Run("AvatarMenu MenuItem1Event 3", "AvatarMenu MenuItem3Event 1", "Slider0 value 0.005", "wait 0.1");
+		Run("tap AvatarMenuItem1 3", "tap AvatarMenuPart 1", "Slider0 value 0.005", "wait 0.1");
 		Transform mouth = GameObject.Find("mouth").transform;
 		Assert.Equal(-0.035f, mouth.localPosition.y, 4);
 		Run("AvatarMenu SaveSample", "AvatarMenu CancelButton", "wait 0.2");
@@ -130,7 +130,7 @@ public class AvatarTests : PlayerTest
 	{
 		Run("AvatarMenu CancelButton");
 		Assert.False(File.Exists(SavePath));
-		Run("AvatarMenu MenuItem1Event 3", "AvatarMenu MenuItem3Event 1", "Slider0 value 0.005", "wait 0.1", "AvatarMenu MenuItem3Event 0", "Slider0 value 0.005", "wait 0.1");
+		Run("tap AvatarMenuItem1 3", "tap AvatarMenuPart 1", "Slider0 value 0.005", "wait 0.1", "AvatarMenu ReturnButton", "tap AvatarMenuPart 0", "Slider0 value 0.005", "wait 0.1");
 		Assert.True(Menu.cancelButton.interactable);
 		Run("AvatarMenu CancelButton", "wait 0.2", "AvatarMenu CancelButton", "wait 0.2");
 		Assert.False(Menu.cancelButton.interactable);
@@ -138,7 +138,7 @@ public class AvatarTests : PlayerTest
 		Assert.Equal(-0.035f, GameObject.Find("mouth").transform.localPosition.y, 4);
 		Assert.Equal(0.005f, Saved()[3].parts[1].values[0]);
 		// Equipping a coloured entry opens its colour tab, which saves nothing of its own.
-		Run("AvatarMenu MenuItem1Event 0", "AvatarMenu MenuItem2Event 1", "wait 0.5", "AvatarMenu CancelButton", "wait 0.5");
+		Run("tap AvatarMenuItem1 0", "tap AvatarMenuItem2 1", "wait 0.5", "AvatarMenu CancelButton", "wait 0.5");
 		Assert.Equal(0, Saved()[0].index);
 	}
 
@@ -167,7 +167,7 @@ public class AvatarTests : PlayerTest
 	{
 		Renderer quad = GameObject.Find("Quad").GetComponent<Renderer>();
 		CustomizeBG custom = Find<CustomizeBG>("CustomBG");
-		Run("AvatarMenu MenuItem1Event 5", "AvatarMenu MenuItem2Event 1", "wait 0.2");
+		Run("tap AvatarMenuItem1 5", "tap AvatarMenuItem2 1", "wait 0.2");
 		Assert.Equal("a_bgpic_custom", quad.material.mainTexture.name);
 		Assert.True(custom.menu.activeSelf);
 		Run("CustomBG SelectAlubmAction", "BGPicture UpdateBMGResourceByResult x", "wait 0.2");
@@ -181,7 +181,7 @@ public class AvatarTests : PlayerTest
 		Restart();
 		Assert.Equal(4, GameObject.Find("Quad").GetComponent<Renderer>().material.mainTexture.width);
 		custom = Find<CustomizeBG>("CustomBG");
-		Run("AvatarMenu MenuItem1Event 5", "AvatarMenu MenuItem2Event 0");
+		Run("tap AvatarMenuItem1 5", "tap AvatarMenuItem2 0");
 		Assert.False(custom.menu.activeSelf);
 		Assert.Null(GameObject.Find("Quad").GetComponent<Renderer>().material.mainTexture);
 		Assert.Equal(0, Saved()[5].index);
@@ -197,7 +197,7 @@ public class AvatarTests : PlayerTest
 		Assert.All(anim.animators, a => Assert.True(State(a, "dance")));
 		Assert.Equal("dance_a", anim.animators[0].GetCurrentAnimatorClipInfo(0)[0].clip.name);
 		// Song B picked while dancing: its clip goes into dance2 and "change" moves every animator there.
-		Run("MusicMenu MusicItem4Event 1", "wait 0.5");
+		Run("tap MusicMenuItem 1", "wait 0.5");
 		Assert.All(anim.animators, a => Assert.Equal("dance_b", a.GetCurrentAnimatorClipInfo(0)[0].clip.name));
 		// The random idle comes 5-10 s after the avatar's start and goes back to idle when its clip ends.
 		Run("Avatar PlayIdleAnimation");

@@ -89,8 +89,7 @@ public class BehaviourTests : PlayerTest
 		Assert.Contains("setSystemUiVisibility(1796)", ui[1]);
 		Assert.Equal(270, Screen.width);
 		Assert.Equal(480, Screen.height);
-		EngineHost.DeviceModel = "ONEPLUS A6000";
-		Run("SetFullScreen SetScreenResolution");
+		Run("device ONEPLUS A6000", "SetFullScreen SetScreenResolution");
 		Assert.Equal(270, Screen.width);
 		Assert.False(Screen.fullScreen);
 	}
@@ -106,8 +105,7 @@ public class BehaviourTests : PlayerTest
 		FPSBehaviour fps = Find<FPSBehaviour>("FPS");
 		Assert.Equal(30f, (float)Field(fps, "_fps"), 0);
 		Assert.False((bool)Field(fps, "_isCheck"));
-		EngineHost.FrameTime = 0.25f;
-		Run("wait 1");
+		Run("fps 4", "wait 1");
 		Assert.True((bool)Field(fps, "_isCheck"));
 	}
 

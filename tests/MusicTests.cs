@@ -131,7 +131,7 @@ public class MusicTests : PlayerTest
 		Assert.True(Menu.musicMenu.activeSelf);
 		Assert.Equal(5, path.current);
 		Assert.Equal(4, StatusCalls());
-		Run("MusicMenu MusicItem4Event 1", "wait 0.5");
+		Run("tap MusicMenuItem 1", "wait 0.5");
 		Assert.True(Music.audioSource.isPlaying);
 		Assert.True(Find<AnimationController>("AvatarMale").animators[0].GetCurrentAnimatorStateInfo(0).IsName("dance"));
 		Run("SelectModel ExitModelByDivaAction 0");
@@ -170,7 +170,7 @@ public class MusicTests : PlayerTest
 	[InlineData(0.6f, true, "la||")]
 	public void LyricsScrollWithAudioTime(float time, bool inst, string lines)
 	{
-		Run("MusicMenu MusicItem4Event 0", "wait " + time.ToString(CultureInfo.InvariantCulture));
+		Run("tap MusicMenuItem 0", "wait " + time.ToString(CultureInfo.InvariantCulture));
 		if (inst)
 		{
 			Run("MusicMenu InstButton true", "wait 0.1");
@@ -181,7 +181,7 @@ public class MusicTests : PlayerTest
 	[Fact]
 	public void LyricWiderThanBoardSlidesLeftOverItsInterval()
 	{
-		Run("MusicMenu MusicItem4Event 0", "wait 0.1");
+		Run("tap MusicMenuItem 0", "wait 0.1");
 		Music.musics["Long"] = new MusicController.Music(Music.audioSource.clip, "[00:00.00]" + new string('x', 150) + "[00:00.60]b");
 		Run("Music stanbyMusic Long", "MusicMenu PlayMusic");
 		RectTransform top = Music.lyricTrans[0];
@@ -216,9 +216,9 @@ public class MusicTests : PlayerTest
 	[Fact]
 	public void DecidedSongMovesToFrontOfRecentList()
 	{
-		Run("MusicMenu MusicItem4Event 0", "wait 0.2", "MusicMenu DecideMusic", "MusicMenu MusicItem4Event 1", "wait 0.2", "MusicMenu DecideMusic");
+		Run("tap MusicMenuItem 0", "wait 0.2", "MusicMenu DecideMusic", "MusicMenu ChooseButton", "tap MusicMenuItem 1", "wait 0.2", "MusicMenu DecideMusic");
 		Assert.Equal("{\"index\":[0],\"lastmusic\":[1,0,-1,-1,-1],\"music\":1}", File.ReadAllText(DataFile));
-		Run("MusicMenu MusicItem4Event 0", "wait 0.2", "MusicMenu DecideMusic");
+		Run("MusicMenu ChooseButton", "tap MusicMenuItem 0", "wait 0.2", "MusicMenu DecideMusic");
 		Assert.Equal("{\"index\":[0],\"lastmusic\":[0,1,-1,-1,-1],\"music\":0}", File.ReadAllText(DataFile));
 	}
 }

@@ -174,6 +174,12 @@ public static partial class Scenes
 			case "screen":
 				EngineHost.SetScreen(int.Parse(w[1]), int.Parse(w[2]));
 				break;
+			case "device":
+				EngineHost.DeviceModel = line.Substring(6).Trim();
+				break;
+			case "fps":
+				EngineHost.FrameTime = 1f / Floats(w[1])[0];
+				break;
 			case "click":
 				EngineHost.Click(line.Substring(5).Trim());
 				break;
