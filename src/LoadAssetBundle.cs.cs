@@ -366,6 +366,8 @@ public class LoadAssetBundle : MonoBehaviour
 				// Keys are the asset indexes as strings, "0", "1" and so on.
 				UtilHelper.DicAssetBundleSet[i.ToString()] = objSet[i];
 			}
+			//这里删除原先的滤镜物体
+			OnReClearEffectedEvent ();
 			//加载当前物体
 			UnityEngine.Object curObj = Instantiate(obj);
 			if (curObj != null) {
@@ -375,8 +377,6 @@ public class LoadAssetBundle : MonoBehaviour
 			}
 
 			CurrentObj = curObj as GameObject;
-			//这里删除原先的滤镜物体
-			OnReClearEffectedEvent ();
 			yield return null;
 			IsloadingRes = false;
 			//释放AB包的，这个操作不要忘记 

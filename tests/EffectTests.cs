@@ -88,5 +88,7 @@ public class EffectTests : PlayerTest
 		Assert.Contains("FilterEffectLoadingStatus(1, " + Effects + "conan_mac)", Output.ToString());
 		Assert.Contains("FilterEffectLoadingStatus(1, " + Effects + "kidd_mac)", Output.ToString());
 		Assert.Equal("kidd_mac", UtilHelper.DicAssetBundleSet["0"].name);
+		Assert.Null(GameObject.Find("conan_mac(Clone)"));
+		Assert.NotNull(GameObject.Find("kidd_mac(Clone)"));
 	}
 }
