@@ -47,7 +47,12 @@ public class AttachKiddEffectAvatarBySpeechBehaviour : MonoBehaviour
         avatar.SetActive(true);
         RaiseEvent(OnStartMoveCameraed);
         yield return new WaitForSeconds(ShowTime);
-        avatar.SetActive(false);
+        EndShow();
+    }
+
+    void EndShow()
+    {
+        _avatar.SetActive(false);
         RaiseEvent(OnEndMoveCameraed);
         _isChecking = false;
         RaiseEvent(OnCheckedEnded);
@@ -69,10 +74,7 @@ public class AttachKiddEffectAvatarBySpeechBehaviour : MonoBehaviour
     {
         if (_isChecking)
         {
-            _avatar.SetActive(false);
-            RaiseEvent(OnEndMoveCameraed);
-            _isChecking = false;
-            RaiseEvent(OnCheckedEnded);
+            EndShow();
         }
     }
 }

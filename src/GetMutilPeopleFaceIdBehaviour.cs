@@ -29,7 +29,7 @@ public class GetMutilPeopleFaceIdBehaviour : MonoBehaviour
     /// </summary>
     public void SetRotaData(GameObject obj, Quaternion baseRotation, float[] rotationSet, float scale)
     {
-        float[] rot = FaceunityWorker.instance.m_rotation[FaceId].m_data;
+        float[] rot = GetMRotationData().m_data;
         obj.transform.rotation = new Quaternion(rot[0], rot[1], rot[2], rot[3]) * baseRotation;
     }
 

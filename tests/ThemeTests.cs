@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -60,7 +59,7 @@ public class ThemeTests : PlayerTest
 		Assert.False(Active("CoNanHero"));
 		Assert.False(Active("KiddButtons"));
 		Assert.Equal("(0.0, 0.0, 3.0)", GameObject.Find("KiddCamera").transform.position.ToString());
-		Assert.Equal("(2.5, 2.5, 2.5)", GameObject.Find("BuildingText").transform.localScale.ToString());
+		Assert.Equal("(2.5, 2.5, 2.5)", caption.transform.localScale.ToString());
 		Assert.Equal("怪盗基德参上", caption.text);
 		Run("wait 3.1");
 		Assert.False(Active("KiddHero"));

@@ -156,11 +156,11 @@ namespace UnityEngine
 		{
 			if (state != null)
 			{
-				float from = time * StateLength();
-				time += Time.deltaTime / StateLength();
-				foreach (AnimationEvent e in controller.Clip(state)?.events ?? new AnimationEvent[0])
+				float length = StateLength(), from = time * length;
+				time += Time.deltaTime / length;
+				foreach (AnimationEvent e in controller.Clip(state)?.events ?? System.Array.Empty<AnimationEvent>())
 				{
-					if (e.time >= from && e.time < time * StateLength())
+					if (e.time >= from && e.time < time * length)
 					{
 						SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
 					}
