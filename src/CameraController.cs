@@ -32,6 +32,8 @@ public class CameraController : MonoBehaviour
 
     public bool _isRecordVideo = false;
 
+    bool _isRecordTorchOn = false;
+
     MiniCam _minigram;
 
     /// <summary>
@@ -361,7 +363,8 @@ public class CameraController : MonoBehaviour
         {
             setStreamValue = StreamValue;
         }
-        if (FlashOnFlag)
+        _isRecordTorchOn = FlashOnFlag;
+        if (_isRecordTorchOn)
         {
             NatCam.Camera.TorchMode = Switch.On;
         }
@@ -442,9 +445,9 @@ public class CameraController : MonoBehaviour
         // _isRecordVideo is cleared here rather than in the save callback, so a new recording can
         // start before the previous one has been saved.
         NatCam.StopRecording(string.Empty);       
-        // The torch is turned off only if flash is on, matching the condition under which
-        // StartVideo turned it on.
-        if (FlashOnFlag)
+        // The torch is turned off only if StartVideo turned it on (flash on when the recording
+        // started), even if flash was toggled since.
+        if (_isRecordTorchOn)
         {
             NatCam.Camera.TorchMode = Switch.Off;
         }

@@ -29,9 +29,8 @@ public class CoNanFrontCameraManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Start shows entry 0 but leaves CurrentFrontCamerarSwitchMode as it was, so the mode set
-        // in the inspector should match it.
-        SetActiveObj(0);
+        // Start shows the entry of CurrentFrontCamerarSwitchMode, the mode set in the inspector.
+        SetActiveObj((int)CurrentFrontCamerarSwitchMode);
     }
 
     private void OnEnable()

@@ -117,6 +117,16 @@ public class CoNanTotalManager : MonoBehaviour
         }
     }
 
+    private void OnEnable()
+    {
+        // Start subscribes the first time; a later enable applies the active camera again and
+        // subscribes anew, since OnDisable unsubscribed.
+        if (_cameraController != null)
+        {
+            GetCammeraMode();
+        }
+    }
+
     private void OnDisable()
     {
         if (_cameraController != null)

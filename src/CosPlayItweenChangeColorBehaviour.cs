@@ -16,6 +16,8 @@ public class CosPlayItweenChangeColorBehaviour : MonoBehaviour
     public Color TargetColor = Color.black;
     public Color OriColor = Color.white;
 
+    private System.EventHandler _onDelayDisableed;
+
     // Start is called before the first frame update
     void Start()
     {
@@ -23,7 +25,15 @@ public class CosPlayItweenChangeColorBehaviour : MonoBehaviour
         {
             // Fades back to OriColor when AttachCoNanEffectCosPlayBehaviour raises
             // OnDelayDisableed.
-            AttachCoNanEffectCosPlayBehaviour.OnDelayDisableed += (s, t) => { SetDisActive(); };
+            AttachCoNanEffectCosPlayBehaviour.OnDelayDisableed += _onDelayDisableed = (s, t) => { SetDisActive(); };
+        }
+    }
+
+    private void OnDestroy()
+    {
+        if (AttachCoNanEffectCosPlayBehaviour)
+        {
+            AttachCoNanEffectCosPlayBehaviour.OnDelayDisableed -= _onDelayDisableed;
         }
     }
 

@@ -9,6 +9,7 @@ using NatCamU;
 public class ESSetSwitchCameraAction : MonoBehaviour {
 
     private CameraController _cameraController;
+    private System.EventHandler _onStartSwitchCameraed;
     public List<GameObject> CameraIconSet = new List<GameObject>();
 
     // Use this for initialization
@@ -18,7 +19,7 @@ public class ESSetSwitchCameraAction : MonoBehaviour {
             _cameraController = FindObjectOfType<CameraController>();
         }
         if (_cameraController != null) {
-            _cameraController.OnStartSwitchCameraed += (object s, System.EventArgs t) => {
+            _cameraController.OnStartSwitchCameraed += _onStartSwitchCameraed = (object s, System.EventArgs t) => {
 
                 // Index 0 is the front camera icon and index 1 the other, so the list needs at
                 // least two entries once it is not empty.
@@ -48,5 +49,10 @@ public class ESSetSwitchCameraAction : MonoBehaviour {
         }
     }
 
+    void OnDestroy () {
+        if (_cameraController != null) {
+            _cameraController.OnStartSwitchCameraed -= _onStartSwitchCameraed;
+        }
+    }
 
 }

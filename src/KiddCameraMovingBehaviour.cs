@@ -42,9 +42,10 @@ public class KiddCameraMovingBehaviour : MonoBehaviour
             //结束
             AttachKiddEffectAvatarBySpeechBehaviour.OnEndMoveCameraed += (s, t) =>
             {
-                // Stops this camera's iTween move first, otherwise an unfinished move would keep
-                // pulling the camera away after the reset.
+                // Stops this camera's iTween move and the caption's scale tween first, otherwise an
+                // unfinished tween would keep pulling them away after the reset.
                 iTween.Stop(gameObject);
+                Tran.DOKill();
                 Debug.Log("xumolaxia");
                 ReSetPositionAction();
             };

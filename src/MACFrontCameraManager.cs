@@ -24,11 +24,11 @@ public class MACFrontCameraManager : MonoBehaviour
     #endregion
     #region MonoBehavior Member
     /// <summary>
-    /// Start always shows ObjSet[0], whatever CurrentFrontCamerarSwitchMode holds.
+    /// Start shows the ObjSet entry of CurrentFrontCamerarSwitchMode.
     /// </summary>
     void Start()
     {
-        SetActiveObj(0);
+        SetActiveObj((int)CurrentFrontCamerarSwitchMode);
     }
     /// <summary>
     /// OnEnable runs before Start and again on every re-enable, so the current mode is reported

@@ -21,9 +21,9 @@ public class MonkeyFrontCameraManager : MonoBehaviour
 
     private void Start()
     {
-        // Start always shows the first object, which matches avatar mode, whatever
-        // CurrentFrontCamerarSwitchMode holds.
-        SetActiveObj(0);
+        // Start shows the object of CurrentFrontCamerarSwitchMode (0 avatar, 1 mask, 2 costume),
+        // matching the preview OnEnable set for that mode.
+        SetActiveObj((int)CurrentFrontCamerarSwitchMode);
     }
 
     private void OnEnable()

@@ -105,9 +105,15 @@ public class OnFrameEndHandler : MonoBehaviour
         if (g_RenderTexture != null)
         {
             RenderTexture.ReleaseTemporary(g_RenderTexture);
+            g_RenderTexture = null;
         }
 
 
+    }
+
+    void OnDestroy()
+    {
+        Stop();
     }
 
 

@@ -11,6 +11,7 @@ public class VoiceBehavior : MonoBehaviour
 	private int county = 0;
 	private Text currentText;
 	private CameraController _cameraController;
+	private System.EventHandler _onStartRecorded, _onStopRecorded;
 
 	private BDVoice bdvoice;
 	private void Start () {
@@ -20,10 +21,10 @@ public class VoiceBehavior : MonoBehaviour
 		if (_cameraController != null) {
 			_cameraController.IsSpeechRecognition = true;
 			// Recognition pauses while a video is recording and resumes when the recording stops.
-			_cameraController.OnStartRecorded += (s, t) => {
+			_cameraController.OnStartRecorded += _onStartRecorded = (s, t) => {
 				bdvoice.stopRecognize();
 			};
-			_cameraController.OnStopRecorded += (s, t) => {
+			_cameraController.OnStopRecorded += _onStopRecorded = (s, t) => {
 				bdvoice.startRecognize();
 			};
 			_cameraController.StopRecordVideoButton ();
@@ -36,6 +37,8 @@ public class VoiceBehavior : MonoBehaviour
 	private void OnDestroy () {
 		if (_cameraController != null) {
 			_cameraController.IsSpeechRecognition = false;
+			_cameraController.OnStartRecorded -= _onStartRecorded;
+			_cameraController.OnStopRecorded -= _onStopRecorded;
 		}
 		UtilHelper.IsSpeechRecognitionFlag = false;
 		bdvoice.cancelRecognize ();
@@ -95,8 +98,8 @@ public class VoiceBehavior : MonoBehaviour
 			yield return new WaitForSeconds(1f);
 		}
 		// Recognition restarts only when no video is recording, keeping it paused during
-		// recording.
-		if (!_cameraController._isRecordVideo)
+		// recording; with no camera controller nothing records.
+		if (_cameraController == null || !_cameraController._isRecordVideo)
 		{
 			bdvoice.startRecognize();
 		}

@@ -99,6 +99,19 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
+	public void J19_SwitchCamera_CoNanSwapsAfterItsManagerIsReenabled()
+	{
+		Run("LoadEffect StartEffectThread effect/conan_mac", "wait 1");
+		CoNanTotalManager total = Object.FindObjectOfType<CoNanTotalManager>();
+		total.enabled = false;
+		total.enabled = true;
+		Run("CameraController CameraChangeButton");
+		Assert.Null(GameObject.Find("CoNanFront"));
+		Assert.NotNull(GameObject.Find("CoNanRear"));
+		Assert.True(Find<CameraController>("CameraController").IsChangePitch);
+	}
+
+	[Fact]
 	public void J19_SwitchCamera_LatchedUntilReported()
 	{
 		Run("CameraController CameraChangeButton", "CameraController CameraChangeButton", "wait 0.5");

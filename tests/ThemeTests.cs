@@ -73,6 +73,7 @@ public class ThemeTests : PlayerTest
 		Run("SwitchCamera SwitchCameraAction", "wait 0.5", "SwitchCamera SwitchCameraAction", "wait 0.5");
 		Assert.False(Active("CoNanHero"));
 		Assert.Equal("(0.0, 0.0, 0.0)", GameObject.Find("KiddCamera").transform.position.ToString());
+		Assert.Equal("(1.9, 1.9, 1.9)", caption.transform.localScale.ToString());
 		Run("wait 5.5");
 		Assert.Empty(GameObject.Find("Subtitles").GetComponentsInChildren<Text>());
 		Run("KiddSpeech GetResult 基德", "wait 1");

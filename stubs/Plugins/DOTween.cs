@@ -12,7 +12,7 @@ namespace DG.Tweening
 	public class Tweener
 	{
 		public TweenCallback onComplete;
-		readonly UnityEngine.Object target;
+		internal readonly UnityEngine.Object target;
 		readonly float duration;
 		readonly Func<Action<float>> start;
 		float elapsed;
@@ -62,6 +62,12 @@ namespace DG.Tweening
 			runner.tweens.Add(tween);
 		}
 
+		// Removes the tweens on target where they stand; the number removed.
+		internal static int Kill(UnityEngine.Object target)
+		{
+			return runner == null ? 0 : runner.tweens.RemoveAll(t => t.target == target);
+		}
+
 		void Update()
 		{
 			foreach (Tweener tween in tweens.ToArray())
@@ -102,6 +108,12 @@ namespace DG.Tweening
 					target.color = color;
 				};
 			});
+		}
+
+		// Kills the tweens whose target is this component (for Transform tweens: the transform).
+		public static int DOKill(this Component target)
+		{
+			return DOTweenRunner.Kill(target);
 		}
 
 		public static Tweener SetEase(this Tweener tween, Ease ease)
