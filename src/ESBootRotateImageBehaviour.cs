@@ -15,7 +15,7 @@ public class ESBootRotateImageBehaviour : MonoBehaviour
 
     void Update()
     {
-        x -= Speed;
+        x += Speed;
         if (!IsClockwise)
         {
             transform.Rotate(new Vector3(0, 0, x), Angle);

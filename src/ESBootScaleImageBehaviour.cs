@@ -18,6 +18,11 @@ public class ESBootScaleImageBehaviour : MonoBehaviour
         StartCoroutine("WaitForScaleCor");
     }
 
+    void OnDisable()
+    {
+        StopCoroutine("WaitForScaleCor");
+    }
+
     IEnumerator WaitForScaleCor()
     {
         while (this.enabled)

@@ -23,6 +23,11 @@ public class ESBootUpdateImageBehaviour : MonoBehaviour
         StartCoroutine("SetItweenCor");
     }
 
+    void OnDisable()
+    {
+        StopCoroutine("SetItweenCor");
+    }
+
     IEnumerator SetItweenCor()
     {
         while (this.enabled)

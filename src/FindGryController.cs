@@ -12,9 +12,8 @@ public class FindGryController : MonoBehaviour {
 		}
 
 		if (GyroControllerObj != null) {
-			// The flag is assigned directly to enabled: true keeps the gyroscope controller
-			// running, false stops it.
-			GyroControllerObj.enabled = IsCloseGyroController;
+			// true stops the gyroscope controller, false keeps it running.
+			GyroControllerObj.enabled = !IsCloseGyroController;
 		}
 	}
 

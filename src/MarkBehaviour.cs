@@ -16,9 +16,9 @@ public class MarkBehaviour : MonoBehaviour {
             // 固定下位置 
             if (_gyroController != null)
             {
-                // Runs on every enable, and the current position is added as an offset: gyro at
-                // origin facing +z, DistanceY 5, object at (1,0,0) gives (1,0,5).
-                this.gameObject.transform.position = _gyroController.transform.position + _gyroController.transform.forward * DistanceY + this.gameObject.transform.position;
+                // Runs on every enable and puts the object DistanceY in front of the gyro: gyro at
+                // origin facing +z, DistanceY 5 gives (0,0,5).
+                this.gameObject.transform.position = _gyroController.transform.position + _gyroController.transform.forward * DistanceY;
             }
         }
 	}

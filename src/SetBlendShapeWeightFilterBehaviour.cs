@@ -15,8 +15,8 @@ public class SetBlendShapeWeightFilterBehaviour : MonoBehaviour {
     private CFaceUnityCoefficientSet _expressionData;
     public bool IsHideMeshRender=false;
     /// <summary>
-    /// Swaps each left and right blend shape index for the mirrored camera. Its 46 entries limit
-    /// blendShapeCount to 46 on the mirrored path.
+    /// Swaps each left and right blend shape index for the mirrored camera. Its 46 entries match the
+    /// 46 expression coefficients; blend shapes past them are not driven.
     /// </summary>
     private int[] mirrorBlendShape = {1,0,3,2,5,4,7,6,9,8,11,10,13,12,15,14,16,18,17,19,22,21,20,24,23,26,25,28,27,30,29,32,31,33,34,35,36,37,38,39,40,41,42,43,45,44};
     private bool _isFirstTrack=false;
@@ -59,7 +59,7 @@ public class SetBlendShapeWeightFilterBehaviour : MonoBehaviour {
     }
 
     private void ReSetBlendWeight(float value) {
-        if (blendShapeCount > 1) {
+        if (blendShapeCount > 0) {
             for (int i = 0; i < blendShapeCount; i++) {
                 if (IsCanSetBlendShapeWeight(i)) {
                     ObjSkinnedMeshRenderer.SetBlendShapeWeight(i, value);
@@ -84,9 +84,9 @@ public class SetBlendShapeWeightFilterBehaviour : MonoBehaviour {
         flag = !flag;
         if (flag)
         {
-            if (blendShapeCount > 1)
+            if (blendShapeCount > 0)
             {
-                for (int i = 0; i < blendShapeCount; i++)
+                for (int i = 0; i < blendShapeCount && i < mirrorBlendShape.Length; i++)
                 {
                     if (IsCanSetBlendShapeWeight(mirrorBlendShape[i]))
                     {
@@ -100,9 +100,9 @@ public class SetBlendShapeWeightFilterBehaviour : MonoBehaviour {
             }
         }
         else {
-            if (blendShapeCount > 1)
+            if (blendShapeCount > 0)
             {
-                for (int i = 0; i < blendShapeCount; i++)
+                for (int i = 0; i < blendShapeCount && i < _expressionData.m_data.Length; i++)
                 {
                     if (IsCanSetBlendShapeWeight(i))
                     {

@@ -2,12 +2,12 @@ using UnityEngine;
 using FaceunityUnity;
 
 /// <summary>
-/// Sets how many faces FaceunityWorker tracks; the worker instance must already exist when Awake
-/// runs.
+/// Sets how many faces FaceunityWorker tracks on each enable; the worker instance must already
+/// exist when OnEnable runs.
 /// </summary>
 public class SetMaxFacePeopleCountBehaviour : MonoBehaviour {
     public int TotalTrackPeople = 1;
-	void Awake () {
+	void OnEnable () {
         FaceunityWorker.instance.TotalTrackPeople = TotalTrackPeople;
     }
     private void OnDisable()

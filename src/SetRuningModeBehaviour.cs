@@ -6,7 +6,7 @@ using FaceunityUnity;
 /// </summary>
 public class SetRuningModeBehaviour : MonoBehaviour {
     public float DelayTime = 1;
-    void Awake () {
+    void OnEnable () {
         DelaySet();
 	}
 

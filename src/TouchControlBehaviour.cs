@@ -57,7 +57,13 @@ public class TouchControlBehaviour : MonoBehaviour
 		{
 			var t1 = Input.GetTouch(0);
 			var t2 = Input.GetTouch(1);
-			if (t1.phase == TouchPhase.Moved || t2.phase == TouchPhase.Moved)
+			// On the second finger's first frame only the baseline is recorded.
+			if (t2.phase == TouchPhase.Began)
+			{
+				_lastPosition0 = t1.position;
+				_lastPosition1 = t2.position;
+			}
+			else if (t1.phase == TouchPhase.Moved || t2.phase == TouchPhase.Moved)
 			{
 				//计算移动之后的的两个手指触摸的坐标
 				Vector2 currentPosition0 = Input.GetTouch(0).position;

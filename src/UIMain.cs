@@ -19,7 +19,7 @@ public class UIMain : UIBehaviour
                                .onComplete = () => { Debug.Log("移动完毕事件"); };
 
         // This fade has no SetUpdate(true), so with timeScale at zero it waits until time resumes.
-        maskImage.material.DOFade(0f, 1f).onComplete = () => { Debug.Log("褪色完毕事件"); };
+        maskImage.DOFade(0f, 1f).onComplete = () => { Debug.Log("褪色完毕事件"); };
     }
 
     void OnDrag(GameObject go)

@@ -32,6 +32,16 @@ public class BehaviourTests : PlayerTest
 	}
 
 	[Fact]
+	public void J33_MonkeyEffectShownAgainStaysInFrontOfTheGyro()
+	{
+		Run("LoadEffect StartEffectThread effect/monkey_mac", "wait 0.5");
+		GameObject monkey = At("monkey_mac(Clone)").gameObject;
+		monkey.SetActive(false);
+		monkey.SetActive(true);
+		Assert.Equal((At("GyroCamera").forward * 5f).ToString(), monkey.transform.position.ToString());
+	}
+
+	[Fact]
 	public void J33_BowknotTiltsWithGyroInRearViewAndSettlesBack()
 	{
 		Run("LoadEffect StartEffectThread effect/conan_mac", "wait 0.5", "CameraController CameraChangeButton", "wait 2", "gyro 0.1 0.1 0 0.99", "gyro 0.2 0.3 0 0.93");
@@ -53,8 +63,9 @@ public class BehaviourTests : PlayerTest
 		Assert.Equal(50f, orbit.XCameraPos, 3);
 		Run("touch 400,800 600,800", "touch 300,800 700,800");
 		Assert.Equal("(3.0, 3.0, 3.0)", model.localScale.ToString());
-		Assert.Equal(9f, orbit.Distance);
-		Assert.Equal((model.position + Quaternion.Euler(0f, 50f, 0f) * new Vector3(0f, 0f, -9f)).ToString(), orbit.transform.position.ToString());
+		// The second finger's first frame only sets the baseline; the spread that follows zooms in one step.
+		Assert.Equal(9.5f, orbit.Distance);
+		Assert.Equal((model.position + Quaternion.Euler(0f, 50f, 0f) * new Vector3(0f, 0f, -9.5f)).ToString(), orbit.transform.position.ToString());
 		Run("release", "wait 3");
 		Assert.InRange(model.eulerAngles.y, 0f, 1f);
 	}
@@ -76,6 +87,14 @@ public class BehaviourTests : PlayerTest
 		Assert.Equal(1f, Find<CanvasScaler>("Canvas").matchWidthOrHeight);
 		Assert.Equal(-20f, At("MainMenu").localPosition.y);
 		Assert.True(At("PreviewWindowView").position.x < 0f);
+	}
+
+	[Fact]
+	public void J35_MaskFadeFadesItsImageNotTheSharedUIMaterial()
+	{
+		Run("wait 1");
+		Assert.Equal(1f, Find<Image>("MainMenu").material.color.a);
+		Assert.Equal(0f, Find<Image>("UIMain/Image").color.a);
 	}
 
 	[Fact]

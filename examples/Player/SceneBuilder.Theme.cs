@@ -62,7 +62,7 @@ public static partial class Scenes
 
 		GameObject monkey = Theme("monkey_mac");
 		monkey.GetComponent<MarkBehaviour>().IsReFixPostion = true;
-		monkey.AddComponent<FindGryController>();
+		monkey.AddComponent<FindGryController>().IsCloseGyroController = true;
 		monkey.AddComponent<LookAtCam>();
 		MonkeyFrontCameraManager mfront = monkey.AddComponent<MonkeyFrontCameraManager>();
 		Modes(mfront, mfront.ObjSet, mfront.TogglesSet);

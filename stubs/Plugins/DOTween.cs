@@ -104,6 +104,20 @@ namespace DG.Tweening
 			});
 		}
 
+		public static Tweener DOFade(this UnityEngine.UI.Graphic target, float endValue, float duration)
+		{
+			return new Tweener(target, duration, () =>
+			{
+				Color color = target.color;
+				float from = color.a;
+				return e =>
+				{
+					color.a = from + (endValue - from) * e;
+					target.color = color;
+				};
+			});
+		}
+
 		public static Tweener SetEase(this Tweener tween, Ease ease)
 		{
 			tween.ease = "ease" + (ease == Ease.Unset ? Ease.OutQuad : ease);

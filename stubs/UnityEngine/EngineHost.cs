@@ -100,6 +100,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			AudioListener.Reset();
+			UI.Graphic.defaultMaterial = null;
 			PlayerPrefs.prefs = null;
 			FrameTime = 1f / 30f;
 			PersistentDataPath = StreamingAssetsPath = null;

@@ -9,7 +9,10 @@ namespace UnityEngine.UI
 	public abstract class Graphic : UIBehaviour
 	{
 		public Color color { get; set; } = Color.white;
-		public Material material { get; } = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" };
+		internal static Material defaultMaterial;
+
+		// As in Unity, a graphic with no material of its own shares the one default UI material.
+		public Material material { get { return defaultMaterial ?? (defaultMaterial = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" }); } }
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
 
