@@ -96,7 +96,13 @@ namespace DG.Tweening
 			});
 		}
 
-		public static Tweener DOFade(this Material target, float endValue, float duration)
+		// Kills the tweens whose target is this component (for Transform tweens: the transform).
+		public static int DOKill(this Component target)
+		{
+			return DOTweenRunner.Kill(target);
+		}
+
+		public static Tweener DOFade(this UnityEngine.UI.Graphic target, float endValue, float duration)
 		{
 			return new Tweener(target, duration, () =>
 			{
@@ -108,12 +114,6 @@ namespace DG.Tweening
 					target.color = color;
 				};
 			});
-		}
-
-		// Kills the tweens whose target is this component (for Transform tweens: the transform).
-		public static int DOKill(this Component target)
-		{
-			return DOTweenRunner.Kill(target);
 		}
 
 		public static Tweener SetEase(this Tweener tween, Ease ease)
