@@ -56,6 +56,7 @@ public class LoadAssetBundle : MonoBehaviour
 		if(LoadEffectCor == null)
 		{
 			LoadEffectCor=GetAssetBundleObjByWWWCor(objName,path);
+			StartCoroutine(LoadEffectCor);
 		}
 
 	}
@@ -113,6 +114,8 @@ public class LoadAssetBundle : MonoBehaviour
 		yield return curWWW;
 		if (curWWW.error != null) {
 			IsloadingRes = false;
+			curWWW.Dispose ();
+			LoadEffectCor = null;
 			yield break;
 		} else {
 			AssetBundle curBundleObj= curWWW.assetBundle;
@@ -247,7 +250,7 @@ public class LoadAssetBundle : MonoBehaviour
 
 			IsloadingRes = false;
 			CurrentObj=null;
-			StopCoroutine ("GetAssetBundleObjByLoadFromFileAsycCor");
+			yield break;
 		}
 	}
 
@@ -309,9 +312,11 @@ public class LoadAssetBundle : MonoBehaviour
 	public void CancelCurrentLoadEffectCor()
 	{
 		StopCoroutine("LoadALLGameObject");
+		IsloadingRes = false;
 		//将web释放，以免总是残留在内存当中
 		if (_curWWW != null) {
-			_curWWW.assetBundle.Unload(false);
+			if (_curWWW.assetBundle != null)
+				_curWWW.assetBundle.Unload(false);
 			_curWWW.Dispose();
 			_curWWW = null;
 			
@@ -327,6 +332,10 @@ public class LoadAssetBundle : MonoBehaviour
 		// The same path and version reuse the cached download instead of fetching again.
 		WWW w = WWW.LoadFromCacheOrDownload (path, UtilHelper.AssetbundleVersion);
 		yield return w;
+		if (w.error != null) {
+			w.Dispose ();
+			yield break;
+		}
 		AssetBundle curBundleObj= w.assetBundle;
 		AssetBundleRequest objQ = curBundleObj.LoadAssetAsync (objName, typeof(GameObject));
 		yield return objQ;
@@ -343,13 +352,15 @@ public class LoadAssetBundle : MonoBehaviour
 		WWW bundle = WWW.LoadFromCacheOrDownload (path, UtilHelper.AssetbundleVersion);
 		yield return bundle;
 		yield return null;
-		bundle.assetBundle.Unload(false);
+		if (bundle.error == null)
+			bundle.assetBundle.Unload(false);
+		bundle.Dispose ();
 	}
 
 	private IEnumerator LoadALLGameObject()
 	{
 		// IsloadingRes acts as a gate: true while this runs, false again once the bundle is
-		// released.
+		// released, the download has failed or the load is cancelled.
 		if(!IsloadingRes)
 		{
 			IsloadingRes = true;
@@ -357,6 +368,12 @@ public class LoadAssetBundle : MonoBehaviour
 			string objName = System.IO.Path.GetFileNameWithoutExtension(PathURL);  
 			_curWWW = new WWW(PathURL); 
 			yield return _curWWW;
+			if (_curWWW.error != null) {
+				IsloadingRes = false;
+				_curWWW.Dispose ();
+				_curWWW = null;
+				yield break;
+			}
 			UnityEngine.Object obj = _curWWW.assetBundle.LoadAsset (objName);
 			AssetBundleRequest objQ = _curWWW.assetBundle.LoadAllAssetsAsync();
 			yield return objQ; 

@@ -67,6 +67,7 @@ public class LoadTexturesAssetbundle : MonoBehaviour {
             CurLegAnimation.clip = anim;
             CurLegAnimation.Play();
         }
+        download.assetBundle.Unload(false);
     }
 
     private IEnumerator LoadTextureAssetbundle() {
@@ -88,6 +89,7 @@ public class LoadTexturesAssetbundle : MonoBehaviour {
         Texture texture = download.assetBundle.LoadAllAssets()[1] as Texture;
  
         SkinnedMeshRenderer.materials[0].mainTexture = texture;
+        download.assetBundle.Unload(false);
   
         
     }

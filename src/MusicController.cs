@@ -249,11 +249,14 @@ public class MusicController : MonoBehaviour
             {
                 lyricTime = audioSource.clip.length;
             }
-            else
+            else if (nextLyric >= 0)
             {
                 lyricTime = musics[currentMusic].lyrics[nextLyric].time;
             }
-            lyricLastTime = musics[currentMusic].lyrics[nextLyric - 1].time;
+            if (nextLyric > 0)
+            {
+                lyricLastTime = musics[currentMusic].lyrics[nextLyric - 1].time;
+            }
             currentLyric++;
             return false;
         }
@@ -328,6 +331,7 @@ public class MusicController : MonoBehaviour
         if (www.error != null)
         {
             // A failed song download stops here, so nothing is cached and the song is not readied.
+            www.Dispose();
             yield break;
         }
 
@@ -338,8 +342,8 @@ public class MusicController : MonoBehaviour
         WWW www2 = new WWW(lyricpath);
         yield return www2;
 
-        // Add throws if the code was added by another load still running for the same song.
-        musics.Add(code, new Music(www.GetAudioClip(), www2.text));
+        // Another load still running for the same song may have added the code; the later one wins.
+        musics[code] = new Music(www.GetAudioClip(), www2.text);
 
         if (!instpath.Contains("://"))
         {
@@ -365,18 +369,18 @@ public class MusicController : MonoBehaviour
         yield return www4;
         if (www4.error != null)
         {
-            dances.Add(code, null);
+            dances[code] = null;
         }
         else
         {
             AssetBundle assetBundle = www4.assetBundle;
             if (assetBundle != null && assetBundle.LoadAllAssets().Length > 0)
             {
-                dances.Add(code, assetBundle.LoadAllAssets()[0] as AnimationClip);
+                dances[code] = assetBundle.LoadAllAssets()[0] as AnimationClip;
             }
             else
             {
-                dances.Add(code, null);
+                dances[code] = null;
             }
             if (assetBundle != null)
             {
@@ -398,7 +402,7 @@ public class MusicController : MonoBehaviour
         {
             foreach (var item in musics.Keys)
             {
-                if (item != code && item != currentMusic)
+                if (item != code && item != currentMusic && !item.EndsWith(inst))
                 {
                     musics.Remove(item);
                     dances.Remove(item);

@@ -92,10 +92,9 @@ public class MusicMenuController : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
-                // Input.GetTouch(0) is read on the same frame the mouse button goes down, so this
-                // branch expects a touch to exist; on a device or editor with no touch it would
-                // throw.
-                if (!EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+                // The pointer is touch 0 when a touch exists, else the mouse (id -1) on a desktop
+                // or in the editor.
+                if (!EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1))
                 {
                     // Only a press that lands outside any UI element starts the timer, so taps on
                     // menu items never close the menu.
@@ -842,9 +841,9 @@ public class PerformanceReport : MonoBehaviour
         {
             text = GetComponent<Text>();
         }
-        // The report path is made absolute each time the component is enabled, so enabling it
-        // twice prefixes the persistent path twice.
-        if (path != string.Empty)
+        // The report path is made absolute on the first enable; a later enable finds it so
+        // already.
+        if (path != string.Empty && !path.StartsWith(Application.persistentDataPath + "/"))
         {
             path = Application.persistentDataPath + "/" + path;
         }

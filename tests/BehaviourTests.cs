@@ -129,6 +129,14 @@ public class BehaviourTests : PlayerTest
 	}
 
 	[Fact]
+	public void J39_DebugButtonsLoadAgainOnASecondPress()
+	{
+		Run("click 获取texture", "click 获取测试动画", "wait 0.2", "click 获取texture", "click 获取测试动画", "wait 0.2");
+		Assert.Equal(2, Count("t_girl_body_02 (UnityEngine.Texture2D)"));
+		Assert.Equal(2, Count("anim:dalvirex_01_idle"));
+	}
+
+	[Fact]
 	public void J40_CoroutineHelpersRunOnTheSceneSingletons()
 	{
 		int ticks = 0;

@@ -91,4 +91,25 @@ public class EffectTests : PlayerTest
 		Assert.Null(GameObject.Find("conan_mac(Clone)"));
 		Assert.NotNull(GameObject.Find("kidd_mac(Clone)"));
 	}
+
+	[Fact]
+	public void J28_StartEffectCorLoadsTheEffect()
+	{
+		Find<LoadAssetBundle>("LoadAssetBundle").StartEffectCor("conan_mac", Effects + "conan_mac");
+		Run("wait 0.2");
+		Assert.NotNull(GameObject.Find("conan_mac(Clone)"));
+		Assert.Contains("FilterEffectLoadingStatus(1, " + Effects + "conan_mac)", Output.ToString());
+	}
+
+	// A failed download, cancelled or not, leaves the loader free for the next effect.
+	[Fact]
+	public void J28_FailedDownloadsAndCancelLeaveTheLoaderUsable()
+	{
+		LoadAssetBundle loader = Find<LoadAssetBundle>("LoadAssetBundle");
+		loader.StartCoroutine(loader.GetAssetBundleObj(Effects + "missing"));
+		Run("LoadEffect LoadEffectObj " + Effects + "missing", "LoadAssetBundle CancelCurrentLoadEffectCor");
+		Run("LoadEffect StartEffectThread effect/conan_mac", "wait 0.2");
+		Assert.NotNull(GameObject.Find("conan_mac(Clone)"));
+		Assert.DoesNotContain("Exception", Output.ToString());
+	}
 }

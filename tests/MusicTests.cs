@@ -213,6 +213,16 @@ public class MusicTests : PlayerTest
 		Assert.Equal(rewritten ? "{\"index\":[0],\"lastmusic\":[-1,-1,-1,-1,-1],\"music\":-1}" : saved, File.ReadAllText(DataFile));
 	}
 
+	// Over the cache limit the other song goes, with its instrumental; the current one keeps its own.
+	[Fact]
+	public void CacheOverItsLimitKeepsTheCurrentSongsInstrumental()
+	{
+		Run("Music musicsMax 2", "tap MusicMenuItem 0", "wait 0.2", "tap MusicMenuItem 1", "wait 0.2", "tap MusicMenuItem 0", "wait 0.2");
+		Assert.Equal(new[] { "Morning", "Morning(inst)" }, Music.musics.Keys.OrderBy(k => k));
+		Run("MusicMenu DecideMusic", "MusicMenu InstButton true");
+		Assert.Equal("song_a_inst", Music.audioSource.clip.name);
+	}
+
 	[Fact]
 	public void DecidedSongMovesToFrontOfRecentList()
 	{

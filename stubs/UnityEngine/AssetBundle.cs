@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: asset bundles in the stand-in's text format, and Resources.
 // A bundle lists one asset a line, "<name> <kind> [argument]": GameObject (the prefab registered under the
 // argument, else under the name), Texture2D / AudioClip (the file named by the argument, beside the bundle),
-// AnimationClip (the argument is its length in seconds).
+// AnimationClip (the argument is its length in seconds). As in Unity, a bundle file already loaded and not yet
+// unloaded can't be loaded again: that load gives null and logs an error.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,10 +14,18 @@ namespace UnityEngine
 	{
 		readonly List<string> names = new List<string>();
 		readonly List<Object> assets = new List<Object>();
+		internal static readonly HashSet<string> Loaded = new HashSet<string>();
+		string file;
 
 		internal static AssetBundle Parse(string text, string location)
 		{
-			AssetBundle bundle = new AssetBundle();
+			string file = location.StartsWith("file://") ? location.Substring(7) : location;
+			if (!Loaded.Add(file))
+			{
+				Debug.LogError("The AssetBundle '" + location + "' can't be loaded because another AssetBundle with the same files is already loaded.");
+				return null;
+			}
+			AssetBundle bundle = new AssetBundle { file = file };
 			string folder = location.Substring(0, location.LastIndexOf('/') + 1);
 			foreach (string line in text.Split('\n'))
 			{
@@ -98,6 +107,8 @@ namespace UnityEngine
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{
+			Loaded.Remove(file);
+			file = null;
 			names.Clear();
 			assets.Clear();
 		}

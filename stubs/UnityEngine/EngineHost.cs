@@ -96,6 +96,7 @@ namespace UnityEngine
 			prefabs.Clear();
 			scenes.Clear();
 			clicks.Clear();
+			AssetBundle.Loaded.Clear();
 			nextScene = null;
 			Time.Reset();
 			Input.Reset();
