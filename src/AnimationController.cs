@@ -75,6 +75,7 @@ public class AnimationController : MonoBehaviour {
                 }
 
                 // Cleared only after applying, so it keeps waiting while a transition is running.
+                danceAnim = waitdance;
                 waitdance = string.Empty;
             }
         }
@@ -135,6 +136,7 @@ public class AnimationController : MonoBehaviour {
     public void PlayIdleAnimation()
     {
         waitdance = string.Empty;
+        danceAnim = string.Empty;
         for (int i = 0; i < animators.Count; i++)
         {
             animators[i].SetTrigger(idleState);
@@ -143,8 +145,8 @@ public class AnimationController : MonoBehaviour {
 
     public void ChangeAnimator(int index, Animator animator)
     {
-        // Stores the state and time to resume. If a transition is running it targets the state
-        // being entered, using the transition progress as time.
+        // Stores the state and time to resume. If a transition between idle and random is running it
+        // targets the state being entered, using the transition progress as time.
         if (animators[index].GetCurrentAnimatorClipInfo(0).Length>0)
         {
             float cutime = animators[index].GetNextAnimatorStateInfo(0).normalizedTime;
@@ -162,6 +164,12 @@ public class AnimationController : MonoBehaviour {
                     synchroTime = animators[index].GetCurrentAnimatorStateInfo(0).normalizedTime;
                 }
             }
+            else if (animators[index].GetCurrentAnimatorStateInfo(0).IsName(danceState) || animators[index].GetCurrentAnimatorStateInfo(0).IsName(dance2State))
+            {
+                // A dance resumes in the slot it plays, at its own time.
+                synchroName = animators[index].GetCurrentAnimatorStateInfo(0).IsName(danceState) ? danceState : dance2State;
+                synchroTime = animators[index].GetCurrentAnimatorStateInfo(0).normalizedTime;
+            }
             else
             {
                 if (cutime > 0)
@@ -177,6 +185,8 @@ public class AnimationController : MonoBehaviour {
             }
         }
 
+        // The "change" bool goes over too, so a dance stays in the slot the other animators play.
+        bool change = animators[index].GetBool("change");
         if (animator == null)
         {
             // Null restores the animator first registered at this index.
@@ -188,6 +198,7 @@ public class AnimationController : MonoBehaviour {
         }
         animators[index].runtimeAnimatorController = overrideController;
         animators[index].cullingMode = AnimatorCullingMode.AlwaysAnimate;
+        animators[index].SetBool("change", change);
     }
 
     CameraPathController cameraPathController;
@@ -224,8 +235,8 @@ public class AnimationController : MonoBehaviour {
         {
             musicController = FindObjectOfType<MusicController>();
         }
-        // Any failed check, including the same code as danceAnim, falls through to just firing the
-        // dance trigger.
+        // Any failed check, including the same code as danceAnim (the dance put in since the last
+        // idle), falls through to just firing the dance trigger.
         if (code != danceAnim && musicController.dances.ContainsKey(code) && musicController.dances[code] != null && animators.Count > 0)
         {
             if (waitdance != string.Empty)
@@ -245,7 +256,7 @@ public class AnimationController : MonoBehaviour {
                     }
                 }
 
-
+                danceAnim = code;
                 if (animators[0].GetCurrentAnimatorStateInfo(0).IsName(danceState))
                 {
                     overrideController[dance2Name] = musicController.dances[code];

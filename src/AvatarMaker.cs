@@ -146,6 +146,7 @@ public class AvatarMaker:MonoBehaviour
 		if(www.error!=null)
 		{
 			loadings.Remove(path);
+			www.Dispose();
 			avatarMenuController.LoadEvent(index1);
 			yield break;
 		}
@@ -331,6 +332,7 @@ public class AvatarMaker:MonoBehaviour
 		if(www.error!=null)
 		{
 			loadings.Remove(path);
+			www.Dispose();
 			yield break;
 		}
 		
@@ -661,15 +663,15 @@ public class AvatarMaker:MonoBehaviour
 				string[] temp=vector3s[i].Split(',');
 				if(temp.Length>0)
 				{
-					float.TryParse(temp[0],out vector3[i].x);
+					vector3[i].x=float.TryParse(temp[0],out float x)?x:vector3[i].x;
 				}
 				if(temp.Length>1)
 				{
-					float.TryParse(temp[1],out vector3[i].y);
+					vector3[i].y=float.TryParse(temp[1],out float y)?y:vector3[i].y;
 				}
 				if(temp.Length>2)
 				{
-					float.TryParse(temp[2],out vector3[i].z);
+					vector3[i].z=float.TryParse(temp[2],out float z)?z:vector3[i].z;
 				}
 			}
 		}

@@ -170,9 +170,8 @@ public class AvatarMenuController : MonoBehaviour
         // メニュー１の開くか閉めるかの判定
         if (menu1Index >= 0 && Input.GetMouseButtonDown(0))
         {
-            // Input.GetTouch(0) throws when there are no touches, so this check assumes the
-            // mouse-down event comes from a touch. It runs with a mouse only if Unity reports one.
-            if (!EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+            // A mouse with no touch asks for the mouse pointer (-1).
+            if (!EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1))
             {
                 downTime = Time.time; // 押し下げ始め設定
             }
@@ -1525,7 +1524,11 @@ public class AvatarMenuController : MonoBehaviour
             {
                 foreach (MenuItem2Event obj in partItems)
                 {
-                    Destroy(obj.gameObject);
+                    // A part missing on the avatar left its slot empty in CreateMenu3.
+                    if (obj != null)
+                    {
+                        Destroy(obj.gameObject);
+                    }
                 }
                 partItems = null;
             }

@@ -95,7 +95,9 @@ public class BundleAvatarUpdateScaleBehaviour : MonoBehaviour
                 if (isSetScaleBig == true)
                 {
                     isSetScaleBig = false;
-                    // The default OriScale of zero hides the object while no face is tracked.
+                    // The default OriScale of zero hides the object while no face is tracked; a
+                    // scale tween still delayed or running would grow it back.
+                    iTween.Stop(gameObject);
                     transform.localScale =  OriScale;
                 }
             }

@@ -152,8 +152,6 @@ public class ESSetBGPictureAction : MonoBehaviour
             }
             else if (www.isDone)
             {
-                BMGRender.material.mainTexture = www.texture;
-
                 m_texture = www.texture;
                 if (BMGRender != null && BMGRender != null)
                 {

@@ -55,6 +55,19 @@ public class AvatarTests : PlayerTest
 	}
 
 	[Fact]
+	public void J5_ItemWithAPartMissingOnTheModel_ClosesAgain()
+	{
+		// The male model has no mouth, so the face item lists only its eyes part.
+		GameObject male = Find<SelectESModelTypeBehaviour>("SelectModel").ModelObjSet[1];
+		Object.DestroyImmediate(male.transform.Find("body_default/Bip001 Pelvis/Bip001 Head/face_default/mouth").gameObject);
+		Run("SelectModel SelectModelAction 1", "wait 2", "tap AvatarMenuItem1 3", "wait 1.5", "tap AvatarMenuItem1 3", "wait 1.5");
+		AvatarMenuController menu = Find<AvatarMenuController>("AvatarMaleMenu");
+		Assert.False(menu.menu2.activeSelf);
+		Assert.False(menu.adjustBoard.activeSelf);
+		Near(Vector3.zero, Cam.position);
+	}
+
+	[Fact]
 	public void J6_EquipEntry_ReplacesSlotRebindsAndClearsMutex()
 	{
 		AnimationController anim = Find<AnimationController>("Avatar");
@@ -208,5 +221,18 @@ public class AvatarTests : PlayerTest
 		Assert.All(anim.animators, a => Assert.Equal("wave", a.GetCurrentAnimatorClipInfo(0)[0].clip.name));
 		Run("wait 1.5");
 		Assert.All(anim.animators, a => Assert.True(State(a, "idle")));
+	}
+
+	[Fact]
+	public void J12_Dance_SameSongOnlyRetriggersAndAPartSwapKeepsDancing()
+	{
+		AnimationController anim = Find<AnimationController>("Avatar");
+		// The dress is on, song A dances and is asked for again.
+		Run("tap AvatarMenuItem1 2", "tap AvatarMenuItem2 1", "wait 0.5", "tap AvatarMenuItem1 2", "tap MusicMenuItem 0", "wait 0.5", "Avatar PlayDanceAnimation Morning", "wait 0.1");
+		Assert.All(anim.animators, a => Assert.True(State(a, "dance")));
+		// Song B dances in dance2; the reset swaps the dress back to the default clothes, which dance on with it.
+		Run("tap MusicMenuItem 1", "wait 0.5", "AvatarMenu ClearButton", "wait 0.1");
+		Assert.Equal("clothes_default", Maker.equips[3].name);
+		Assert.All(anim.animators, a => Assert.Equal("dance_b", a.GetCurrentAnimatorClipInfo(0)[0].clip.name));
 	}
 }
