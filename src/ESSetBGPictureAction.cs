@@ -152,7 +152,10 @@ public class ESSetBGPictureAction : MonoBehaviour
             }
             else if (www.isDone)
             {
-                m_texture = www.texture;
+                BMGRender.material.mainTexture = www.texture;
+
+                // The texture read just above, not a second copy of it.
+                m_texture = BMGRender.material.mainTexture;
                 if (BMGRender != null && BMGRender != null)
                 {
                     BMGRender.material.mainTexture = m_texture;
