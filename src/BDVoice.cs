@@ -11,12 +11,13 @@ public class BDVoice : MonoBehaviour {
     private static AndroidJavaObject currentActivity;
     private static AndroidJavaClass EventManagerFactory;
     AndroidJavaObject asr;
+    AndroidJavaObject eventcb;
         
     void Start () {
         AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-        AndroidJavaObject eventcb = new AndroidJavaObject("com.yusufolokoba.natcam.RecogEventAdapter");
+        eventcb = new AndroidJavaObject("com.yusufolokoba.natcam.RecogEventAdapter");
         EventManagerFactory = new AndroidJavaClass("com.baidu.speech.EventManagerFactory");
         // The recognizer is created with the application context, not the activity itself.
         asr = EventManagerFactory.CallStatic<AndroidJavaObject>("create", currentActivity.Call<AndroidJavaObject>("getApplicationContext"), "asr");
@@ -24,6 +25,14 @@ public class BDVoice : MonoBehaviour {
         // start.
         asr.Call("registerListener", eventcb);
 		startRecognize ();
+    }
+
+    // The listener is unregistered when this object goes (VoiceBehavior cancels the recognition),
+    // so listeners do not pile up and keep firing across reloads.
+    void OnDestroy () {
+        if (asr != null) {
+            asr.Call("unregisterListener", eventcb);
+        }
     }
 
     public void startRecognize()

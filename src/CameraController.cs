@@ -273,9 +273,10 @@ public class CameraController : MonoBehaviour
         catch (Exception ex)
         {
             Debuger.Log(ex.Message);
+            _photoSavePath = null;
         }
 
-        // The path is reported to native code even when the write failed and was only logged.
+        // A failed write is logged and reported to native code as a null path.
         yield return new WaitForEndOfFrame();
         DllImportHelper.ReturnPhotoPath(_photoSavePath);
         _isTakePhoto = false;
@@ -310,6 +311,7 @@ public class CameraController : MonoBehaviour
         catch (Exception ex)
         {
             Debuger.Log(ex.Message);
+            _photoSavePath = null;
         }
         yield return new WaitForEndOfFrame();
         // Torch is turned off after the capture whatever the flash setting had been before.

@@ -16,6 +16,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
 
     private SetActiveBootTextBehaviour _setActiveBootTextBehaviour;
     private bool _isRecording = false;
+    private System.EventHandler _onStartRecorded, _onStopRecorded, _onStratTakePhotoed, _onStopTakePhotoed, _onStartSwitchCameraed, _onCheckedStarted, _onCheckedEnded;
     private void Start()
     {
         if (CameraController == null)
@@ -41,7 +42,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
     {
         if (CameraController != null)
         {
-            CameraController.OnStartRecorded += (s, t) =>
+            CameraController.OnStartRecorded += _onStartRecorded = (s, t) =>
             {
                 SetActiveObj(false);
                 _isRecording = true;
@@ -51,7 +52,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
                 }
             };
 
-            CameraController.OnStopRecorded += (s, t) =>
+            CameraController.OnStopRecorded += _onStopRecorded = (s, t) =>
             {
                 _isRecording = false;
                 if (_setActiveBootTextBehaviour != null)
@@ -66,19 +67,19 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
                 }
             };
 
-            CameraController.OnStratTakePhotoed += (s, t) =>
+            CameraController.OnStratTakePhotoed += _onStratTakePhotoed = (s, t) =>
             {
                 SetActiveObj(false);
             };
 
-            CameraController.OnStopTakePhotoed += (s, t) =>
+            CameraController.OnStopTakePhotoed += _onStopTakePhotoed = (s, t) =>
             {
                 if (_isOnCheek == false)
                 {
                     SetActiveObj(true);
                 }
             };
-            CameraController.OnStartSwitchCameraed += (s, t) =>
+            CameraController.OnStartSwitchCameraed += _onStartSwitchCameraed = (s, t) =>
             {
                 // Switching away from the front camera ends any check in progress, since checks
                 // depend on the front camera.
@@ -100,7 +101,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
 
         if (AttachKiddEffectAvatarBySpeechBehaviour != null)
         {
-            AttachKiddEffectAvatarBySpeechBehaviour.OnCheckedStarted += (s, t) =>
+            AttachKiddEffectAvatarBySpeechBehaviour.OnCheckedStarted += _onCheckedStarted = (s, t) =>
             {
                 SetActiveObj(false);
                 _isOnCheek = true;
@@ -109,7 +110,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
                     _setActiveBootTextBehaviour.IsBusyShowTextFlag = true;
                 }
             };
-            AttachKiddEffectAvatarBySpeechBehaviour.OnCheckedEnded += (s, t) =>
+            AttachKiddEffectAvatarBySpeechBehaviour.OnCheckedEnded += _onCheckedEnded = (s, t) =>
             {
                 _isOnCheek = false;
                 if (_setActiveBootTextBehaviour != null)
@@ -155,6 +156,26 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
         if(_setActiveBootTextBehaviour != null)
         {
             _setActiveBootTextBehaviour.IsBusyShowTextFlag = false;
+        }
+    }
+
+    /// <summary>
+    /// Takes the handlers off the camera and speech events, which may outlive this object.
+    /// </summary>
+    private void OnDestroy()
+    {
+        if (CameraController != null)
+        {
+            CameraController.OnStartRecorded -= _onStartRecorded;
+            CameraController.OnStopRecorded -= _onStopRecorded;
+            CameraController.OnStratTakePhotoed -= _onStratTakePhotoed;
+            CameraController.OnStopTakePhotoed -= _onStopTakePhotoed;
+            CameraController.OnStartSwitchCameraed -= _onStartSwitchCameraed;
+        }
+        if (AttachKiddEffectAvatarBySpeechBehaviour != null)
+        {
+            AttachKiddEffectAvatarBySpeechBehaviour.OnCheckedStarted -= _onCheckedStarted;
+            AttachKiddEffectAvatarBySpeechBehaviour.OnCheckedEnded -= _onCheckedEnded;
         }
     }
 }

@@ -10,6 +10,7 @@ public class MACSetIconUIActiveBehaviour : MonoBehaviour
     public CameraController CameraController;  
     public GameObject UICameraObj;
     #endregion
+    private System.EventHandler _onStartRecorded, _onStopRecorded, _onStratTakePhotoed, _onStopTakePhotoed;
     #region MonoBehavior Methods
     void Start() 
     {
@@ -19,6 +20,17 @@ public class MACSetIconUIActiveBehaviour : MonoBehaviour
             CameraController = FindObjectOfType<CameraController>();
         SetEventAction();
     }
+    // The camera controller may outlive this object, so the handlers come off when it goes.
+    void OnDestroy()
+    {
+        if(CameraController != null)
+        {
+            CameraController.OnStartRecorded -= _onStartRecorded;
+            CameraController.OnStopRecorded -= _onStopRecorded;
+            CameraController.OnStratTakePhotoed -= _onStratTakePhotoed;
+            CameraController.OnStopTakePhotoed -= _onStopTakePhotoed;
+        }
+    }
     #endregion
     #region Private Methods
     private void SetEventAction()
@@ -26,22 +38,22 @@ public class MACSetIconUIActiveBehaviour : MonoBehaviour
         if(CameraController != null)
         {
             //OnStartRecorded
-            CameraController.OnStartRecorded += (s,t) =>
+            CameraController.OnStartRecorded += _onStartRecorded = (s,t) =>
             {
                 SetActiveObj(false);
             };
             //OnStopRecorded
-            CameraController.OnStopRecorded += (s, t) =>
+            CameraController.OnStopRecorded += _onStopRecorded = (s, t) =>
             {
                 SetActiveObj(true);
             };
             //OnStratTakePhotoed
-            CameraController.OnStratTakePhotoed += (s, t) =>
+            CameraController.OnStratTakePhotoed += _onStratTakePhotoed = (s, t) =>
             {
                 SetActiveObj(false);
             };
             //OnStopTakePhotoed
-            CameraController.OnStopTakePhotoed += (s, t) =>
+            CameraController.OnStopTakePhotoed += _onStopTakePhotoed = (s, t) =>
             {
                 SetActiveObj(true);
             };
