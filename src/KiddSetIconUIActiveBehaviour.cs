@@ -16,7 +16,6 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
 
     private SetActiveBootTextBehaviour _setActiveBootTextBehaviour;
     private bool _isRecording = false;
-    private System.EventHandler _onStartRecorded, _onStopRecorded, _onStratTakePhotoed, _onStopTakePhotoed, _onStartSwitchCameraed, _onCheckedStarted, _onCheckedEnded;
     private void Start()
     {
         if (CameraController == null)
@@ -42,7 +41,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
     {
         if (CameraController != null)
         {
-            CameraController.OnStartRecorded += _onStartRecorded = (s, t) =>
+            CameraController.OnStartRecorded += (s, t) =>
             {
                 SetActiveObj(false);
                 _isRecording = true;
@@ -52,7 +51,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
                 }
             };
 
-            CameraController.OnStopRecorded += _onStopRecorded = (s, t) =>
+            CameraController.OnStopRecorded += (s, t) =>
             {
                 _isRecording = false;
                 if (_setActiveBootTextBehaviour != null)
@@ -67,19 +66,19 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
                 }
             };
 
-            CameraController.OnStratTakePhotoed += _onStratTakePhotoed = (s, t) =>
+            CameraController.OnStratTakePhotoed += (s, t) =>
             {
                 SetActiveObj(false);
             };
 
-            CameraController.OnStopTakePhotoed += _onStopTakePhotoed = (s, t) =>
+            CameraController.OnStopTakePhotoed += (s, t) =>
             {
                 if (_isOnCheek == false)
                 {
                     SetActiveObj(true);
                 }
             };
-            CameraController.OnStartSwitchCameraed += _onStartSwitchCameraed = (s, t) =>
+            CameraController.OnStartSwitchCameraed += (s, t) =>
             {
                 // Switching away from the front camera ends any check in progress, since checks
                 // depend on the front camera.
@@ -101,7 +100,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
 
         if (AttachKiddEffectAvatarBySpeechBehaviour != null)
         {
-            AttachKiddEffectAvatarBySpeechBehaviour.OnCheckedStarted += _onCheckedStarted = (s, t) =>
+            AttachKiddEffectAvatarBySpeechBehaviour.OnCheckedStarted += (s, t) =>
             {
                 SetActiveObj(false);
                 _isOnCheek = true;
@@ -110,7 +109,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
                     _setActiveBootTextBehaviour.IsBusyShowTextFlag = true;
                 }
             };
-            AttachKiddEffectAvatarBySpeechBehaviour.OnCheckedEnded += _onCheckedEnded = (s, t) =>
+            AttachKiddEffectAvatarBySpeechBehaviour.OnCheckedEnded += (s, t) =>
             {
                 _isOnCheek = false;
                 if (_setActiveBootTextBehaviour != null)
@@ -156,26 +155,6 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
         if(_setActiveBootTextBehaviour != null)
         {
             _setActiveBootTextBehaviour.IsBusyShowTextFlag = false;
-        }
-    }
-
-    /// <summary>
-    /// Takes the handlers off the camera and speech events, which may outlive this object.
-    /// </summary>
-    private void OnDestroy()
-    {
-        if (CameraController != null)
-        {
-            CameraController.OnStartRecorded -= _onStartRecorded;
-            CameraController.OnStopRecorded -= _onStopRecorded;
-            CameraController.OnStratTakePhotoed -= _onStratTakePhotoed;
-            CameraController.OnStopTakePhotoed -= _onStopTakePhotoed;
-            CameraController.OnStartSwitchCameraed -= _onStartSwitchCameraed;
-        }
-        if (AttachKiddEffectAvatarBySpeechBehaviour != null)
-        {
-            AttachKiddEffectAvatarBySpeechBehaviour.OnCheckedStarted -= _onCheckedStarted;
-            AttachKiddEffectAvatarBySpeechBehaviour.OnCheckedEnded -= _onCheckedEnded;
         }
     }
 }

@@ -10,7 +10,6 @@ public class MACSetIconUIActiveBehaviour : MonoBehaviour
     public CameraController CameraController;  
     public GameObject UICameraObj;
     #endregion
-    private System.EventHandler _onStartRecorded, _onStopRecorded, _onStratTakePhotoed, _onStopTakePhotoed;
     #region MonoBehavior Methods
     void Start() 
     {
@@ -20,17 +19,6 @@ public class MACSetIconUIActiveBehaviour : MonoBehaviour
             CameraController = FindObjectOfType<CameraController>();
         SetEventAction();
     }
-    // The camera controller may outlive this object, so the handlers come off when it goes.
-    void OnDestroy()
-    {
-        if(CameraController != null)
-        {
-            CameraController.OnStartRecorded -= _onStartRecorded;
-            CameraController.OnStopRecorded -= _onStopRecorded;
-            CameraController.OnStratTakePhotoed -= _onStratTakePhotoed;
-            CameraController.OnStopTakePhotoed -= _onStopTakePhotoed;
-        }
-    }
     #endregion
     #region Private Methods
     private void SetEventAction()
@@ -38,22 +26,22 @@ public class MACSetIconUIActiveBehaviour : MonoBehaviour
         if(CameraController != null)
         {
             //OnStartRecorded
-            CameraController.OnStartRecorded += _onStartRecorded = (s,t) =>
+            CameraController.OnStartRecorded += (s,t) =>
             {
                 SetActiveObj(false);
             };
             //OnStopRecorded
-            CameraController.OnStopRecorded += _onStopRecorded = (s, t) =>
+            CameraController.OnStopRecorded += (s, t) =>
             {
                 SetActiveObj(true);
             };
             //OnStratTakePhotoed
-            CameraController.OnStratTakePhotoed += _onStratTakePhotoed = (s, t) =>
+            CameraController.OnStratTakePhotoed += (s, t) =>
             {
                 SetActiveObj(false);
             };
             //OnStopTakePhotoed
-            CameraController.OnStopTakePhotoed += _onStopTakePhotoed = (s, t) =>
+            CameraController.OnStopTakePhotoed += (s, t) =>
             {
                 SetActiveObj(true);
             };

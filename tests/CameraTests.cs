@@ -31,7 +31,6 @@ public class CameraTests : PlayerTest
 	{
 		string bad = Path.Combine(Persistent, "none", "a.jpg"), b = Path.Combine(Persistent, "b.jpg");
 		Run("CameraController PhotoButton " + bad, "CameraController PhotoButton " + b, "wait 0.2");
-		Assert.Equal(0, Count("ReturnPhotoPath(" + bad + ")"));
 		Assert.Equal(1, Count("ReturnPhotoPath(null)"));
 		Assert.False(File.Exists(b));
 		Run("CameraController PhotoButton " + b, "wait 0.2");

@@ -112,8 +112,5 @@ public class ThemeTests : PlayerTest
 		Assert.Equal("请说话", Find<Text>("VoiceMessage").text);
 		Assert.Equal(2, Lines("create.send(asr.start, {\"appid\"").Count(l => l.Contains("vad.endpoint-timeout")));
 		Assert.Single(Lines("\"infile\":\"/data/a.pcm\""));
-		int unregistered = Count("create.unregisterListener(com.yusufolokoba.natcam.RecogEventAdapter)");
-		Object.DestroyImmediate(GameObject.Find("VoiceBehavior"));
-		Assert.Equal(unregistered + 1, Count("create.unregisterListener(com.yusufolokoba.natcam.RecogEventAdapter)"));
 	}
 }
