@@ -21,7 +21,7 @@ public class AvatarTests : PlayerTest
 	}
 
 	[Fact]
-	public void J4_Start_BuildsRowsThenRestoresSavedEntries()
+	public void Start_BuildsRowsThenRestoresSavedEntries()
 	{
 		Assert.Equal(6, Menu.parent1.GetComponentsInChildren<MenuItem1Event>().Length);
 		Assert.False(File.Exists(SavePath));
@@ -36,7 +36,7 @@ public class AvatarTests : PlayerTest
 	}
 
 	[Fact]
-	public void J5_OpenItem_ListsEntriesMovesCameraPlaysIdle_AgainCloses()
+	public void OpenItem_ListsEntriesMovesCameraPlaysIdle_AgainCloses()
 	{
 		Animator body = Find<AnimationController>("Avatar").animators[0];
 		body.SetTrigger("dance");
@@ -55,7 +55,7 @@ public class AvatarTests : PlayerTest
 	}
 
 	[Fact]
-	public void J5_ItemWithAPartMissingOnTheModel_ClosesAgain()
+	public void ItemWithAPartMissingOnTheModel_ClosesAgain()
 	{
 		// The male model has no mouth, so the face item lists only its eyes part.
 		GameObject male = Find<SelectESModelTypeBehaviour>("SelectModel").ModelObjSet[1];
@@ -68,7 +68,7 @@ public class AvatarTests : PlayerTest
 	}
 
 	[Fact]
-	public void J6_EquipEntry_ReplacesSlotRebindsAndClearsMutex()
+	public void EquipEntry_ReplacesSlotRebindsAndClearsMutex()
 	{
 		AnimationController anim = Find<AnimationController>("Avatar");
 		Run("tap AvatarMenuItem1 1", "wait 0.5", "tap AvatarMenuItem2 1", "wait 0.5");
@@ -88,7 +88,7 @@ public class AvatarTests : PlayerTest
 	}
 
 	[Fact]
-	public void J7_AdjustPart_MovesEyesAndCommitsWhenTouchEnds()
+	public void AdjustPart_MovesEyesAndCommitsWhenTouchEnds()
 	{
 		Run("tap AvatarMenuItem1 3", "tap AvatarMenuPart 0", "touch 500,1500", "AvatarMenu UpDownButton 3", "Slider0 value 0.005", "AvatarMenu ChangeStatusButton 1", "AvatarMenu UpDownButton 1");
 		Transform left = GameObject.Find("eye_L").transform, right = GameObject.Find("eye_R").transform;
@@ -104,7 +104,7 @@ public class AvatarTests : PlayerTest
 	}
 
 	[Fact]
-	public void J8_Colour_HsvFloatsSliderTextureAndMaterialColour()
+	public void Colour_HsvFloatsSliderTextureAndMaterialColour()
 	{
 		Material hair = Maker.equips[1].GetComponentInChildren<Renderer>().materials[0];
 		Run("tap AvatarMenuItem1 0", "tap AvatarMenuColor 1", "Slider2 value 0.4", "wait 0.1");
@@ -118,7 +118,7 @@ public class AvatarTests : PlayerTest
 	}
 
 	[Fact]
-	public void J9_UndoSampleResetAndRandom()
+	public void UndoSampleResetAndRandom()
 	{
 		Run("tap AvatarMenuItem1 3", "tap AvatarMenuPart 1", "Slider0 value 0.005", "wait 0.1");
 		Transform mouth = GameObject.Find("mouth").transform;
@@ -139,7 +139,7 @@ public class AvatarTests : PlayerTest
 	}
 
 	[Fact]
-	public void J9_UndoRing_KeepsOneEarlierStateUntilTheNextSave()
+	public void UndoRing_KeepsOneEarlierStateUntilTheNextSave()
 	{
 		Run("AvatarMenu CancelButton");
 		Assert.False(File.Exists(SavePath));
@@ -156,7 +156,7 @@ public class AvatarTests : PlayerTest
 	}
 
 	[Fact]
-	public void J10_HideMenuThenPinchZoomsToTheFaceOrFullTrack()
+	public void HideMenuThenPinchZoomsToTheFaceOrFullTrack()
 	{
 		CameraTrack[] tracks = Find<CameraPathController>("CameraPath").cameraTracks;
 		Transform menu = Menu.menu.transform;
@@ -176,7 +176,7 @@ public class AvatarTests : PlayerTest
 	}
 
 	[Fact]
-	public void J11_CustomBackground_DefaultThenAlbumPictureKeptAcrossStarts()
+	public void CustomBackground_DefaultThenAlbumPictureKeptAcrossStarts()
 	{
 		Renderer quad = GameObject.Find("Quad").GetComponent<Renderer>();
 		CustomizeBG custom = Find<CustomizeBG>("CustomBG");
@@ -201,7 +201,7 @@ public class AvatarTests : PlayerTest
 	}
 
 	[Fact]
-	public void J12_Animation_DanceIdleAndRandomIdleInStep()
+	public void Animation_DanceIdleAndRandomIdleInStep()
 	{
 		AnimationController anim = Find<AnimationController>("Avatar");
 		Run("tap MusicMenuItem 0", "wait 0.5", "Avatar PlayIdleAnimation");
@@ -224,7 +224,7 @@ public class AvatarTests : PlayerTest
 	}
 
 	[Fact]
-	public void J12_Dance_SameSongOnlyRetriggersAndAPartSwapKeepsDancing()
+	public void Dance_SameSongOnlyRetriggersAndAPartSwapKeepsDancing()
 	{
 		AnimationController anim = Find<AnimationController>("Avatar");
 		// The dress is on, song A dances and is asked for again.

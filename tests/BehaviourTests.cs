@@ -19,7 +19,7 @@ public class BehaviourTests : PlayerTest
 	}
 
 	[Fact]
-	public void J33_GyroTurnsViewMonkeyEffectHoldsItUntilCleared()
+	public void GyroTurnsViewMonkeyEffectHoldsItUntilCleared()
 	{
 		Transform cam = At("GyroCamera");
 		Run("gyro 0.2 0.1 0 0.97", "wait 0.2", "gyro 0.3 0.4 0 0.87", "wait 0.2");
@@ -32,7 +32,7 @@ public class BehaviourTests : PlayerTest
 	}
 
 	[Fact]
-	public void J33_MonkeyEffectShownAgainStaysInFrontOfTheGyro()
+	public void MonkeyEffectShownAgainStaysInFrontOfTheGyro()
 	{
 		Run("LoadEffect StartEffectThread effect/monkey_mac", "wait 0.5");
 		GameObject monkey = At("monkey_mac(Clone)").gameObject;
@@ -42,7 +42,7 @@ public class BehaviourTests : PlayerTest
 	}
 
 	[Fact]
-	public void J33_BowknotTiltsWithGyroInRearViewAndSettlesBack()
+	public void BowknotTiltsWithGyroInRearViewAndSettlesBack()
 	{
 		Run("LoadEffect StartEffectThread effect/conan_mac", "wait 0.5", "CameraController CameraChangeButton", "wait 2", "gyro 0.1 0.1 0 0.99", "gyro 0.2 0.3 0 0.93");
 		Transform bowknot = At("Bowknot");
@@ -52,7 +52,7 @@ public class BehaviourTests : PlayerTest
 	}
 
 	[Fact]
-	public void J34_TouchMovesTurnsScalesAndOrbits()
+	public void TouchMovesTurnsScalesAndOrbits()
 	{
 		Transform model = At("TouchModel");
 		TouchControlBehaviour orbit = Find<TouchControlBehaviour>("TouchCamera");
@@ -71,7 +71,7 @@ public class BehaviourTests : PlayerTest
 	}
 
 	[Fact]
-	public void J35_ScreenFittingAndUIMotion()
+	public void ScreenFittingAndUIMotion()
 	{
 		Vector3 start = At("Orbit").position;
 		Run("wait 1");
@@ -90,7 +90,7 @@ public class BehaviourTests : PlayerTest
 	}
 
 	[Fact]
-	public void J35_MaskFadeFadesItsImageNotTheSharedUIMaterial()
+	public void MaskFadeFadesItsImageNotTheSharedUIMaterial()
 	{
 		Run("wait 1");
 		Assert.Equal(1f, Find<Image>("MainMenu").material.color.a);
@@ -98,7 +98,7 @@ public class BehaviourTests : PlayerTest
 	}
 
 	[Fact]
-	public void J36_BarModesFromNativeAndHalfResolution()
+	public void BarModesFromNativeAndHalfResolution()
 	{
 		Assert.Equal(540, Screen.width);
 		int from = Output.ToString().Length;
@@ -114,7 +114,7 @@ public class BehaviourTests : PlayerTest
 	}
 
 	[Fact]
-	public void J37_PerformanceOverlayAndReportFile()
+	public void PerformanceOverlayAndReportFile()
 	{
 		Run("wait 61");
 		Assert.StartsWith(" FPS: 30\r\n CPU: 0\r\n MEM: ", Find<Text>("PerformanceReport").text);
@@ -129,7 +129,7 @@ public class BehaviourTests : PlayerTest
 	}
 
 	[Fact]
-	public void J38_DynamicBoneCollidersFoundAtStart()
+	public void DynamicBoneCollidersFoundAtStart()
 	{
 		Run("face 2", "wait 0.1");
 		Assert.Same(At("Head0"), Find<ESAddDymicBoneCollider>("Hair0").Colliders.Single());
@@ -137,7 +137,7 @@ public class BehaviourTests : PlayerTest
 	}
 
 	[Fact]
-	public void J39_DebugButtonsLoadTextureAndAnimation()
+	public void DebugButtonsLoadTextureAndAnimation()
 	{
 		Run("click 获取texture", "click 获取测试动画", "wait 0.2");
 		Assert.Equal("t_girl_body_02", Find<SkinnedMeshRenderer>("LoadTexturesAssetbundle").materials[0].mainTexture.name);
@@ -148,7 +148,7 @@ public class BehaviourTests : PlayerTest
 	}
 
 	[Fact]
-	public void J39_DebugButtonsLoadAgainOnASecondPress()
+	public void DebugButtonsLoadAgainOnASecondPress()
 	{
 		Run("click 获取texture", "click 获取测试动画", "wait 0.2", "click 获取texture", "click 获取测试动画", "wait 0.2");
 		Assert.Equal(2, Count("t_girl_body_02 (UnityEngine.Texture2D)"));
@@ -156,7 +156,7 @@ public class BehaviourTests : PlayerTest
 	}
 
 	[Fact]
-	public void J40_CoroutineHelpersRunOnTheSceneSingletons()
+	public void CoroutineHelpersRunOnTheSceneSingletons()
 	{
 		int ticks = 0;
 		IEnumerator Count()

@@ -6,7 +6,7 @@ public class BootTests : PlayerTest
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
-	public void J1_Boot_LoadsMainOnlyWithCameraPermission(bool authorized)
+	public void Boot_LoadsMainOnlyWithCameraPermission(bool authorized)
 	{
 		Restart("permission " + authorized);
 		Assert.Equal(authorized, GameObject.Find("CameraController") != null);
@@ -14,7 +14,7 @@ public class BootTests : PlayerTest
 	}
 
 	[Fact]
-	public void J2_ResourcePaths_LocalDefaultsThenNativeServerPath()
+	public void ResourcePaths_LocalDefaultsThenNativeServerPath()
 	{
 		Run("ESSetResourcePath SetCommonPathByNative /sdcard/res/");
 		Assert.Equal("/sdcard/res/model/", ESSetResourcePathBehaviour.CommonResPath);
@@ -26,7 +26,7 @@ public class BootTests : PlayerTest
 	}
 
 	[Fact]
-	public void J3_PauseAndResume_FromNative()
+	public void PauseAndResume_FromNative()
 	{
 		UtilHelper.IsCanFUSetRuningModeFlag = false;
 		Restart();

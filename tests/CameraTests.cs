@@ -10,7 +10,7 @@ public class CameraTests : PlayerTest
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
-	public void J17_Photo_WritesJpegAndReturnsPath(bool flash)
+	public void Photo_WritesJpegAndReturnsPath(bool flash)
 	{
 		string path = Path.Combine(Persistent, "a.jpg");
 		NatCam.Camera.TorchMode = Switch.Off;
@@ -27,7 +27,7 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
-	public void J17_Photo_IgnoredWhileBusy_FailedWriteReturnsNoPath()
+	public void Photo_IgnoredWhileBusy_FailedWriteReturnsNoPath()
 	{
 		string bad = Path.Combine(Persistent, "none", "a.jpg"), b = Path.Combine(Persistent, "b.jpg");
 		Run("CameraController PhotoButton " + bad, "CameraController PhotoButton " + b, "wait 0.2");
@@ -38,7 +38,7 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
-	public void J18_Video_RecordsFileAndReportsIt()
+	public void Video_RecordsFileAndReportsIt()
 	{
 		string path = Path.Combine(Persistent, "v.mp4");
 		CameraController cc = Find<CameraController>("CameraController");
@@ -53,7 +53,7 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
-	public void J18_Video_SecondStartIgnored_PitchAndTorchApplied()
+	public void Video_SecondStartIgnored_PitchAndTorchApplied()
 	{
 		string a = Path.Combine(Persistent, "a.mp4"), b = Path.Combine(Persistent, "b.mp4");
 		Find<CameraController>("CameraController").IsChangePitch = true;
@@ -67,7 +67,7 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
-	public void J19_SwitchCamera_IconsBlackoutAndStatus()
+	public void SwitchCamera_IconsBlackoutAndStatus()
 	{
 		Camera fu = Find<Camera>("FaceUnityCamera");
 		Run("SwitchCamera SwitchCameraAction");
@@ -84,7 +84,7 @@ public class CameraTests : PlayerTest
 	[Theory]
 	[InlineData("conan_mac", "CoNanFront", "CoNanRear", "CoNanBGM")]
 	[InlineData("kidd_mac", "KiddFront", "KiddRear", "KiddBGM")]
-	public void J19_SwitchCamera_ThemeSwapsSceneAndMusic(string effect, string front, string rear, string music)
+	public void SwitchCamera_ThemeSwapsSceneAndMusic(string effect, string front, string rear, string music)
 	{
 		Run("LoadEffect StartEffectThread effect/" + effect, "wait 1");
 		AudioSource bgm = Find<AudioSource>(music);
@@ -99,7 +99,7 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
-	public void J19_SwitchCamera_CoNanSwapsAfterItsManagerIsReenabled()
+	public void SwitchCamera_CoNanSwapsAfterItsManagerIsReenabled()
 	{
 		Run("LoadEffect StartEffectThread effect/conan_mac", "wait 1");
 		CoNanTotalManager total = Object.FindObjectOfType<CoNanTotalManager>();
@@ -112,7 +112,7 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
-	public void J19_SwitchCamera_LatchedUntilReported()
+	public void SwitchCamera_LatchedUntilReported()
 	{
 		Run("CameraController CameraChangeButton", "CameraController CameraChangeButton", "wait 0.5");
 		Assert.Equal(Facing.Rear, NatCam.Camera.Facing);
@@ -120,7 +120,7 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
-	public void J20_FlashAndTorchToggles()
+	public void FlashAndTorchToggles()
 	{
 		CameraController cc = Find<CameraController>("CameraController");
 		Run("FlashToggle isOn true", "TorchToggle isOn true");
@@ -134,13 +134,13 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
-	public void J21_CameraLoaded_ReportedToNative()
+	public void CameraLoaded_ReportedToNative()
 	{
 		Assert.Equal(1, Count("currentActivity.CameraLoadingStatus()"));
 	}
 
 	[Fact]
-	public void J22_PreviewWindow_SwitchAndTrackingIndicator()
+	public void PreviewWindow_SwitchAndTrackingIndicator()
 	{
 		GameObject window = GameObject.Find("PreviewWindowView");
 		Assert.Equal(1, Count("GetPreviewWindowStatus(1)"));
@@ -158,7 +158,7 @@ public class CameraTests : PlayerTest
 	}
 
 	[Fact]
-	public void J22_PreviewWindow_ChoiceRestoredAtStart_NoPermissionHint()
+	public void PreviewWindow_ChoiceRestoredAtStart_NoPermissionHint()
 	{
 		Run("PreviewWindowToggle isOn false");
 		Restart();

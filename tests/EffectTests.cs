@@ -13,7 +13,7 @@ public class EffectTests : PlayerTest
 	}
 
 	[Fact]
-	public void J27_SettingsFromNativeSetBloomShadowAndPitch()
+	public void SettingsFromNativeSetBloomShadowAndPitch()
 	{
 		Run("ESSettingInfo SetEffectSwitchAction 1", "ESSettingInfo SetShadowSwitchAction 1", "ESSettingInfo SetChangPitchValueAction 5");
 		string o = Output.ToString();
@@ -39,7 +39,7 @@ public class EffectTests : PlayerTest
 	[Theory]
 	[InlineData("{\"EffectSwitch\":\"1\",\"ShadowSwitch\":\"1\",\"ChangPitchValue\":\"5\"}", true)]
 	[InlineData("{\"EffectSwitch\":", false)]
-	public void J27_SettingsFileHoldsDefaultsAndIsAppliedOnNextStart(string saved, bool applied)
+	public void SettingsFileHoldsDefaultsAndIsAppliedOnNextStart(string saved, bool applied)
 	{
 		string file = Path.Combine(Persistent, "SettingInfo.txt");
 		Assert.Equal("{\"EffectSwitch\":\"0\",\"ShadowSwitch\":\"0\",\"ChangPitchValue\":\"0\"}", File.ReadAllText(file));
@@ -54,7 +54,7 @@ public class EffectTests : PlayerTest
 	}
 
 	[Fact]
-	public void J28_EffectsLoadInTurnAndStop()
+	public void EffectsLoadInTurnAndStop()
 	{
 		Run("LoadEffect StartEffectThread effect/conan_mac", "wait 0.2");
 		Assert.NotNull(GameObject.Find("conan_mac(Clone)"));
@@ -72,7 +72,7 @@ public class EffectTests : PlayerTest
 	[Theory]
 	[InlineData("1")]
 	[InlineData("0")]
-	public void J28_BusyLoaderDropsRequestsAndReplaysTheLastPath(string mode)
+	public void BusyLoaderDropsRequestsAndReplaysTheLastPath(string mode)
 	{
 		Run("LoadEffect CheckEffectModeIsRunning " + mode, "LoadEffect StartEffectThread effect/conan_mac", "LoadEffect StartLoadServerEffect " + Effects + "kidd_mac", "LoadEffect StartEffectThread effect/monkey_mac", "wait 0.3");
 		Assert.Null(GameObject.Find("conan_mac(Clone)"));
@@ -82,7 +82,7 @@ public class EffectTests : PlayerTest
 	}
 
 	[Fact]
-	public void J28_LoadEffectObjLoadsBundlesInTurn()
+	public void LoadEffectObjLoadsBundlesInTurn()
 	{
 		Run("LoadEffect LoadEffectObj " + Effects + "conan_mac", "wait 0.2", "LoadEffect LoadEffectObj " + Effects + "kidd_mac", "wait 0.2");
 		Assert.Contains("FilterEffectLoadingStatus(1, " + Effects + "conan_mac)", Output.ToString());
@@ -93,7 +93,7 @@ public class EffectTests : PlayerTest
 	}
 
 	[Fact]
-	public void J28_StartEffectCorLoadsTheEffect()
+	public void StartEffectCorLoadsTheEffect()
 	{
 		Find<LoadAssetBundle>("LoadAssetBundle").StartEffectCor("conan_mac", Effects + "conan_mac");
 		Run("wait 0.2");
@@ -103,7 +103,7 @@ public class EffectTests : PlayerTest
 
 	// A failed download, cancelled or not, leaves the loader free for the next effect.
 	[Fact]
-	public void J28_FailedDownloadsAndCancelLeaveTheLoaderUsable()
+	public void FailedDownloadsAndCancelLeaveTheLoaderUsable()
 	{
 		LoadAssetBundle loader = Find<LoadAssetBundle>("LoadAssetBundle");
 		loader.StartCoroutine(loader.GetAssetBundleObj(Effects + "missing"));

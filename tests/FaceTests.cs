@@ -15,7 +15,7 @@ public class FaceTests : PlayerTest
 	}
 
 	[Fact]
-	public void J23_AvatarFollowsTheFaceAndPopsIn()
+	public void AvatarFollowsTheFaceAndPopsIn()
 	{
 		Transform avatar = Avatar(0);
 		Assert.Equal(2f * Mathf.Atan(960f / 3240f) * Mathf.Rad2Deg, Find<Camera>("FaceUnityCamera").fieldOfView, 3);
@@ -36,7 +36,7 @@ public class FaceTests : PlayerTest
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
-	public void J23_SecondHeadTurnsWithItsFaceMirroredOnTheRearCamera(bool rear)
+	public void SecondHeadTurnsWithItsFaceMirroredOnTheRearCamera(bool rear)
 	{
 		Transform head = Avatar(1).Find("Head1");
 		if (rear)
@@ -48,7 +48,7 @@ public class FaceTests : PlayerTest
 	}
 
 	[Fact]
-	public void J24_BlendShapesEyesAndPupilFollowTheFace()
+	public void BlendShapesEyesAndPupilFollowTheFace()
 	{
 		Transform head = Avatar(0).Find("Head0");
 		SkinnedMeshRenderer face = head.Find("Face0").GetComponent<SkinnedMeshRenderer>();
@@ -66,7 +66,7 @@ public class FaceTests : PlayerTest
 	}
 
 	[Fact]
-	public void J25_ExpressionEventsStartAndEnd()
+	public void ExpressionEventsStartAndEnd()
 	{
 		List<string> log = new List<string>();
 		Run("LoadEffect StartEffectThread effect/conan_mac", "face 1", "wait 0.3");
@@ -92,7 +92,7 @@ public class FaceTests : PlayerTest
 	}
 
 	[Fact]
-	public void J25_DetectorsFireOnceAcrossTheirLimits()
+	public void DetectorsFireOnceAcrossTheirLimits()
 	{
 		string log = "";
 		GameObject go = new GameObject("detectors");
@@ -121,7 +121,7 @@ public class FaceTests : PlayerTest
 	}
 
 	[Fact]
-	public void J26_TrackerSetupAvatarsPerFaceAndNoFaceHint()
+	public void TrackerSetupAvatarsPerFaceAndNoFaceHint()
 	{
 		GameObject hint = GameObject.Find("BootMark").transform.Find("NoFaceHint").gameObject;
 		Run("wait 1");
@@ -139,7 +139,7 @@ public class FaceTests : PlayerTest
 	}
 
 	[Fact]
-	public void J26_DisabledSetupPausesTheTrackerAndTracksOneFace()
+	public void DisabledSetupPausesTheTrackerAndTracksOneFace()
 	{
 		Run("face 2", "wait 0.2");
 		Find<SetRuningModeBehaviour>("FaceunityWorker").enabled = false;

@@ -41,7 +41,7 @@ public class MusicTests : PlayerTest
 	}
 
 	[Fact]
-	public void J13_MenuStartBuildsSongRowsAndRestoresSavedSong()
+	public void MenuStartBuildsSongRowsAndRestoresSavedSong()
 	{
 		MenuItem3Event[] rows = Menu.parent.GetComponentsInChildren<MenuItem3Event>();
 		Assert.Equal(new[] { "Morning 00:01", "Starlight 00:01" }, rows.Select(r => r.text.text + " " + r.time.text));
@@ -57,7 +57,7 @@ public class MusicTests : PlayerTest
 	}
 
 	[Fact]
-	public void J14_PickAndDecideSongLoadsPlaysWithLyricsAndDanceThenSaves()
+	public void PickAndDecideSongLoadsPlaysWithLyricsAndDanceThenSaves()
 	{
 		AnimationController dancer = Find<AnimationController>("Avatar");
 		Run("tap MusicMenuItem 0", "wait 0.4");
@@ -80,7 +80,7 @@ public class MusicTests : PlayerTest
 	}
 
 	[Fact]
-	public void J15_PlaybackControlsInstrumentalVolumeMenusAndRecording()
+	public void PlaybackControlsInstrumentalVolumeMenusAndRecording()
 	{
 		Run("tap MusicMenuItem 0", "wait 0.1", "MusicMenu DecideMusic", "MusicMenu PlayMusic", "wait 0.3", "MusicMenu InstButton true");
 		Assert.Equal("song_a_inst", Music.audioSource.clip.name);
@@ -111,7 +111,7 @@ public class MusicTests : PlayerTest
 	}
 
 	[Fact]
-	public void J16_ModelSelectAndDivaModeSwitchModelsAndReportLoadingStatus()
+	public void ModelSelectAndDivaModeSwitchModelsAndReportLoadingStatus()
 	{
 		List<ESModelType> loaded = new List<ESModelType>();
 		Find<SelectESModelTypeBehaviour>("SelectModel").LoadingRoleStatusEvent += (s, e) => loaded.Add(e.Arg0);

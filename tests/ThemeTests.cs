@@ -16,7 +16,7 @@ public class ThemeTests : PlayerTest
 	}
 
 	[Fact]
-	public void J29_CoNanModesReportClicksAndCosPlayFadesEveryTime()
+	public void CoNanModesReportClicksAndCosPlayFadesEveryTime()
 	{
 		Run("LoadEffect StartEffectThread effect/conan_mac", "wait 0.5", "MaskToggle isOn true", "MaskToggle isOn true");
 		Assert.True(Active("CoNanIntro"));
@@ -38,7 +38,7 @@ public class ThemeTests : PlayerTest
 	[Theory]
 	[InlineData("kidd_mac")]
 	[InlineData("monkey_mac")]
-	public void J29_KiddAndMonkeyReportModesMonkeyHidesPreviewForAvatar(string theme)
+	public void KiddAndMonkeyReportModesMonkeyHidesPreviewForAvatar(string theme)
 	{
 		Run("LoadEffect StartEffectThread effect/" + theme, "wait 0.5");
 		bool monkey = theme == "monkey_mac";
@@ -51,7 +51,7 @@ public class ThemeTests : PlayerTest
 	}
 
 	[Fact]
-	public void J30_KiddSpeechShowsHeroMovesCameraHidesButtons()
+	public void KiddSpeechShowsHeroMovesCameraHidesButtons()
 	{
 		Run("LoadEffect StartEffectThread effect/kidd_mac", "wait 0.5", "VoiceBehavior GetResult 你好", "KiddSpeech GetResult 我是怪盗基德", "wait 2", "KiddSpeech GetResult 柯南");
 		Text caption = Find<Text>("BuildingText");
@@ -81,7 +81,7 @@ public class ThemeTests : PlayerTest
 	}
 
 	[Fact]
-	public void J30_MACIconsHideWhileRecording()
+	public void MACIconsHideWhileRecording()
 	{
 		Run("LoadEffect StartEffectThread effect/conan_mac", "wait 0.5", "CameraController StartRecordVideoButton " + Persistent + "/v.mp4", "wait 0.5");
 		Assert.False(Active("CoNanButtons"));
@@ -90,7 +90,7 @@ public class ThemeTests : PlayerTest
 	}
 
 	[Fact]
-	public void J31_DayOrNightByClockAndThemeMusicPlays()
+	public void DayOrNightByClockAndThemeMusicPlays()
 	{
 		Run("DayNight MinValue 0", "DayNight MaxValue 23");
 		Assert.True(Active("Day") && !Active("Night"));
@@ -101,7 +101,7 @@ public class ThemeTests : PlayerTest
 	}
 
 	[Fact]
-	public void J32_SpeechResultsBecomeSubtitlesThatExpire()
+	public void SpeechResultsBecomeSubtitlesThatExpire()
 	{
 		Run("VoiceBehavior GetTempResult 你好", "VoiceBehavior GetTempResult 你好世界", "VoiceBehavior GetResult 你好世界。", "VoiceBehavior GetResult 再见");
 		Text[] subtitles = GameObject.Find("Subtitles").GetComponentsInChildren<Text>();

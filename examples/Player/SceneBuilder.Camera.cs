@@ -27,7 +27,7 @@ public static partial class Scenes
 		Add<FPSBehaviour>("FPS");
 	}
 
-	// J17-J22: the device camera (NatCam's MiniCam), capture, switching, flash and the preview window.
+	// The device camera (NatCam's MiniCam), capture, switching, flash and the preview window.
 	static void BuildCamera()
 	{
 		GameObject cam = Obj("CameraController", null, typeof(Camera), typeof(AudioListener), typeof(Bloom), typeof(CameraController), typeof(OnFrameEndHandler), typeof(MiniCam), typeof(ESPreviewWindowAdjustPosAction));
@@ -67,7 +67,7 @@ public static partial class Scenes
 		toggle.onValueChanged.AddListener(call);
 	}
 
-	// J27: the avatar's shadow (Resources/Prefab/model_shadow_01), on once the setting is "1".
+	// The avatar's shadow (Resources/Prefab/model_shadow_01), on once the setting is "1".
 	static void BuildShadow()
 	{
 		Add<ESSetShadowObjAction>("AvatarShadow").ParentObj = pending.Find(g => g.name == "Avatar");

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-	// J23-J26: the no-face hint and the face-driven avatars (one per tracked face).
+	// The no-face hint and the face-driven avatars (one per tracked face).
 	static void BuildFace()
 	{
 		Add<ESBootBehaviour>("ESBoot");

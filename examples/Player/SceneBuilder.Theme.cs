@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-	// J28-J31: the theme effects the effect bundles (StreamingAssets/Android/effect/*) name.
+	// The theme effects the effect bundles (StreamingAssets/Android/effect/*) name.
 	static void RegisterThemePrefabs()
 	{
 		GameObject conan = Theme("conan_mac");

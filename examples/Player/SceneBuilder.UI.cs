@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-	// J32, J35-J37: subtitles, screen fitting, UI motion and the performance overlay.
+	// Subtitles, screen fitting, UI motion and the performance overlay.
 	static void BuildUI()
 	{
 		GameObject menu = Obj("MainMenu", canvas, typeof(Image), typeof(Animator), typeof(PlayMainUIAnimatorBehaviour));
@@ -27,7 +27,7 @@ public static partial class Scenes
 		voice.prefab.AddComponent<DestorySelfBehaviour>();
 	}
 
-	// J31, J33-J35, J39, J40: gyro and touch views, decorations, day/night, debug bundle buttons.
+	// Gyro and touch views, decorations, day/night, debug bundle buttons.
 	static void BuildSmall()
 	{
 		GyroController gyro = Add<GyroController>("GyroCamera");
