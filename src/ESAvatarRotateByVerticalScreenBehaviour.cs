@@ -64,10 +64,10 @@ public class ESAvatarRotateByVerticalScreenBehaviour : MonoBehaviour
             {
                 // For the rear camera, x and w are negated so the avatar mirrors the head the same
                 // way it does on the front camera.
-                bool facingResult =(NatCam.Camera.Facing == Facing.Front);
-                bool mockResult = !facingResult;
+                bool isFrontCamera =(NatCam.Camera.Facing == Facing.Front);
+                bool isRearCamera = !isFrontCamera;
 
-                if (mockResult)
+                if (isRearCamera)
                 {
                     targetRotation = new Quaternion(-RotationData.m_data[0], RotationData.m_data[1], RotationData.m_data[2], -RotationData.m_data[3]) * this.transform.parent.rotation * _currentAvatarRotation;
                 }

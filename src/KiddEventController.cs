@@ -30,9 +30,9 @@ public class KiddEventController : MonoBehaviour {
     /// Despite its name this raises StartCoNanEffectEvent rather than subscribing; with no
     /// subscribers it does nothing.
     /// </summary>
-    public void AddCoNanEventListener(EffectEventStatusType arg0) {
+    public void AddCoNanEventListener(EffectEventStatusType type) {
         if (StartCoNanEffectEvent != null) {
-            StartCoNanEffectEvent(this, new StartCoNanEffectEventArgs(arg0));
+            StartCoNanEffectEvent(this, new StartCoNanEffectEventArgs(type));
         }
     }
 

@@ -260,8 +260,8 @@ public class MusicController : MonoBehaviour
             currentLyric++;
             return false;
         }
-        int temp = lyricTrans.Length - 1;
-        for (int i = 0; i < temp; i++)
+        int lastSlot = lyricTrans.Length - 1;
+        for (int i = 0; i < lastSlot; i++)
         {
             lyricTexts[i].text = lyricTexts[i + 1].text;
             lyricTrans[i].sizeDelta = lyricTrans[i + 1].sizeDelta;
@@ -271,17 +271,17 @@ public class MusicController : MonoBehaviour
                 overflow[i] = overflow[i + 1];
             }
         }
-        lyricTexts[temp].text = musics[currentMusic].lyrics[currentLyric].word;
-        lyricTrans[temp].sizeDelta = new Vector2(lyricTexts[temp].preferredWidth, lyricTrans[temp].sizeDelta.y);
+        lyricTexts[lastSlot].text = musics[currentMusic].lyrics[currentLyric].word;
+        lyricTrans[lastSlot].sizeDelta = new Vector2(lyricTexts[lastSlot].preferredWidth, lyricTrans[lastSlot].sizeDelta.y);
         // Half the amount the line is wider than the board, the distance it must scroll each way.
-        overflow[temp] = (lyricTrans[temp].sizeDelta.x - board.sizeDelta.x) / 2f;
-        if (overflow[temp] > 0)
+        overflow[lastSlot] = (lyricTrans[lastSlot].sizeDelta.x - board.sizeDelta.x) / 2f;
+        if (overflow[lastSlot] > 0)
         {
-            lyricTrans[temp].anchoredPosition = new Vector2(overflow[temp], lyricTrans[temp].anchoredPosition.y);
+            lyricTrans[lastSlot].anchoredPosition = new Vector2(overflow[lastSlot], lyricTrans[lastSlot].anchoredPosition.y);
         }
         else
         {
-            lyricTrans[temp].anchoredPosition = new Vector2(0, lyricTrans[temp].anchoredPosition.y);
+            lyricTrans[lastSlot].anchoredPosition = new Vector2(0, lyricTrans[lastSlot].anchoredPosition.y);
         }
         // The line that gets highlighted is lyricTrans.Length - 2 steps behind the one just
         // loaded, so its time drives the next step.

@@ -692,10 +692,10 @@ public class OperationCount
         loads--;
         if (loads == 0)
         {
-            SelectESModelTypeBehaviour event1 = MonoBehaviour.FindObjectOfType<SelectESModelTypeBehaviour>();
-            if (event1 != null)
+            SelectESModelTypeBehaviour selectModel = MonoBehaviour.FindObjectOfType<SelectESModelTypeBehaviour>();
+            if (selectModel != null)
             {
-                event1.AddLoadingRoleStatusEventListener(event1.ESModelType);
+                selectModel.AddLoadingRoleStatusEventListener(selectModel.ESModelType);
             }
             return true;
         }
@@ -760,8 +760,7 @@ public class OperationCount
 
         // Formats the share of changed items as a percentage; with no items this divides 0 by 0
         // and yields NaN.
-        string str = (System.Convert.ToDouble(changeCount) / System.Convert.ToDouble(items.Length)).ToString("p");
-        return str;
+        return (System.Convert.ToDouble(changeCount) / System.Convert.ToDouble(items.Length)).ToString("p");
     }
 
     public class OperationCountItem
