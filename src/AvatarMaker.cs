@@ -804,6 +804,4 @@ public class AvatarMaker:MonoBehaviour
 	{
 		return loadings.Count>0;
 	}
-	
-	private static Dictionary<string,int> fb;
 }

@@ -120,7 +120,7 @@ public class ESSetBGPictureAction : MonoBehaviour
     {
         m_texture = Resources.Load(path) as Texture;
 
-        if (BMGRender != null && BMGRender != null)
+        if (BMGRender != null)
         {
             BMGRender.material.mainTexture = m_texture;
         }
@@ -156,7 +156,7 @@ public class ESSetBGPictureAction : MonoBehaviour
 
                 // The texture read just above, not a second copy of it.
                 m_texture = BMGRender.material.mainTexture;
-                if (BMGRender != null && BMGRender != null)
+                if (BMGRender != null)
                 {
                     BMGRender.material.mainTexture = m_texture;
                 }
@@ -178,13 +178,12 @@ public class ESSetBGPictureAction : MonoBehaviour
     /// <summary>
     /// PlayerPrefs keeps the value across app restarts.
     /// </summary>
-    private void SetCustomBMGUIStatusAction(string previewWindowSwitch)
+    private void SetCustomBMGUIStatusAction(string customBMGUISwitch)
     {
-        PlayerPrefs.SetString(CustomBMGUIKeyName, previewWindowSwitch);
+        PlayerPrefs.SetString(CustomBMGUIKeyName, customBMGUISwitch);
     }
     private string GetCustomBMGUIStatusAction()
     {
-        string CustomBMGUISwitch = PlayerPrefs.GetString(CustomBMGUIKeyName);
-        return CustomBMGUISwitch;
+        return PlayerPrefs.GetString(CustomBMGUIKeyName);
     }
 }

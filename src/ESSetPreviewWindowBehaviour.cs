@@ -135,7 +135,6 @@ public  class ESSetPreviewWindowBehaviour : MonoBehaviour
     string GetPreviewWindowStatusAction()
     {
         // A missing key returns an empty string, which Start treats as off.
-        string previewWindowSwitch = PlayerPrefs.GetString(PreviewWindowKeyName);
-        return previewWindowSwitch;
+        return PlayerPrefs.GetString(PreviewWindowKeyName);
     }
 }

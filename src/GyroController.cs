@@ -36,7 +36,6 @@ public class GyroController : MonoBehaviour {
         }
         float x = rate.x;
         float y = rate.y;
-        float z = rate.z;
         // Angles over 180 are negative tilt, e.g. 330 becomes (330-360)/6 = -5 before clamping to
         // [minX, 0].
         if (x > 180)

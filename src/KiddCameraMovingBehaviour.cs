@@ -54,7 +54,7 @@ public class KiddCameraMovingBehaviour : MonoBehaviour
 
     private void SetBuildingTranScale()
     {
-        Tweener buildingScale = Tran.DOScale(CurBuildStrTextScale, BuildTime);
+        Tran.DOScale(CurBuildStrTextScale, BuildTime);
     }
 
     private void SetItweenPosition(Vector3 pos)

@@ -158,14 +158,13 @@ public class LoadAssetBundle : MonoBehaviour
 			//这里判断是不是当前存入的缓存路径
 			foreach (var assetName in assetNameSet) {
 				var prefab = bundle.LoadAsset<GameObject> (assetName);
-				var curObj= prefab;
 				OnReClearEffectedEvent ();
 
 
 				// Only a path equal to LastEffectPath is instantiated; any other counts as
 				// superseded, so its bundle is unloaded, evicted and the restart event raised.
 				if (!string.IsNullOrEmpty (LastEffectPath) && LastEffectPath == path) {
-					CurrentObj = Instantiate (curObj);
+					CurrentObj = Instantiate (prefab);
 					//加载成功
 				} else {
 					//矫正
@@ -214,10 +213,9 @@ public class LoadAssetBundle : MonoBehaviour
 					yield return assetLoadRequest;
 
 					var prefab = assetLoadRequest.asset as GameObject;
-					var curObj= prefab;
 					OnReClearEffectedEvent ();
 					if (!string.IsNullOrEmpty (LastEffectPath) && LastEffectPath == path) {
-						CurrentObj = Instantiate (curObj);
+						CurrentObj = Instantiate (prefab);
 						//加载成功
 					} else {
 						//矫正
@@ -340,7 +338,7 @@ public class LoadAssetBundle : MonoBehaviour
 		AssetBundleRequest objQ = curBundleObj.LoadAssetAsync (objName, typeof(GameObject));
 		yield return objQ;
 		GameObject oj = objQ.asset as GameObject;
-		CurrentObj = Instantiate (oj,oj.transform.position,oj.transform.rotation) as GameObject;
+		CurrentObj = Instantiate (oj,oj.transform.position,oj.transform.rotation);
 		yield return 1;
 		//释放AB包的，这个操作不要忘记 
 		curBundleObj.Unload (false);

@@ -11,7 +11,7 @@ public class UIMain : UIBehaviour
         Time.timeScale = 0;
         Image maskImage = transform.Find("Image").GetComponent<Image>();
         // maskImage.rectTransform 就是 Image 的 RectTransform
-        var sequence= maskImage.rectTransform.DOMove(Vector3.zero, 1f)
+        maskImage.rectTransform.DOMove(Vector3.zero, 1f)
                                // 忽略时间缩放
                                .SetUpdate(true)
                                // easing
