@@ -215,23 +215,23 @@ public class BasicExpressionEventController : MonoBehaviour
         if (_mouthsEventController)
         {
             // Mouth open uses one channel; brows, pucker and dimple use a left and right pair.
-            _mouthsEventController.InsertData(_expressionData.m_data[21]);
+            _mouthsEventController.InsertData(_expressionData.m_data[(int)FaceUnityCoefficient.FCC_mouth_func_open]);
         }
         if (_sneerEventController)
         {
-            _sneerEventController.InsertData(_expressionData.m_data[42]);
+            _sneerEventController.InsertData(_expressionData.m_data[(int)FaceUnityCoefficient.FCC_noseSneer]);
         }
         if (_browsEventController)
         {
-            _browsEventController.InsertData(_expressionData.m_data[17], _expressionData.m_data[18]);
+            _browsEventController.InsertData(_expressionData.m_data[(int)FaceUnityCoefficient.FCC_eyeBrowInnerUp], _expressionData.m_data[(int)FaceUnityCoefficient.FCC_eyeBrowOuterUp]);
         }
         if (_lipsPuckerAllEventController)
         {
-            _lipsPuckerAllEventController.InsertData(_expressionData.m_data[38], _expressionData.m_data[39]);
+            _lipsPuckerAllEventController.InsertData(_expressionData.m_data[(int)FaceUnityCoefficient.FCC_mouth_funnel], _expressionData.m_data[(int)FaceUnityCoefficient.FCC_mouth_pucker]);
         }
         if (_mouthDimpleEventController)
         {
-            _mouthDimpleEventController.InsertData(_expressionData.m_data[27], _expressionData.m_data[28]);
+            _mouthDimpleEventController.InsertData(_expressionData.m_data[(int)FaceUnityCoefficient.FCC_mouthDimpleLeft], _expressionData.m_data[(int)FaceUnityCoefficient.FCC_mouthDimpleRight]);
         }
     }
     /// <summary>

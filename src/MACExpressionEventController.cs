@@ -263,40 +263,40 @@ public class MACExpressionEventController : MonoBehaviour
             return;
         if(_browsUpAndOpenMouthEventController)
             _browsUpAndOpenMouthEventController.InsertData(
-                _expressionData.m_data[17], 
-                _expressionData.m_data[18],
-                _expressionData.m_data[21]
+                _expressionData.m_data[(int)FaceUnityCoefficient.FCC_eyeBrowInnerUp], 
+                _expressionData.m_data[(int)FaceUnityCoefficient.FCC_eyeBrowOuterUp],
+                _expressionData.m_data[(int)FaceUnityCoefficient.FCC_mouth_func_open]
             );
         if(_browsEventController)
             _browsEventController.InsertData(
-                _expressionData.m_data[17], 
-                _expressionData.m_data[18]
+                _expressionData.m_data[(int)FaceUnityCoefficient.FCC_eyeBrowInnerUp], 
+                _expressionData.m_data[(int)FaceUnityCoefficient.FCC_eyeBrowOuterUp]
             );
         if(_lipsPuckerAllEventController)
             _lipsPuckerAllEventController.InsertData(
-                _expressionData.m_data[38],
-                _expressionData.m_data[39]
+                _expressionData.m_data[(int)FaceUnityCoefficient.FCC_mouth_funnel],
+                _expressionData.m_data[(int)FaceUnityCoefficient.FCC_mouth_pucker]
             );
         if(_mouthDimpleEventController)
             _mouthDimpleEventController.InsertData(
-                _expressionData.m_data[27],
-                _expressionData.m_data[28]
+                _expressionData.m_data[(int)FaceUnityCoefficient.FCC_mouthDimpleLeft],
+                _expressionData.m_data[(int)FaceUnityCoefficient.FCC_mouthDimpleRight]
             );
         if(_sneerAndMouthDimpleEventController)
             _sneerAndMouthDimpleEventController.InsertData(
-                _expressionData.m_data[42],
-                _expressionData.m_data[27],
-                _expressionData.m_data[28]
+                _expressionData.m_data[(int)FaceUnityCoefficient.FCC_noseSneer],
+                _expressionData.m_data[(int)FaceUnityCoefficient.FCC_mouthDimpleLeft],
+                _expressionData.m_data[(int)FaceUnityCoefficient.FCC_mouthDimpleRight]
             );
         if(_sneerAndOpenMouthEventController)
         {
             _sneerAndOpenMouthEventController.InsertData(
-                _expressionData.m_data[42],
-                _expressionData.m_data[21]
+                _expressionData.m_data[(int)FaceUnityCoefficient.FCC_noseSneer],
+                _expressionData.m_data[(int)FaceUnityCoefficient.FCC_mouth_func_open]
             );
         }
         if(_mouthsEventController)
-            _mouthsEventController.InsertData(_expressionData.m_data[21]);
+            _mouthsEventController.InsertData(_expressionData.m_data[(int)FaceUnityCoefficient.FCC_mouth_func_open]);
         
         // Face-down receives the z component of a quaternion, not an angle, so it lies between -1
         // and 1. For example, a 30 degree roll about z gives sin(15°) ≈ 0.259. The rotation is
@@ -315,7 +315,7 @@ public class MACExpressionEventController : MonoBehaviour
                 _faceDownEventController.InsertData(SubRotation.transform.localRotation.z);
         }
         if(_sneerEventController)
-            _sneerEventController.InsertData(_expressionData.m_data[42]);
+            _sneerEventController.InsertData(_expressionData.m_data[(int)FaceUnityCoefficient.FCC_noseSneer]);
     }
     #endregion
     #region Back Event
