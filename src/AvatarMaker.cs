@@ -574,9 +574,9 @@ public class AvatarMaker:MonoBehaviour
 	
 	/// <summary>
 	/// value is an offset from the stored starting value, not from the current one, so repeated
-	/// calls do not add up. left is an index into the part's transforms.
+	/// calls do not add up. objectIndex is an index into the part's transforms.
 	/// </summary>
-	public void SetPart(int index,int left,string type,float value)
+	public void SetPart(int index,int objectIndex,string type,float value)
 	{
 		if(IsPart(index)==false)
 		{
@@ -587,40 +587,40 @@ public class AvatarMaker:MonoBehaviour
 		switch(type)
 		{
 		case "_PositionX":
-			parts[index][left].localPosition=new Vector3(oldTransform[index][left*3].x+value,parts[index][left].localPosition.y,parts[index][left].localPosition.z);
+			parts[index][objectIndex].localPosition=new Vector3(oldTransform[index][objectIndex*3].x+value,parts[index][objectIndex].localPosition.y,parts[index][objectIndex].localPosition.z);
 			break;
 		case "_PositionY":
-			parts[index][left].localPosition=new Vector3(parts[index][left].localPosition.x,oldTransform[index][left*3].y+value,parts[index][left].localPosition.z);
+			parts[index][objectIndex].localPosition=new Vector3(parts[index][objectIndex].localPosition.x,oldTransform[index][objectIndex*3].y+value,parts[index][objectIndex].localPosition.z);
 			break;
 		case "_PositionZ":
-			parts[index][left].localPosition=new Vector3(parts[index][left].localPosition.x,parts[index][left].localPosition.y,oldTransform[index][left*3].z+value);
+			parts[index][objectIndex].localPosition=new Vector3(parts[index][objectIndex].localPosition.x,parts[index][objectIndex].localPosition.y,oldTransform[index][objectIndex*3].z+value);
 			break;
 		case "_RotationX":
-			parts[index][left].localEulerAngles=new Vector3(oldTransform[index][left*3+1].x+value,parts[index][left].localEulerAngles.y,parts[index][left].localEulerAngles.z);
+			parts[index][objectIndex].localEulerAngles=new Vector3(oldTransform[index][objectIndex*3+1].x+value,parts[index][objectIndex].localEulerAngles.y,parts[index][objectIndex].localEulerAngles.z);
             break;
 		case "_RotationY":
-			parts[index][left].localEulerAngles=new Vector3(parts[index][left].localEulerAngles.x,oldTransform[index][left*3+1].y+value,parts[index][left].localEulerAngles.z);
+			parts[index][objectIndex].localEulerAngles=new Vector3(parts[index][objectIndex].localEulerAngles.x,oldTransform[index][objectIndex*3+1].y+value,parts[index][objectIndex].localEulerAngles.z);
             break;
 		case "_RotationZ":
-			parts[index][left].localEulerAngles=new Vector3(parts[index][left].localEulerAngles.x,parts[index][left].localEulerAngles.y,oldTransform[index][left*3+1].z+value);
+			parts[index][objectIndex].localEulerAngles=new Vector3(parts[index][objectIndex].localEulerAngles.x,parts[index][objectIndex].localEulerAngles.y,oldTransform[index][objectIndex*3+1].z+value);
             break;
 		case "_ScaleX":
-			parts[index][left].localScale=new Vector3(oldTransform[index][left*3+2].x+value,parts[index][left].localScale.y,parts[index][left].localScale.z);
+			parts[index][objectIndex].localScale=new Vector3(oldTransform[index][objectIndex*3+2].x+value,parts[index][objectIndex].localScale.y,parts[index][objectIndex].localScale.z);
             break;
 		case "_ScaleY":
-			parts[index][left].localScale=new Vector3(parts[index][left].localScale.x,oldTransform[index][left*3+2].y+value,parts[index][left].localScale.z);
+			parts[index][objectIndex].localScale=new Vector3(parts[index][objectIndex].localScale.x,oldTransform[index][objectIndex*3+2].y+value,parts[index][objectIndex].localScale.z);
             break;
 		case "_ScaleZ":
-			parts[index][left].localScale=new Vector3(parts[index][left].localScale.x,parts[index][left].localScale.y,oldTransform[index][left*3+2].z+value);
+			parts[index][objectIndex].localScale=new Vector3(parts[index][objectIndex].localScale.x,parts[index][objectIndex].localScale.y,oldTransform[index][objectIndex*3+2].z+value);
             break;
 		case "_Position":
-			parts[index][left].localPosition=new Vector3(oldTransform[index][left*3].x+value,oldTransform[index][left*3].y+value,oldTransform[index][left*3].z+value);
+			parts[index][objectIndex].localPosition=new Vector3(oldTransform[index][objectIndex*3].x+value,oldTransform[index][objectIndex*3].y+value,oldTransform[index][objectIndex*3].z+value);
             break;
 		case "_Rotation":
-			parts[index][left].localEulerAngles=new Vector3(oldTransform[index][left*3+1].x+value,oldTransform[index][left*3+1].y+value,oldTransform[index][left*3+1].z+value);
+			parts[index][objectIndex].localEulerAngles=new Vector3(oldTransform[index][objectIndex*3+1].x+value,oldTransform[index][objectIndex*3+1].y+value,oldTransform[index][objectIndex*3+1].z+value);
             break;
 		case "_Scale":
-			parts[index][left].localScale=new Vector3(oldTransform[index][left*3+2].x+value,oldTransform[index][left*3+2].y+value,oldTransform[index][left*3+2].z+value);
+			parts[index][objectIndex].localScale=new Vector3(oldTransform[index][objectIndex*3+2].x+value,oldTransform[index][objectIndex*3+2].y+value,oldTransform[index][objectIndex*3+2].z+value);
             break;
 		}
 	}

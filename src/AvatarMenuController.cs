@@ -1248,8 +1248,7 @@ public class AvatarMenuController : MonoBehaviour
                 // アイテムのカラーも調整する
                 if (menuData.items[i].colors.Length > 0)
                 {
-                    int index2 = menuData.items[i].randomColor(index);
-                    avatarDataSets.sets[setsIndex].items[i].colorindex = index2;
+                    avatarDataSets.sets[setsIndex].items[i].colorindex = menuData.items[i].randomColor(index);
                 }
             }
         }
@@ -2023,8 +2022,7 @@ public class AvatarMenuController : MonoBehaviour
 
     public void SetChange(int index1)
     {
-        bool haschange = operationCount.GetChange(index1);
-        if (haschange)
+        if (operationCount.GetChange(index1))
         {
             if (!clearButton.interactable)
             {
@@ -2133,11 +2131,11 @@ public class AvatarMenuController : MonoBehaviour
 
     public int[] GetMutex(int index, int index1, int index2)
     {
-        List<int> index4s = new List<int>();
+        List<int> mutexSlots = new List<int>();
         for (int i = 0; i < menuData.items[index1].items[index2].mutex.Length; ++i)
         {
-            index4s.Add(menuData.items[menuData.items[index1].items[index2].mutex[i]].index);
+            mutexSlots.Add(menuData.items[menuData.items[index1].items[index2].mutex[i]].index);
         }
-        return index4s.ToArray();
+        return mutexSlots.ToArray();
     }
 }

@@ -12,7 +12,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
     /// True while the speech check runs; while it is set the camera buttons stay hidden whatever
     /// recording or photo events say.
     /// </summary>
-    private bool _isOnCheek = false;
+    private bool _isOnCheck = false;
 
     private SetActiveBootTextBehaviour _setActiveBootTextBehaviour;
     private bool _isRecording = false;
@@ -60,7 +60,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
                 }
                 // Buttons come back after recording only if no check is running, otherwise the
                 // check's end restores them.
-                if (_isOnCheek == false)
+                if (_isOnCheck == false)
                 {
                     SetActiveObj(true);
                 }
@@ -73,7 +73,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
 
             CameraController.OnStopTakePhotoed += (s, t) =>
             {
-                if (_isOnCheek == false)
+                if (_isOnCheck == false)
                 {
                     SetActiveObj(true);
                 }
@@ -84,7 +84,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
                 // depend on the front camera.
                 if (NatCam.Camera != DeviceCamera.FrontCamera)
                 {
-                    _isOnCheek = false;
+                    _isOnCheck = false;
                     if (_setActiveBootTextBehaviour != null)
                     {
                         _setActiveBootTextBehaviour.IsBusyShowTextFlag = false;
@@ -103,7 +103,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
             AttachKiddEffectAvatarBySpeechBehaviour.OnCheckedStarted += (s, t) =>
             {
                 SetActiveObj(false);
-                _isOnCheek = true;
+                _isOnCheck = true;
                 if (_setActiveBootTextBehaviour != null)
                 {
                     _setActiveBootTextBehaviour.IsBusyShowTextFlag = true;
@@ -111,7 +111,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
             };
             AttachKiddEffectAvatarBySpeechBehaviour.OnCheckedEnded += (s, t) =>
             {
-                _isOnCheek = false;
+                _isOnCheck = false;
                 if (_setActiveBootTextBehaviour != null)
                 {
                     _setActiveBootTextBehaviour.IsBusyShowTextFlag = false;
@@ -135,7 +135,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
     private void SetActiveObj(bool flag)
     {
         // Hiding is skipped during a check, since the buttons are already hidden.
-        if (flag == false && _isOnCheek)
+        if (flag == false && _isOnCheck)
         {
             return;
         }
@@ -151,7 +151,7 @@ public class KiddSetIconUIActiveBehaviour : MonoBehaviour
     /// </summary>
     private void OnDisable()
     {
-        _isOnCheek = false;
+        _isOnCheck = false;
         if(_setActiveBootTextBehaviour != null)
         {
             _setActiveBootTextBehaviour.IsBusyShowTextFlag = false;

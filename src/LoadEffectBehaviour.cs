@@ -117,7 +117,7 @@ public class LoadEffectBehaviour : MonoBehaviour {
 	/// <param name="effectType">Effect type.</param>
 	public void LoadLocalEffectObj(string path,EffctType effectType = EffctType.Normal){
 
-		string streamingAssetsPath = null; 
+		string effectPath = null; 
 
 		if (path == null || string.IsNullOrEmpty (path) || path.Length == 0) {
 			LoadAssetBundle.GetInStance ().LastEffectPath = path; 
@@ -129,13 +129,13 @@ public class LoadEffectBehaviour : MonoBehaviour {
 		// streamingAssetsPath + "/Android/fx/a", and that full path is what a replay reloads.
 		string folder = Application.streamingAssetsPath+"/Android"; 
 
-		streamingAssetsPath = Path.Combine(folder,path); 
+		effectPath = Path.Combine(folder,path); 
 
-		LoadAssetBundle.GetInStance ().LastEffectPath = streamingAssetsPath; 
+		LoadAssetBundle.GetInStance ().LastEffectPath = effectPath; 
 
 		if (!LoadAssetBundle.GetInStance ().IsloadingRes) {			
 			LoadAssetBundle.GetInStance ().IsloadingRes = true; 
-			LoadAssetBundle.GetInStance ().StartEffectLoadFileCor (streamingAssetsPath);
+			LoadAssetBundle.GetInStance ().StartEffectLoadFileCor (effectPath);
 		}
 
 
