@@ -34,7 +34,7 @@ public class MusicTests : PlayerTest
 	}
 
 	// The app started again with this MusicData.txt saved.
-	void Restart(string musicData)
+	void RestartWithMusicData(string musicData)
 	{
 		File.WriteAllText(DataFile, musicData);
 		Restart();
@@ -46,7 +46,7 @@ public class MusicTests : PlayerTest
 		MenuItem3Event[] rows = Menu.parent.GetComponentsInChildren<MenuItem3Event>();
 		Assert.Equal(new[] { "Morning 00:01", "Starlight 00:01" }, rows.Select(r => r.text.text + " " + r.time.text));
 		Assert.Equal("", Menu.title.text);
-		Restart("{\"index\":[0],\"lastmusic\":[1,-1,-1,-1,-1],\"music\":1}");
+		RestartWithMusicData("{\"index\":[0],\"lastmusic\":[1,-1,-1,-1,-1],\"music\":1}");
 		Assert.Equal("Starlight", Menu.title.text);
 		Assert.Equal("Starlight", Menu.chooseItem.GetComponentInChildren<Text>().text);
 		Assert.Same(Menu.parent.GetComponentsInChildren<MenuItem3Event>()[1].transform, Menu.chooseItem.parent);
@@ -208,7 +208,7 @@ public class MusicTests : PlayerTest
 	[InlineData("not json", false)]
 	public void MusicDataOfOtherSizesOrBadFallsBackToDefaults(string saved, bool rewritten)
 	{
-		Restart(saved);
+		RestartWithMusicData(saved);
 		Assert.Equal("", Menu.title.text);
 		Assert.Equal(rewritten ? "{\"index\":[0],\"lastmusic\":[-1,-1,-1,-1,-1],\"music\":-1}" : saved, File.ReadAllText(DataFile));
 	}

@@ -24,5 +24,5 @@ namespace UnityEngine.Profiling
 namespace UnityEngine.Rendering
 {
 	// OnFrameEndHandler imports this namespace; nothing in it is used.
-	internal static class RenderingNamespace { }
+	internal static class NamespaceMarker { }
 }

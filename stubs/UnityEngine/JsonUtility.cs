@@ -67,16 +67,16 @@ namespace UnityEngine
 			var list = new List<FieldInfo>();
 			for (Type t = type; t != null && t != typeof(object) && !(t.Assembly == typeof(Serial).Assembly && typeof(Object).IsAssignableFrom(t)); t = t.BaseType)
 				list.InsertRange(0, t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-					.Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && Kind(f.FieldType)));
+					.Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && IsSerializedType(f.FieldType)));
 			return list;
 		}
 
-		static bool Kind(Type t)
+		static bool IsSerializedType(Type t)
 		{
 			if (t.IsArray)
-				return t.GetArrayRank() == 1 && Kind(t.GetElementType());
+				return t.GetArrayRank() == 1 && IsSerializedType(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-				return Kind(t.GetGenericArguments()[0]);
+				return IsSerializedType(t.GetGenericArguments()[0]);
 			return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || IsSerial(t) || t.IsValueType && t.Assembly == typeof(Serial).Assembly;
 		}
 
