@@ -24,7 +24,6 @@ public static partial class Scenes
 			root = root.Parent;
 		}
 		EngineHost.StreamingAssetsPath = Path.Combine(root.FullName, "src", "StreamingAssets");
-		EngineHost.SetScreen(1080, 1920);
 		RegisterAvatarPrefabs();
 		RegisterThemePrefabs();
 		RegisterShadowPrefab();
