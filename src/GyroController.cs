@@ -26,16 +26,16 @@ public class GyroController : MonoBehaviour {
         {
             return;
         }
-        Vector3 rate = GetEluerAngles();
+        Vector3 angles = GetEluerAngles();
         // The first yaw reading that differs from the seed replaces it, absorbing the sensor's
         // initial settling.
-        if (!defaultY && rate.y != lastY)
+        if (!defaultY && angles.y != lastY)
         {
-              lastY = rate.y;
+              lastY = angles.y;
               defaultY = true;
         }
-        float x = rate.x;
-        float y = rate.y;
+        float x = angles.x;
+        float y = angles.y;
         // Angles over 180 are negative tilt, e.g. 330 becomes (330-360)/6 = -5 before clamping to
         // [minX, 0].
         if (x > 180)
